@@ -1,0 +1,63 @@
+using UnityEngine;
+
+[System.Serializable]
+
+[ExecuteInEditMode]
+
+//Third person pre-configured camera rig script
+
+public class MC3PPlatformer : MonoBehaviour 
+{
+	//Import default MasterCamera script when component is added first time
+	private MasterCamera mc;
+	private MCScroll scroll;
+	private Component[] components;
+	
+	/// <summary>
+	/// Because of ExecuteInEditMode this also runs in the editor when the component is added, and
+	/// it wipes every other MonoBehaviour on the object first.
+	/// </summary>
+	public virtual void Awake () 
+	{
+		//destroy all component scripts on gameObject except for initialized component
+		//cannot use the removecomponent function during the Awake() initialization, and this is a work-around
+		components = gameObject.GetComponents(typeof(MonoBehaviour));
+		for(int i = 0; i<components.Length; i++)
+		{
+			if(components[i] != this)
+				Object.DestroyImmediate(components[i]);
+		}
+		
+		
+		//Import default MasterCamera script when component is added first time
+		gameObject.AddComponent(typeof(MasterCamera));
+		mc = GetComponent("MasterCamera") as MasterCamera;
+		//setup default camera settings
+		mc.cameraRotationMode = CameraRotation.Follow;
+		mc.smooth.Location = 15;
+		mc.smooth.Rotation = 5;
+		mc.horizontal.minimumAngle = -360;
+		mc.horizontal.maximumAngle = 360;
+		// Equal minimum and maximum fix the vertical angle at 45 degrees.
+		mc.vertical.minimumAngle = 45;
+		mc.vertical.maximumAngle = 45;
+		mc.preferredDistance = 5;
+		
+		//Import default MCScroll script when component is added first time
+		gameObject.AddComponent(typeof(MCScroll));
+		scroll = GetComponent("MCScroll") as MCScroll;
+		//setup default platformer settings
+		scroll.toggleDistance.enableToggleDistance = false;
+		scroll.enableCameraCollision = true;
+		scroll.meshHiding.enableMeshHiding = true;
+		//scroll.meshHiding.meshObject = initialize in player code on startup
+	}
+	
+	//after all objects have been initialized...
+	//destroy this initialization script
+	public virtual void LateUpdate () 
+	{
+		//im my GUI, removing the script cause warning during Awake() so postpone action
+		Object.DestroyImmediate(this);
+	}
+}

@@ -1,0 +1,1150 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityScript.Lang;
+
+[Serializable]
+public class LanderTutorial : MonoBehaviour
+{
+	public LanderTutorial()
+	{
+		this.thrustPowerSingle = 450f;
+		this.thrustPowerForward = 400f;
+		this.thrustPowerCorrect = 25f;
+		this.thrustPowerRotate = 800f;
+		this.xboxUpPower = 1f;
+		this.xboxLeftPower = 1f;
+		this.xboxStrafeLeftPower = 1f;
+		this.xboxStrafeRightPower = 1f;
+		this.normalTimeScale = 1f;
+		this.slowTimeScale = 0.05f;
+		this.normalFixedDelta = 0.0133f;
+		// 0.05 × 0.0133 = 0.000665 s. It uses the same factor as slowTimeScale, so PauseTime keeps
+		// the number of physics steps per real second the same.
+		this.slowFixedDelta = ((float)(0.05 * 0.0133));
+		this.normalMaxDelta = 0.133f;
+		this.slowMaxDelta = ((float)(0.05 * 0.133));
+		this.updateInterval = 0.5f;
+	}
+
+	public virtual void Awake()
+	{
+		this.tankBL = GameObject.Find("Lander v3 - Tank BL");
+		this.tankBR = GameObject.Find("Lander v3 - Tank BR");
+		this.tankFL = GameObject.Find("Lander v3 - Tank FL");
+		this.tankFR = GameObject.Find("Lander v3 - Tank FR");
+		this.thrusterForward = GameObject.Find("Lander v3 - Thruster forward");
+		this.thrusterBackward = GameObject.Find("Lander v3 - Thruster backward");
+		this.particlesRotateLeft = ((ParticleEmitter)GameObject.Find("ThrustParticles RotateR").GetComponent(typeof(ParticleEmitter)));
+		this.particlesRotateRight = ((ParticleEmitter)GameObject.Find("ThrustParticles RotateL").GetComponent(typeof(ParticleEmitter)));
+		this.pad1 = GameObject.Find("Pad - Pad 1");
+		this.pad2 = GameObject.Find("Pad - Pad 2");
+		this.pad3 = GameObject.Find("Pad - Pad 3");
+		this.padFinal = GameObject.Find("Pad - Pad Final");
+		this.landedLight1 = GameObject.Find("pad-lights 1");
+		this.landedLight2 = GameObject.Find("pad-lights 2");
+		this.landedLight3 = GameObject.Find("pad-lights 3");
+		this.landedLightFinal = GameObject.Find("pad-lights final");
+		this.camMainObject = GameObject.Find("Main Camera");
+		this.oculusCursor = GameObject.Find("OculusCursor");
+		this.pauseMenuObject = GameObject.Find("Pasue Menu - wrap");
+		this.menuMain = GameObject.Find("Skin-MainMenu");
+		this.menuRestart = GameObject.Find("Skin-Restart Level");
+		this.musicPauseObject = GameObject.Find("skin-pause");
+		this.musicPlayObject = GameObject.Find("skin-play");
+		this.musicNextObject = GameObject.Find("skin-skip");
+		this.nextLevelObject = GameObject.Find("skin-next level");
+		this.musicLabelObject = GameObject.Find("skin-music");
+		this.targetTransporting = GameObject.Find("targetTransporting");
+		this.blacknessObject = GameObject.Find("blackness");
+		// In VR the main camera is switched off and the follow camera sits closer (3.6 instead of
+		// 5.05) with a lower offset.
+		if (theOracle.prefsOculusMode)
+		{
+			this.vrController.active = true;
+			((Camera)this.camMainObject.GetComponent(typeof(Camera))).enabled = false;
+			CameraFollower.cameraTargetOffset = new Vector3(0f, 2.03f, 0f);
+			CameraFollower.cameraOffset = new Vector3(0f, 2.03f, 0f);
+			CameraFollower.cameraDistance = 3.6f;
+			Screen.lockCursor = true;
+			Screen.showCursor = false;
+		}
+		if (!theOracle.prefsOculusMode)
+		{
+			this.vrController.active = false;
+			((Camera)this.camMainObject.GetComponent(typeof(Camera))).enabled = true;
+			CameraFollower.cameraTargetOffset = new Vector3(0f, 2.03f, 0f);
+			CameraFollower.cameraOffset = new Vector3(0f, 3.5f, 0f);
+			CameraFollower.cameraDistance = 5.05f;
+			Screen.lockCursor = false;
+			Screen.showCursor = false;
+		}
+	}
+
+	public virtual void Start()
+	{
+		// LoadLevel does not stop this method, so the rest of Start still runs after this call.
+		if (!GameObject.Find("theOracle"))
+		{
+			Application.LoadLevel(0);
+		}
+		this.targetTransporting.SetActive(false);
+		if (theOracle.currentLevelID == 24 || theOracle.currentLevelID == 20)
+		{
+			this.RandomPads();
+		}
+		if (theOracle.currentLevelID == 11)
+		{
+			this.terrainDone = false;
+			this.ProcGenTerrain();
+		}
+		// Save key is "level-" plus the level ID plus the mode. Level 7 with prefsAutoPilot on
+		// gives "level-7Hard".
+		this.currentSave = RuntimeServices.op_Addition("level-", theOracle.currentLevelID.ToString());
+		if (theOracle.prefsAutoPilot)
+		{
+			this.currentSave = RuntimeServices.op_Addition(this.currentSave, "Hard");
+		}
+		else
+		{
+			this.currentSave = RuntimeServices.op_Addition(this.currentSave, "Normal");
+		}
+		if (theOracle.prefsMusicPaused)
+		{
+			this.musicPauseObject.renderer.material = this.materialMenuOn;
+			this.musicPlayObject.renderer.material = this.materialMenuOff;
+			SoundManager.StopMusic();
+		}
+		if (!theOracle.prefsMusicPaused)
+		{
+			this.musicPlayObject.renderer.material = this.materialMenuOn;
+			this.musicPauseObject.renderer.material = this.materialMenuOff;
+		}
+		LanderTutorial.autoPilot = true;
+		LanderTutorial.landerBroken = false;
+		this.pauseMenu = false;
+		LanderTutorial.gamePaused = false;
+		this.gameTimer = 0f;
+		this.fuelUsed = 0f;
+		this.fuelAvailable = 100f;
+		this.SetNextPad();
+		this.InvokeRepeating("SetCompassRingColor", 0.3f, 0.5f);
+		this.oculusCursor.SetActive(false);
+		// Slot 0 is left null. The selectable entries are 1 to 6, and selection starts at 1.
+		this.xObject = new GameObject[7];
+		this.xObject[1] = this.menuMain;
+		this.xObject[2] = this.nextLevelObject;
+		this.xObject[3] = this.menuRestart;
+		this.xObject[4] = this.musicPauseObject;
+		this.xObject[5] = this.musicPlayObject;
+		this.xObject[6] = this.musicNextObject;
+		this.currentX = 1;
+		this.ActivateMenuObject(this.xObject[this.currentX]);
+		this.lastXTime = Time.time;
+		this.lastInterval = (double)Time.realtimeSinceStartup;
+		this.frames = 0;
+		this.showFPS = false;
+		this.InvokeRepeating("UpdateHUD", 0.01f, 1f);
+		this.particlesBL.enableEmission = false;
+		this.particlesBR.enableEmission = false;
+		this.particlesFL.enableEmission = false;
+		this.particlesFR.enableEmission = false;
+		this.gameOn = false;
+		StartCoroutine_Auto(this.BlackOff());
+		// Thrust starts reduced: a third for the single, forward and correction thrusters
+		// (450→150, 400→133.33, 25→8.33) and half for rotation (800→400). StartCountdown puts back
+		// the constructor values at "GO!".
+		this.thrustPowerSingle = 150f;
+		this.thrustPowerForward = 133.33333f;
+		this.thrustPowerCorrect = 8.333333f;
+		this.thrustPowerRotate = 400f;
+	}
+
+	/// <summary>
+	/// Later checks override earlier ones, so the lowest-numbered pad not yet landed on wins. With
+	/// landed1 set and landed2 clear, the result is pad2. Only when all three are set does padFinal
+	/// remain.
+	/// </summary>
+	public virtual void SetNextPad()
+	{
+		this.nextPad = this.padFinal;
+		if (!this.landed3)
+		{
+			this.nextPad = this.pad3;
+		}
+		if (!this.landed2)
+		{
+			this.nextPad = this.pad2;
+		}
+		if (!this.landed1)
+		{
+			this.nextPad = this.pad1;
+		}
+	}
+
+	/// <summary>
+	/// Wraps to level 1 after level 35. Scene indices are taken to match level IDs, and the main
+	/// menu loads as scene 1.
+	/// </summary>
+	public virtual IEnumerator GotoNextLevel()
+	{
+		theOracle.currentLevelID++;
+		if (theOracle.currentLevelID > 35)
+		{
+			theOracle.currentLevelID = 1;
+		}
+		Destroy(this.menuMain);
+		Destroy(this.menuRestart);
+		Destroy(this.musicPlayObject);
+		Destroy(this.musicPauseObject);
+		Destroy(this.musicNextObject);
+		Destroy(this.musicLabelObject);
+		// Time must run at normal speed before the waits below, because WaitForSeconds counts
+		// scaled time. At the 0.05 pause scale, 1.5 seconds would take 30 real seconds.
+		this.UnPauseTime();
+		this.targetTransporting.SetActive(true);
+		// Pointing the camera at the transport target makes it pull away from the lander during
+		// the 1.5 second pause before the fade.
+		CameraFollower camTemp = (CameraFollower)this.camMainObject.GetComponent("CameraFollower");
+		camTemp.target = this.targetTransporting.transform;
+		yield return new WaitForSeconds(1.5f);
+		yield return StartCoroutine_Auto(this.BlackOn());
+		Application.LoadLevel(theOracle.currentLevelID);
+	}
+
+	/// <summary>
+	/// Moves the lander to the pad's height before measuring, so only horizontal distance counts.
+	/// The ring lights within 4 units. Materials are swapped only when the state changes.
+	/// </summary>
+	public virtual void SetCompassRingColor()
+	{
+		float x = this.transform.position.x;
+		float y = this.nextPad.transform.position.y;
+		Vector3 vector = this.transform.position;
+		Vector3 a = new Vector3(x, y, vector.z);
+		float num = Vector3.Distance(this.nextPad.transform.position, a);
+		if (num < 4f)
+		{
+			if (!this.compassRingOn)
+			{
+				this.compassRingObject.renderer.material = this.materialCompassRingOn;
+				this.compassRingOn = true;
+			}
+		}
+		else if (this.compassRingOn)
+		{
+			this.compassRingObject.renderer.material = this.materialCompassRingOff;
+			this.compassRingOn = false;
+		}
+	}
+
+	/// <summary>
+	/// The previous object gets its saved material back and drops 0.3 units before the new one is
+	/// saved, coloured and raised 0.3. That keeps exactly one entry highlighted and raised.
+	/// </summary>
+	public virtual void ActivateMenuObject(GameObject whichObject)
+	{
+		if ((bool)this.activeMenuObject)
+		{
+			Renderer renderer = this.activeMenuObject.renderer;
+			object obj = this.lastMaterial;
+			if (!(obj is Material))
+			{
+				obj = RuntimeServices.Coerce(obj, typeof(Material));
+			}
+			renderer.material = (Material)obj;
+			this.activeMenuObject.transform.position = this.activeMenuObject.transform.position - this.activeMenuObject.transform.up * 0.3f;
+		}
+		this.lastMaterial = whichObject.renderer.material;
+		whichObject.renderer.material = this.materialMenuOn;
+		this.audio.clip = this.sndTap;
+		this.audio.pitch = UnityEngine.Random.Range(0.95f, 1.05f);
+		this.audio.volume = UnityEngine.Random.Range(0.7f, 0.8f);
+		this.audio.Play();
+		this.activeMenuObject = whichObject;
+		this.activeMenuObject.transform.position = this.activeMenuObject.transform.position + this.activeMenuObject.transform.up * 0.3f;
+	}
+
+	/// <summary>
+	/// Slows the game to 5% and scales the fixed step and maximum delta by the same 0.05. Physics
+	/// then still takes about 75 steps per real second (1 / 0.0133), so bodies move slowly but
+	/// smoothly instead of stepping in large jumps.
+	/// </summary>
+	public virtual void PauseTime()
+	{
+		Time.fixedDeltaTime = this.slowFixedDelta;
+		Time.maximumDeltaTime = this.slowMaxDelta;
+		Time.timeScale = this.slowTimeScale;
+	}
+
+	public virtual void UnPauseTime()
+	{
+		Time.fixedDeltaTime = this.normalFixedDelta;
+		Time.maximumDeltaTime = this.normalMaxDelta;
+		Time.timeScale = this.normalTimeScale;
+	}
+
+	public virtual IEnumerator ReloadLevel()
+	{
+		yield return StartCoroutine_Auto(this.BlackOn());
+		Application.LoadLevel(theOracle.currentLevelID);
+	}
+
+	/// <summary>
+	/// The delay is in scaled time. Winner starts this just before PauseTime, so its 0.1 s delay
+	/// becomes about 2 real seconds.
+	/// </summary>
+	public virtual IEnumerator PlayAudioClip(AudioClip clip, Vector3 position, float volume, float delay)
+	{
+		yield return new WaitForSeconds(delay);
+		GameObject go = new GameObject("One shot audio");
+		go.transform.position = position;
+		AudioSource source = (AudioSource)go.AddComponent(typeof(AudioSource));
+		source.clip = clip;
+		source.volume = volume;
+		source.Play();
+		Destroy(go, clip.length);
+	}
+
+	/// <summary>
+	/// Shows the result menu and slows time rather than stopping it, so physics and effects keep
+	/// moving at 5%. The cursor is shown only without a headset; in VR the in-scene cursor is used.
+	/// </summary>
+	public virtual void Winner()
+	{
+		if (this.newBestTime)
+		{
+			StartCoroutine_Auto(this.PlayAudioClip(this.bestSounds[UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(this.bestSounds))], LanderTutorial.whichPad.transform.position, 1f, 0.1f));
+		}
+		LanderTutorial.gamePaused = true;
+		this.pauseMenu = true;
+		this.pauseMenuObject.active = true;
+		this.pauseMenuObject.transform.localScale = new Vector3(1.6f, 1.6f, 1.6f);
+		this.PauseTime();
+		this.oculusCursor.SetActive(true);
+		if (!theOracle.prefsOculusMode)
+		{
+			Screen.showCursor = true;
+		}
+	}
+
+	public virtual void GoodbyeCruelWorld()
+	{
+		LanderTutorial.gamePaused = true;
+		this.pauseMenu = true;
+		this.pauseMenuObject.active = true;
+		this.pauseMenuObject.transform.localScale = new Vector3(1.6f, 1.6f, 1.6f);
+		this.PauseTime();
+		this.oculusCursor.SetActive(true);
+		if (!theOracle.prefsOculusMode)
+		{
+			Screen.showCursor = true;
+		}
+	}
+
+	/// <summary>
+	/// The fire is parented to the lander so it follows it, and is removed after 15 seconds.
+	/// </summary>
+	public virtual void StartFire()
+	{
+		GameObject gameObject = (GameObject)Instantiate(this.landerFire, this.transform.position, this.transform.rotation);
+		gameObject.transform.parent = this.gameObject.transform;
+		Destroy(gameObject.gameObject, 15f);
+	}
+
+	public virtual void GoBoom()
+	{
+		GameObject gameObject = (GameObject)Instantiate(this.landerBoom, this.transform.position, this.transform.rotation);
+		gameObject.transform.parent = this.gameObject.transform;
+		Destroy(gameObject.gameObject, 15f);
+		this.audio.clip = this.sndGoBoom;
+		this.audio.pitch = UnityEngine.Random.Range(0.95f, 1.05f);
+		this.audio.volume = UnityEngine.Random.Range(0.7f, 0.8f);
+		this.audio.Play();
+		// An upward push of 600 to 3000 is applied at a point slightly below and off the centre (y
+		// offset −0.3 to −0.1), so the lander tumbles as well as lifts.
+		this.rigidbody.AddForceAtPosition(UnityEngine.Random.Range(600f, 3000f) * this.transform.up, this.transform.position + new Vector3(UnityEngine.Random.Range(-0.3f, 0.3f), UnityEngine.Random.Range(-0.3f, -0.1f), UnityEngine.Random.Range(-0.3f, 0.3f)));
+	}
+
+	/// <summary>
+	/// Requires at least four objects tagged PadPlace. With fewer, one of the loops below never
+	/// finds a distinct index and never ends. The loops pick four different markers by redrawing
+	/// until the index is unused.
+	/// </summary>
+	public virtual void RandomPads()
+	{
+		GameObject[] array = GameObject.FindGameObjectsWithTag("PadPlace");
+		int num = UnityEngine.Random.Range(0, array.Length);
+		bool flag = false;
+		int num2;
+		for (;;)
+		{
+			num2 = UnityEngine.Random.Range(0, array.Length);
+			if (num2 != num)
+			{
+				flag = true;
+			}
+			if (flag)
+			{
+				break;
+			}
+		}
+		flag = false;
+		int num3;
+		for (;;)
+		{
+			num3 = UnityEngine.Random.Range(0, array.Length);
+			if (num3 != num && num3 != num2)
+			{
+				flag = true;
+			}
+			if (flag)
+			{
+				break;
+			}
+		}
+		flag = false;
+		int num4;
+		for (;;)
+		{
+			num4 = UnityEngine.Random.Range(0, array.Length);
+			if (num4 != num && num4 != num2 && num4 != num3)
+			{
+				flag = true;
+			}
+			if (flag)
+			{
+				break;
+			}
+		}
+		this.pad1.transform.position = array[num].transform.position;
+		this.pad2.transform.position = array[num2].transform.position;
+		this.pad3.transform.position = array[num3].transform.position;
+		this.padFinal.transform.position = array[num4].transform.position;
+		// All markers are destroyed once their positions are copied, whether used or not.
+		for (int i = 0; i < array.Length; i++)
+		{
+			Destroy(array[i]);
+		}
+		// The pads have moved, so the next pad is chosen again.
+		this.SetNextPad();
+	}
+
+	public virtual void ProcGenTerrain()
+	{
+		int num = 0;
+		Terrain terrain = null;
+		TerrainData terrainData = null;
+		terrain = ((Terrain)((UnityEngine.Component)GameObject.Find("Terrain").transform).GetComponent(typeof(Terrain)));
+		terrainData = terrain.terrainData;
+		int heightmapWidth = terrainData.heightmapWidth;
+		int heightmapHeight = terrainData.heightmapHeight;
+		int detailWidth = terrainData.detailWidth;
+		int detailHeight = terrainData.detailHeight;
+		float[,] heights = terrainData.GetHeights(0, 0, heightmapWidth, heightmapHeight);
+		// Random.Range with ints excludes the maximum, so each noise offset is 1 to 99999. This
+		// gives a different patch of Perlin noise on each run.
+		float num2 = (float)UnityEngine.Random.Range(1, 100000);
+		float num3 = (float)UnityEngine.Random.Range(1, 100000);
+		float num4 = (float)UnityEngine.Random.Range(1, 100000);
+		float num5 = (float)UnityEngine.Random.Range(1, 100000);
+		// Larger divisors give broader features. These four scales go from wide hills (120 to 160
+		// samples per noise unit) down to small bumps (17 to 25).
+		float num6 = UnityEngine.Random.Range(120f, 160f);
+		float num7 = UnityEngine.Random.Range(70f, 100f);
+		float num8 = UnityEngine.Random.Range(40f, 50f);
+		float num9 = UnityEngine.Random.Range(17f, 25f);
+		for (int i = 0; i < heightmapHeight; i++)
+		{
+			for (int j = 0; j < heightmapWidth; j++)
+			{
+				float num10 = Mathf.PerlinNoise(num2 + (float)((float)j / num6), num2 + (float)((float)i / num6)) * 1.2f;
+				float num11 = Mathf.PerlinNoise(num3 + (float)((float)j / num7), num3 + (float)((float)i / num7));
+				float num12 = Mathf.PerlinNoise(num4 + (float)((float)j / num8), num4 + (float)((float)i / num8));
+				float num13 = Mathf.PerlinNoise(num5 + (float)((float)j / num9), num5 + (float)((float)i / num9));
+				// Low values of the finest layer are divided by 4, which flattens the troughs of
+				// the small bumps.
+				if (num13 < 0.3f)
+				{
+					num13 /= 4f;
+				}
+				// The detail layers are centred on zero with amplitudes halving each time (0.5,
+				// 0.25, 0.125). The sum therefore stays close to the 0 to 1.2 range of the base
+				// layer.
+				num11 = (num11 - 0.5f) * 0.5f;
+				num12 = (num12 - 0.5f) * 0.25f;
+				num13 = (num13 - 0.5f) * 0.125f;
+				float height = num10 + num11 + num12 + num13;
+				// Heights must stay within 0 to 1 for SetHeights, so they are clamped to 0.001 to
+				// 0.999.
+				if (height > 1f)
+				{
+					height = 0.999f;
+				}
+				if (height < 0f)
+				{
+					height = 0.001f;
+				}
+				heights[j, i] = height;
+			}
+		}
+		terrainData.SetHeights(0, 0, heights);
+		float[,,] array = (float[,,])Array.CreateInstance(typeof(float), new int[]
+		{
+			terrainData.alphamapWidth,
+			terrainData.alphamapHeight,
+			4
+		});
+		Vector3 heightmapScale = terrainData.heightmapScale;
+		for (int k = 0; k < terrainData.alphamapHeight; k++)
+		{
+			for (int l = 0; l < terrainData.alphamapWidth; l++)
+			{
+				float num14 = (float)l * 1f / (float)(terrainData.alphamapWidth - 1);
+				float num15 = (float)k * 1f / (float)(terrainData.alphamapHeight - 1);
+				float num16 = terrainData.GetInterpolatedHeight(num15, num14) / heightmapScale.y;
+				// Steepness in degrees divided by 90 gives 0 to 1.
+				float num17 = terrainData.GetSteepness(num15, num14) / 90f;
+				float[] array2 = new float[4];
+				// Layer 0 is never below 0.2, so the sum used to normalise is never zero. Flat
+				// ground at height 0 gives [2.2, 3, 0, 0], which normalises to about [0.42, 0.58,
+				// 0, 0].
+				array2[0] = 0.2f + (1f - num16) * 2f;
+				array2[1] = Mathf.Clamp((1f - num17 * num17) * 3f - num16 * 5f, 0f, 5f);
+				array2[2] = num17 * num17 * 12f;
+				array2[3] = num16 * num16 * 3f;
+				// The four weights are divided by their total so they add up to 1 at every
+				// alphamap cell.
+				float num18 = 0f;
+				for (int m = 0; m < 4; m++)
+				{
+					num18 += array2[m];
+				}
+				for (int n = 0; n < 4; n++)
+				{
+					array2[n] /= num18;
+					array[l, k, n] = array2[n];
+				}
+			}
+		}
+		terrainData.SetAlphamaps(0, 0, array);
+		int[,] detailLayer = terrainData.GetDetailLayer(0, 0, terrainData.detailWidth, terrainData.detailHeight, 0);
+		int[,] detailLayer2 = terrainData.GetDetailLayer(0, 0, terrainData.detailWidth, terrainData.detailHeight, 1);
+		int[,] detailLayer3 = terrainData.GetDetailLayer(0, 0, terrainData.detailWidth, terrainData.detailHeight, 2);
+		for (int num19 = 0; num19 < terrainData.detailHeight; num19++)
+		{
+			for (int num20 = 0; num20 < terrainData.detailWidth; num20++)
+			{
+				float num14 = (float)num20 * 1f / (float)(terrainData.detailWidth - 1);
+				float num15 = (float)num19 * 1f / (float)(terrainData.detailHeight - 1);
+				// Every detail cell is cleared first. Grass is then added only where the slope is
+				// under 30 degrees.
+				detailLayer[num20, num19] = num;
+				detailLayer2[num20, num19] = num;
+				detailLayer3[num20, num19] = num;
+				if (terrainData.GetSteepness(num15, num14) < 30f)
+				{
+					// Noise × 16, with values under 5 dropped and the rest divided by 2.5, gives a
+					// density of 0 or 2 to 6. Example: 0.5 → 8 → 3.2 → 3.
+					float num21 = Mathf.PerlinNoise(num3 + (float)((float)num19 / (num6 * 2f)), num3 + (float)((float)num20 / (num6 * 2f))) * 16f;
+					if (num21 < 5f)
+					{
+						num21 = 0f;
+					}
+					num21 /= 2.5f;
+					// A roll of 0 to 10 sends about 70% of cells to layer 0, 20% to layer 1 and
+					// 10% to layer 2.
+					float num22 = UnityEngine.Random.Range(0f, 10f);
+					if (num22 < 7f)
+					{
+						detailLayer[num20, num19] = (int)num21;
+					}
+					if (num22 >= 7f && num22 < 9f)
+					{
+						detailLayer2[num20, num19] = (int)num21;
+					}
+					if (num22 > 9f)
+					{
+						detailLayer3[num20, num19] = (int)num21;
+					}
+				}
+			}
+		}
+		terrainData.SetDetailLayer(0, 0, 0, detailLayer);
+		terrainData.SetDetailLayer(0, 0, 1, detailLayer2);
+		terrainData.SetDetailLayer(0, 0, 2, detailLayer3);
+		GameObject[] array3 = new GameObject[]
+		{
+			this.pad1,
+			this.pad2,
+			this.pad3,
+			this.padFinal,
+			GameObject.Find("Pad - Home")
+		};
+		for (int num23 = 0; num23 < array3.Length; num23++)
+		{
+			// Pads are placed within 800 units of (1000, 1000), and positions are mapped to grid
+			// cells as if the terrain were 2000 units across. Example: x = 1800 on a 513-wide
+			// heightmap gives column 461. That leaves room for the ±4 cell patch below.
+			Vector2 vector = new Vector2(1000f, 1000f) + UnityEngine.Random.insideUnitCircle * 800f;
+			int num24 = (int)(vector.y / 2000f * (float)heightmapHeight);
+			int num25 = (int)(vector.x / 2000f * (float)heightmapWidth);
+			int num26 = (int)(vector.y / 2000f * (float)detailHeight);
+			int num27 = (int)(vector.x / 2000f * (float)detailWidth);
+			float num28 = heights[num24, num25];
+			// Flattens a 9×9 patch to the height of its centre cell. The border ring is averaged
+			// halfway toward that height so the pad does not sit on a sharp step. Grass is cleared
+			// from the patch.
+			for (int num19 = -4; num19 < 5; num19++)
+			{
+				for (int num20 = -4; num20 < 5; num20++)
+				{
+					detailLayer[num26 + num19, num27 + num20] = num;
+					detailLayer2[num26 + num19, num27 + num20] = num;
+					detailLayer3[num26 + num19, num27 + num20] = num;
+					if (num19 == -4 || num19 == 4 || num20 == -4 || num20 == 4)
+					{
+						heights[num24 + num19, num25 + num20] = (heights[num24 + num19, num25 + num20] + num28) / 2f;
+					}
+					else
+					{
+						heights[num24 + num19, num25 + num20] = num28;
+					}
+				}
+			}
+			// The pad height comes from the flattened centre cell × heightmapScale.y, so the pad
+			// sits on its levelled patch.
+			array3[num23].transform.position = new Vector3(vector.x, heights[num24, num25] * heightmapScale.y, vector.y);
+		}
+		// Heights and detail are written again because the pad patches changed the arrays after
+		// the first write.
+		terrainData.SetHeights(0, 0, heights);
+		terrainData.SetDetailLayer(0, 0, 0, detailLayer);
+		terrainData.SetDetailLayer(0, 0, 1, detailLayer2);
+		terrainData.SetDetailLayer(0, 0, 2, detailLayer3);
+		GameObject[] array4 = new GameObject[]
+		{
+			(GameObject)Resources.Load("Lace Acacia Tree - group 3", typeof(GameObject)),
+			(GameObject)Resources.Load("Lace Acacia Tree - group 5", typeof(GameObject)),
+			(GameObject)Resources.Load("Lace Acacia Tree - single bent", typeof(GameObject)),
+			(GameObject)Resources.Load("Lace Acacia Tree - single tall", typeof(GameObject))
+		};
+		// The loop bound is drawn anew on every test, so the group count varies from run to run.
+		// Each group is a point within 700 units of the centre, with 1 to 7 trees scattered ±65
+		// around it.
+		for (int num29 = 0; num29 < UnityEngine.Random.Range(13, 21); num29++)
+		{
+			Vector2 vector2 = UnityEngine.Random.insideUnitCircle * 700f;
+			for (int num30 = 0; num30 < UnityEngine.Random.Range(1, 8); num30++)
+			{
+				// The y of 300 is ignored by SampleHeight. The tree's y is set from the terrain
+				// height at x and z.
+				Vector3 vector3 = new Vector3(1000f + vector2.x + UnityEngine.Random.Range(-65f, 65f), 300f, 1000f + vector2.y + UnityEngine.Random.Range(-65f, 65f));
+				GameObject gameObject = (GameObject)Instantiate(array4[UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(array4))], new Vector3(vector3.x, terrain.SampleHeight(vector3), vector3.z), Quaternion.identity);
+				gameObject.transform.localScale = new Vector3(UnityEngine.Random.Range(2.5f, 3.2f), UnityEngine.Random.Range(2.5f, 3.2f), UnityEngine.Random.Range(2.5f, 3.2f));
+				gameObject.transform.localEulerAngles = new Vector3(UnityEngine.Random.Range(-8f, 5f), (float)UnityEngine.Random.Range(-179, 179), UnityEngine.Random.Range(-8f, 5f));
+			}
+		}
+		GameObject[] array5 = new GameObject[]
+		{
+			(GameObject)Resources.Load("JagNut-Terrain", typeof(GameObject)),
+			(GameObject)Resources.Load("TriHorn-Terrain", typeof(GameObject)),
+			(GameObject)Resources.Load("SpikedClam-Terrain", typeof(GameObject))
+		};
+		for (int num31 = 0; num31 < UnityEngine.Random.Range(5, 8); num31++)
+		{
+			Vector2 vector4 = UnityEngine.Random.insideUnitCircle * 700f;
+			Vector3 vector3 = new Vector3(1000f + vector4.x + UnityEngine.Random.Range(-65f, 65f), 300f, 1000f + vector4.y + UnityEngine.Random.Range(-65f, 65f));
+			GameObject gameObject = (GameObject)Instantiate(array5[UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(array5))], new Vector3(vector3.x, terrain.SampleHeight(vector3), vector3.z), Quaternion.identity);
+			gameObject.transform.localEulerAngles = new Vector3(UnityEngine.Random.Range(-8f, 5f), (float)UnityEngine.Random.Range(-179, 179), UnityEngine.Random.Range(-8f, 5f));
+		}
+		this.terrainDone = true;
+	}
+
+	/// <summary>
+	/// Runs once a second by InvokeRepeating and only between "GO!" and the win. Fuel shown is
+	/// clamped at 0. The bar's z scale is the fraction left, so 25 used of 100 gives 0.75. "#"
+	/// rounds to whole units.
+	/// </summary>
+	public virtual void UpdateHUD()
+	{
+		if (this.gameOn && !this.aWinnerIsYou)
+		{
+			this.gameTimer = Time.time - this.startTime;
+			if (this.showFPS)
+			{
+				this.hudTime.text = this.fps.ToString("#");
+			}
+			else
+			{
+				this.hudTime.text = this.gameTimer.ToString("#");
+			}
+			float num = this.fuelAvailable - this.fuelUsed;
+			if (num < 0f)
+			{
+				num = 0f;
+			}
+			this.hudFuel.text = num.ToString("#");
+			float z = num / this.fuelAvailable;
+			Vector3 localScale = this.fuelBarObject.transform.localScale;
+			localScale.z = z;
+			this.fuelBarObject.transform.localScale = localScale;
+		}
+	}
+
+	/// <summary>
+	/// Uses real time, so the reading is not affected by the time scale. Example: 30 frames in 0.5
+	/// s gives 60.
+	/// </summary>
+	public virtual void UpdateFPS()
+	{
+		this.frames++;
+		float realtimeSinceStartup = Time.realtimeSinceStartup;
+		if ((double)realtimeSinceStartup > this.lastInterval + (double)this.updateInterval)
+		{
+			this.fps = (float)((double)this.frames / ((double)realtimeSinceStartup - this.lastInterval));
+			this.frames = 0;
+			this.lastInterval = (double)realtimeSinceStartup;
+		}
+	}
+
+	/// <summary>
+	/// About 31 steps of 0.033 alpha, 0.033 s apart, give a fade of roughly one second. The overlay
+	/// is switched off at the end so it no longer covers the view.
+	/// </summary>
+	public virtual IEnumerator BlackOff()
+	{
+		yield return new WaitForSeconds(0.2f);
+		float alpha = 1f;
+		while (alpha > 0f)
+		{
+			this.blacknessObject.renderer.material.color = new Color(0f, 0f, 0f, alpha);
+			yield return new WaitForSeconds(0.033f);
+			alpha -= 0.033f;
+		}
+		this.blacknessObject.renderer.material.color = new Color(0f, 0f, 0f, 0f);
+		this.blacknessObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// The last step may leave alpha just under 1, so full black is set after the loop before the
+	/// caller loads a scene.
+	/// </summary>
+	public virtual IEnumerator BlackOn()
+	{
+		this.blacknessObject.renderer.material.color = new Color(0f, 0f, 0f, 0f);
+		this.blacknessObject.SetActive(true);
+		float alpha = 0f;
+		while (alpha < 1f)
+		{
+			this.blacknessObject.renderer.material.color = new Color(0f, 0f, 0f, alpha);
+			yield return new WaitForSeconds(0.033f);
+			alpha += 0.033f;
+		}
+		this.blacknessObject.renderer.material.color = new Color(0f, 0f, 0f, 1f);
+	}
+
+	public virtual IEnumerator LoadMainMenu()
+	{
+		yield return StartCoroutine_Auto(this.BlackOn());
+		Application.LoadLevel(1);
+	}
+
+	/// <summary>
+	/// 12 colour toggles at 0.5 s flash the message for 6 seconds using rich text tags.
+	/// </summary>
+	public virtual IEnumerator FlashBest(string message)
+	{
+		this.hudBest.text = message;
+		bool whichColor = false;
+		int count = 0;
+		while (count < 12)
+		{
+			if (whichColor)
+			{
+				this.hudBest.text = "<color=teal>" + message + "</color>";
+			}
+			if (!whichColor)
+			{
+				this.hudBest.text = "<color=yellow>" + message + "</color>";
+			}
+			yield return new WaitForSeconds(0.5f);
+			whichColor = !whichColor;
+			count++;
+		}
+	}
+
+	/// <summary>
+	/// The signs change at 2, 4 and 6 seconds. The timer starts only at "GO!", which is also when
+	/// gameOn lets UpdateHUD run and full thrust is restored.
+	/// </summary>
+	public virtual IEnumerator StartCountdown()
+	{
+		ParticleSystem goParticle = (ParticleSystem)this.startSignObject.GetComponent("ParticleSystem");
+		yield return new WaitForSeconds(2f);
+		this.audio.clip = this.countdown1;
+		this.audio.volume = UnityEngine.Random.Range(0.5f, 0.6f);
+		this.audio.Play();
+		this.startText.text = "Get Ready";
+		yield return new WaitForSeconds(2f);
+		this.audio.clip = this.countdown1;
+		this.audio.volume = UnityEngine.Random.Range(0.5f, 0.6f);
+		this.audio.Play();
+		this.startText.text = "Get Set";
+		yield return new WaitForSeconds(2f);
+		this.audio.clip = this.countdown2;
+		this.audio.volume = UnityEngine.Random.Range(0.5f, 0.6f);
+		this.audio.Play();
+		this.startText.text = "GO!";
+		this.startTime = Time.time;
+		this.hudTime.text = "0";
+		this.hudFuel.text = this.fuelAvailable.ToString("#");
+		this.gameOn = true;
+		this.thrustPowerSingle = 450f;
+		this.thrustPowerForward = 400f;
+		this.thrustPowerCorrect = 25f;
+		this.thrustPowerRotate = 800f;
+		goParticle.Play();
+		yield return new WaitForSeconds(0.4f);
+		// Removed 0.4 s after its particles start, so the burst is seen first.
+		Destroy(this.startSignObject);
+	}
+
+	[HideInInspector]
+	public static bool autoPilot = true;
+
+	[HideInInspector]
+	public static bool gamePaused;
+
+	[HideInInspector]
+	public static bool landedFL;
+
+	[HideInInspector]
+	public static bool landedFR;
+
+	[HideInInspector]
+	public static bool landedBL;
+
+	[HideInInspector]
+	public static bool landedBR;
+
+	[HideInInspector]
+	public static GameObject whichPad;
+
+	private GameObject pad1;
+
+	private bool landed1;
+
+	private GameObject pad2;
+
+	private bool landed2;
+
+	private GameObject pad3;
+
+	private bool landed3;
+
+	private GameObject padFinal;
+
+	private GameObject landedLight1;
+
+	private GameObject landedLight2;
+
+	private GameObject landedLight3;
+
+	private GameObject landedLightFinal;
+
+	private GameObject nextPad;
+
+	private bool finalUnlocked;
+
+	private bool aWinnerIsYou;
+
+	private bool pauseMenu;
+
+	[HideInInspector]
+	public static bool landerBroken;
+
+	private bool gameOver;
+
+	private bool gameEnding;
+
+	private bool newBestTime;
+
+	private bool newBestFuel;
+
+	private GameObject tankBL;
+
+	private GameObject tankBR;
+
+	private GameObject tankFL;
+
+	private GameObject tankFR;
+
+	private GameObject thrusterForward;
+
+	private GameObject thrusterBackward;
+
+	public ParticleSystem particlesBL;
+
+	public ParticleSystem particlesBR;
+
+	public ParticleSystem particlesFL;
+
+	public ParticleSystem particlesFR;
+
+	private ParticleEmitter particlesRotateLeft;
+
+	private ParticleEmitter particlesRotateRight;
+
+	private bool thrustOnBL;
+
+	private bool thrustOnBR;
+
+	private bool thrustOnFL;
+
+	private bool thrustOnFR;
+
+	private bool thrustOnRotateLeft;
+
+	private bool thrustOnRotateRight;
+
+	private GameObject camMainObject;
+
+	public GameObject camOculusObject;
+
+	public GameObject vrController;
+
+	private GameObject targetTransporting;
+
+	private float thrustPowerSingle;
+
+	private float thrustPowerForward;
+
+	private float thrustPowerCorrect;
+
+	private float thrustPowerRotate;
+
+	private float xboxUpPower;
+
+	private float xboxLeftPower;
+
+	private float xboxStrafeLeftPower;
+
+	private float xboxStrafeRightPower;
+
+	private bool autoLevel;
+
+	private float angleX;
+
+	private float angleZ;
+
+	private bool keyForward;
+
+	private bool keyBackward;
+
+	private bool keyLeft;
+
+	private bool keyRight;
+
+	private bool keyThrust;
+
+	private bool keyStrafeRight;
+
+	private bool keyStrafeLeft;
+
+	private float maxX;
+
+	private float minX;
+
+	private float maxZ;
+
+	private float minZ;
+
+	private bool keyHardFL;
+
+	private bool keyHardFR;
+
+	private bool keyHardBL;
+
+	private bool keyHardBR;
+
+	private bool keyHardRotateRight;
+
+	private bool keyHardRotateLeft;
+
+	private bool keyHardThrust;
+
+	private float finishTime;
+
+	private float finishFuel;
+
+	private float bestTime;
+
+	private float bestFuel;
+
+	public GameObject fireworksPrefab;
+
+	public Text hudTime;
+
+	public Text hudBest;
+
+	public Text hudFuel;
+
+	private Text startText;
+
+	private Text startTextBestTime;
+
+	private Text startTextBestFuel;
+
+	private string currentSave;
+
+	private string hudFinishTime;
+
+	private string hudFinishFuel;
+
+	private string bestTimeString;
+
+	public GameObject indicatorLight1;
+
+	public GameObject indicatorLight2;
+
+	public GameObject indicatorLight3;
+
+	public GameObject indicatorLightFinal;
+
+	public GameObject hardModeObject;
+
+	public Material materialIndicatorRed;
+
+	public Material materialIndicatorYellow;
+
+	public Material materialIndicatorGreen;
+
+	public GameObject compassObject;
+
+	public GameObject compassRingObject;
+
+	public GameObject fuelBarObject;
+
+	private bool compassRingOn;
+
+	public Material materialCompassRingOn;
+
+	public Material materialCompassRingOff;
+
+	private GameObject pauseMenuObject;
+
+	public Material materialMenuOn;
+
+	public Material materialMenuOff;
+
+	private object lastMaterial;
+
+	private GameObject menuMain;
+
+	private GameObject menuRestart;
+
+	private GameObject activeMenuObject;
+
+	private GameObject musicPauseObject;
+
+	private GameObject musicPlayObject;
+
+	private GameObject musicNextObject;
+
+	private GameObject nextLevelObject;
+
+	private GameObject musicLabelObject;
+
+	public AudioClip sndTap;
+
+	public AudioClip sndMenuSelect;
+
+	public AudioClip sndGoBoom;
+
+	private GameObject oculusCursor;
+
+	private float normalTimeScale;
+
+	private float slowTimeScale;
+
+	private float normalFixedDelta;
+
+	private float slowFixedDelta;
+
+	private float normalMaxDelta;
+
+	private float slowMaxDelta;
+
+	private float gameTimer;
+
+	private Vector3 localTarget;
+
+	private float targetAngle;
+
+	private bool trailsOn;
+
+	public AudioClip[] padLandSounds;
+
+	public AudioClip[] restartSounds;
+
+	public AudioClip[] station1Sounds;
+
+	public AudioClip[] station2Sounds;
+
+	public AudioClip[] station3Sounds;
+
+	public AudioClip[] finishedSounds;
+
+	public AudioClip[] bestSounds;
+
+	public AudioClip countdown1;
+
+	public AudioClip countdown2;
+
+	public Material greenLight;
+
+	public Material redLight;
+
+	public GameObject landerFire;
+
+	public GameObject landerBoom;
+
+	private float fuelUsed;
+
+	private float fuelAvailable;
+
+	private int currentX;
+
+	private GameObject[] xObject;
+
+	private float lastXTime;
+
+	private int i;
+
+	private bool launching;
+
+	private bool xboxMode;
+
+	private bool terrainDone;
+
+	private float updateInterval;
+
+	private double lastInterval;
+
+	private int frames;
+
+	private float fps;
+
+	private bool showFPS;
+
+	private GameObject blacknessObject;
+
+	private bool gameOn;
+
+	private GameObject startSignObject;
+
+	private float startTime;
+}

@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class UpSpinner : MonoBehaviour
+{
+    // Use this for initialization
+    public virtual void Start()
+    {
+        // Needs a ConstantForce component. The torque is applied about the local Y axis on every
+        // physics step.
+        constantForce.relativeTorque = Vector3.up * 7000;
+    }
+
+    // Update is called once per frame
+    public virtual void Update()
+    {
+        
+    }
+}
