@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Edelweiss.CloudSystem;
 
 [System.Serializable]
 public class FadeCloud : MonoBehaviour

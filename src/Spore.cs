@@ -54,7 +54,7 @@ public class Spore : MonoBehaviour {
  		// Each hit on a Mother raises the parent's eaten count, which decides when it rests.
  		if (theCollision.gameObject.tag == "Mother") {
 			theOracle.herderMotherPool.UnSpawn(theCollision.gameObject);
-			((Amoeba)transform.parent.GetComponent("Critter - Leapord Amoeba Mother")).numEaten = ((Amoeba)transform.parent.GetComponent("Critter - Leapord Amoeba Mother")).numEaten +1;
+			transform.parent.GetComponent<Amoeba>().numEaten++;
 		}
 	}
 }

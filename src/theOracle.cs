@@ -18,6 +18,7 @@ public class theOracle : MonoBehaviour
 	public static int totalStars;
 	public static int totalStarsHard;
 	public static int totalWidgets;
+	public static SpawnPool herderMotherPool = new SpawnPool();
 		
 		
 	public virtual void Awake()

@@ -1,0 +1,271 @@
+// Stand-in for Unity's physics, plain: rigidbodies integrated at each fixed step, axis-aligned box
+// and sphere colliders in world space, ray and overlap queries, trigger and collision messages
+// from overlaps, and one response: a rigidbody is pushed out of a solid collider that has no
+// rigidbody and loses its speed into it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+
+	public class Rigidbody : Component
+	{
+		public float mass = 1, drag, angularDrag = 0.05f;
+		public bool useGravity = true, isKinematic;
+		public Vector3 velocity, angularVelocity;
+		internal Vector3 force, torque;
+
+		public Vector3 position { get => transform.position; set => transform.position = value; }
+
+		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
+		{
+			switch (mode)
+			{
+				case ForceMode.Force: force += f; break;
+				case ForceMode.Acceleration: force += f * mass; break;
+				case ForceMode.Impulse: velocity += f / mass; break;
+				case ForceMode.VelocityChange: velocity += f; break;
+			}
+		}
+		public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
+		public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) => AddForce(transform.TransformDirection(f), mode);
+		public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { if (mode == ForceMode.Force) torque += t; else angularVelocity += t; }
+		public void AddTorque(float x, float y, float z) => AddTorque(new Vector3(x, y, z));
+		public void AddRelativeTorque(Vector3 t, ForceMode mode = ForceMode.Force) => AddTorque(transform.TransformDirection(t), mode);
+		public void AddRelativeTorque(float x, float y, float z) => AddRelativeTorque(new Vector3(x, y, z));
+		public void AddForceAtPosition(Vector3 f, Vector3 at, ForceMode mode = ForceMode.Force)
+		{
+			AddForce(f, mode);
+			AddTorque(Vector3.Cross(at - transform.position, f), mode);
+		}
+
+		// Falls off linearly to nothing at the radius; upwardsModifier lifts the apparent centre.
+		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0, ForceMode mode = ForceMode.Force)
+		{
+			Vector3 d = transform.position - (explosionPosition - Vector3.up * upwardsModifier);
+			float dist = d.magnitude;
+			if (explosionRadius > 0 && dist > explosionRadius) return;
+			float scale = explosionRadius > 0 ? 1 - dist / explosionRadius : 1;
+			AddForce((dist > 1e-5f ? d / dist : Vector3.up) * explosionForce * scale, mode);
+		}
+
+		internal void Integrate(float dt)
+		{
+			if (isKinematic) { force = torque = Vector3.zero; return; }
+			velocity += (force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
+			angularVelocity += torque / mass * dt;
+			velocity *= Mathf.Clamp01(1 - drag * dt);
+			angularVelocity *= Mathf.Clamp01(1 - angularDrag * dt);
+			force = torque = Vector3.zero;
+			transform.position += velocity * dt;
+			float w = angularVelocity.magnitude;
+			if (w > 1e-6f) transform.rotation = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
+		}
+	}
+
+	public class ConstantForce : Behaviour
+	{
+		public Vector3 force, relativeForce, torque, relativeTorque;
+	}
+
+	public class Joint : Component
+	{
+		public Rigidbody connectedBody;
+		public float breakForce = Mathf.Infinity, breakTorque = Mathf.Infinity;
+		internal Vector3? offset;
+	}
+
+	public class FixedJoint : Joint { }
+
+	public abstract class Collider : Component
+	{
+		public bool enabled = true, isTrigger;
+		public Rigidbody attachedRigidbody
+		{
+			get { for (Transform t = transform; t != null; t = t.parent) if (t.GetComponent<Rigidbody>() is Rigidbody r) return r; return null; }
+		}
+		public abstract Bounds bounds { get; }
+		internal virtual bool Hit(Ray ray, out float d) => Physics.Slab(bounds, ray, out d);
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center, size = Vector3.one;
+		public override Bounds bounds
+		{
+			get { Vector3 s = transform.lossyScale; return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)))); }
+		}
+	}
+
+	public class SphereCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f;
+		internal float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
+		public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.one * WorldRadius * 2);
+		internal override bool Hit(Ray ray, out float d)
+		{
+			Vector3 oc = ray.origin - bounds.center;
+			float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - WorldRadius * WorldRadius, disc = b * b - c;
+			d = disc < 0 ? 0 : -b - Mathf.Sqrt(disc);
+			if (disc >= 0 && d < 0) d = 0;
+			return disc >= 0 && -b + Mathf.Sqrt(disc) >= 0;
+		}
+	}
+
+	public class ContactPoint { public Vector3 point, normal; }
+
+	public class Collision
+	{
+		public Collider collider;
+		public Vector3 relativeVelocity;
+		public ContactPoint[] contacts;
+		public GameObject gameObject => collider.gameObject;
+		public Transform transform => collider.transform;
+		public Rigidbody rigidbody => collider.attachedRigidbody;
+	}
+
+	public static class Physics
+	{
+		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		public const int DefaultRaycastLayers = ~(1 << 2);
+		internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+		static Collider[] All() => Host.objects.Where(o => !o.destroyed && o.activeInHierarchy)
+			.SelectMany(o => o.components).OfType<Collider>().Where(c => c.enabled && !c.destroyed).ToArray();
+
+		internal static void Step(float dt)
+		{
+			foreach (GameObject o in Host.objects.ToArray())
+			{
+				if (o.destroyed || !o.activeInHierarchy || o.rigidbody is not Rigidbody rb) continue;
+				if (o.GetComponent<ConstantForce>() is ConstantForce cf && cf.enabled)
+				{
+					rb.AddForce(cf.force + rb.transform.TransformDirection(cf.relativeForce));
+					rb.AddTorque(cf.torque + rb.transform.TransformDirection(cf.relativeTorque));
+				}
+				rb.Integrate(dt);
+				if (o.GetComponent<Joint>() is Joint j && j.connectedBody)
+				{
+					j.offset ??= rb.transform.position - j.connectedBody.transform.position;
+					rb.transform.position = j.connectedBody.transform.position + j.offset.Value;
+					rb.velocity = j.connectedBody.velocity;
+				}
+			}
+			Collider[] all = All();
+			var now = new HashSet<(Collider, Collider)>();
+			for (int i = 0; i < all.Length; i++)
+				for (int k = i + 1; k < all.Length; k++)
+				{
+					Collider a = all[i], b = all[k];
+					Rigidbody ra = a.attachedRigidbody, rbb = b.attachedRigidbody;
+					if ((ra == null && rbb == null) || (ra != null && ra == rbb) || !Overlap(a, b)) continue;
+					now.Add((a, b));
+					bool trigger = a.isTrigger || b.isTrigger;
+					string phase = touching.Contains((a, b)) ? "Stay" : "Enter";
+					Vector3 rel = (ra ? ra.velocity : Vector3.zero) - (rbb ? rbb.velocity : Vector3.zero);
+					if (!trigger)
+					{
+						if (ra && !rbb) PushOut(ra, a, b);
+						else if (rbb && !ra) PushOut(rbb, b, a);
+					}
+					Send(a, b, trigger, phase, rel);
+				}
+			foreach (var pair in touching.Where(p => !now.Contains(p)).ToArray())
+				if (!pair.Item1.destroyed && !pair.Item2.destroyed) Send(pair.Item1, pair.Item2, pair.Item1.isTrigger || pair.Item2.isTrigger, "Exit", Vector3.zero);
+			touching = now;
+		}
+
+		static void Send(Collider a, Collider b, bool trigger, string phase, Vector3 rel)
+		{
+			Message(a, b, trigger ? (object)b : new Collision { collider = b, relativeVelocity = rel, contacts = Contacts(a, b) }, (trigger ? "OnTrigger" : "OnCollision") + phase);
+			Message(b, a, trigger ? (object)a : new Collision { collider = a, relativeVelocity = -rel, contacts = Contacts(b, a) }, (trigger ? "OnTrigger" : "OnCollision") + phase);
+		}
+
+		static ContactPoint[] Contacts(Collider a, Collider b) => new[] { new ContactPoint { point = b.bounds.center, normal = (a.bounds.center - b.bounds.center).normalized } };
+
+		// To the collider's own object, and to its rigidbody's object where that is another.
+		static void Message(Collider to, Collider other, object arg, string name)
+		{
+			to.gameObject.SendMessage(name, arg);
+			Rigidbody r = to.attachedRigidbody;
+			if (r != null && r.gameObject != to.gameObject) r.gameObject.SendMessage(name, arg);
+		}
+
+		static bool Overlap(Collider a, Collider b)
+		{
+			if (a is SphereCollider sa && b is SphereCollider sb)
+				return (sa.bounds.center - sb.bounds.center).magnitude <= sa.WorldRadius + sb.WorldRadius;
+			if (a is SphereCollider s1) return Distance(b.bounds, s1.bounds.center) <= s1.WorldRadius;
+			if (b is SphereCollider s2) return Distance(a.bounds, s2.bounds.center) <= s2.WorldRadius;
+			return a.bounds.Intersects(b.bounds);
+		}
+
+		static float Distance(Bounds box, Vector3 p) =>
+			(Vector3.Max(box.min, Vector3.Min(box.max, p)) - p).magnitude;
+
+		// Moves the body out along the axis of least overlap and takes away its speed along it.
+		static void PushOut(Rigidbody rb, Collider mine, Collider solid)
+		{
+			Bounds m = mine.bounds, s = solid.bounds;
+			float best = float.MaxValue; int axis = 0; float sign = 1;
+			for (int i = 0; i < 3; i++)
+			{
+				float up = s.max[i] - m.min[i], down = m.max[i] - s.min[i];
+				if (up < best) { best = up; axis = i; sign = 1; }
+				if (down < best) { best = down; axis = i; sign = -1; }
+			}
+			Vector3 move = Vector3.zero; move[axis] = best * sign;
+			rb.transform.position += move;
+			Vector3 v = rb.velocity;
+			if (v[axis] * sign < 0) { v[axis] = 0; rb.velocity = v; }
+		}
+
+		internal static bool Slab(Bounds b, Ray ray, out float d)
+		{
+			float tmin = 0, tmax = float.MaxValue;
+			d = 0;
+			for (int i = 0; i < 3; i++)
+			{
+				float o = ray.origin[i], dir = ray.direction[i];
+				if (Math.Abs(dir) < 1e-8f) { if (o < b.min[i] || o > b.max[i]) return false; continue; }
+				float t1 = (b.min[i] - o) / dir, t2 = (b.max[i] - o) / dir;
+				tmin = Math.Max(tmin, Math.Min(t1, t2));
+				tmax = Math.Min(tmax, Math.Max(t1, t2));
+				if (tmin > tmax) return false;
+			}
+			d = tmin;
+			return true;
+		}
+
+		public static RaycastHit[] RaycastAll(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
+			All().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0)
+				.Select(c => c.Hit(ray, out float d) && d <= distance ? new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = -ray.direction } : (RaycastHit?)null)
+				.Where(h => h != null).Select(h => h.Value).OrderBy(h => h.distance).ToArray();
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
+			RaycastAll(new Ray(origin, direction), distance, layerMask);
+
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			RaycastHit[] hits = RaycastAll(ray, distance, layerMask);
+			hit = hits.FirstOrDefault();
+			return hits.Length > 0;
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
+			Raycast(new Ray(origin, direction), out hit, distance, layerMask);
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
+			Raycast(new Ray(origin, direction), out _, distance, layerMask);
+		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
+			Raycast(ray, out _, distance, layerMask);
+
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) =>
+			Raycast(start, end - start, (end - start).magnitude, layerMask);
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hit, int layerMask = DefaultRaycastLayers) =>
+			Raycast(start, end - start, out hit, (end - start).magnitude, layerMask);
+
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = ~0) =>
+			All().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0 && Distance(c.bounds, position) <= radius).ToArray();
+	}
+}

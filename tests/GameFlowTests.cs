@@ -1,0 +1,59 @@
+using UnityEngine;
+using Xunit;
+
+public class GameFlowTests : StandInTest
+{
+	[Fact]
+	public void J1_FirstStartWritesDefaultsAndRecounts()
+	{
+		PlayerPrefs.SetFloat("level-2Normal-BestTime", 35);
+		PlayerPrefs.SetFloat("RRlevel-30Hard-BestTime", 100);
+		PlayerPrefs.SetInt("collect2-level7", 1);
+		Host.Register(0, () => new GameObject("theOracle").AddComponent<theOracle>());
+		Host.Register(1, () => new GameObject("menu"));
+		Host.Load(0);
+		Host.Frame();
+		Assert.Equal(0, PlayerPrefs.GetInt("oculusMode"));
+		Assert.True(theOracle.prefsAutoPilot);
+		Assert.False(theOracle.prefsMusicPaused);
+		Assert.Equal(2, PlayerPrefs.GetInt("totalStars"));
+		Assert.Equal(1, PlayerPrefs.GetInt("totalStarsHard"));
+		Assert.Equal(1, PlayerPrefs.GetInt("totalWidgets"));
+		Assert.Equal(1, PlayerPrefs.GetInt("countPrefs"));
+		Application.LoadLevel(1);
+		Host.Frame();
+		Assert.NotNull(GameObject.Find("theOracle"));
+	}
+
+	[Fact]
+	public void J1_SavedValuesAreReadBackAndNotRecounted()
+	{
+		PlayerPrefs.SetInt("oculusMode", 1);
+		PlayerPrefs.SetInt("autoPilot", 0);
+		PlayerPrefs.SetInt("musicPaused", 1);
+		PlayerPrefs.SetInt("totalStars", 9);
+		PlayerPrefs.SetInt("countPrefs", 1);
+		PlayerPrefs.SetFloat("level-2Normal-BestTime", 35);
+		Make<theOracle>("theOracle");
+		Host.Frame();
+		Assert.True(theOracle.prefsOculusMode);
+		Assert.False(theOracle.prefsAutoPilot);
+		Assert.True(theOracle.prefsMusicPaused);
+		Assert.Equal(9, theOracle.totalStars);
+		Assert.Equal(9, PlayerPrefs.GetInt("totalStars"));
+	}
+
+	[Fact]
+	public void J3_LoaderLoadsSceneOneOnceItCanBeLoaded()
+	{
+		Host.Register(0, () => new GameObject("loader").AddComponent<loader>());
+		Host.Load(0);
+		Host.Frame();
+		Assert.Contains("0%", Host.Drawn);
+		Assert.Equal(0, Application.loadedLevel);
+		Host.Register(1, () => new GameObject("menu"));
+		Host.Frame();
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.NotNull(GameObject.Find("menu"));
+	}
+}
