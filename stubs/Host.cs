@@ -62,13 +62,22 @@ namespace UnityEngine
 			{
 				MonoBehaviour[] batch = unawoken.ToArray();
 				unawoken.Clear();
-				foreach (MonoBehaviour b in batch) if (!b.destroyed && b.gameObject.activeInHierarchy) Wake(b);
+				foreach (MonoBehaviour b in batch) if (!b.destroyed && b.gameObject.activeInHierarchy && !b.transform.root.gameObject.prefab) Wake(b);
 			}
+		}
+
+		// A prefab: kept out of the scene (not found, not updated, kept across loads) and woken
+		// only in its copies.
+		public static GameObject Prefab(GameObject go)
+		{
+			foreach (Transform t in go.transform.Tree()) objects.Remove(t.gameObject);
+			go.prefab = true;
+			return go;
 		}
 
 		internal static void Added(Component c)
 		{
-			if (c is not MonoBehaviour b) return;
+			if (c is not MonoBehaviour b || c.transform.root.gameObject.prefab) return;
 			if (deferring > 0) unawoken.Add(b);
 			else if (b.gameObject.activeInHierarchy) Wake(b);
 		}

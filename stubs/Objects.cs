@@ -41,7 +41,7 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool keep, selfActive = true;
+		internal bool keep, prefab, selfActive = true;
 		public string tag = "Untagged";
 		public int layer;
 

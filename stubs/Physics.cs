@@ -110,8 +110,7 @@ namespace UnityEngine
 			Vector3 oc = ray.origin - bounds.center;
 			float b = Vector3.Dot(oc, ray.direction), c = oc.sqrMagnitude - WorldRadius * WorldRadius, disc = b * b - c;
 			d = disc < 0 ? 0 : -b - Mathf.Sqrt(disc);
-			if (disc >= 0 && d < 0) d = 0;
-			return disc >= 0 && -b + Mathf.Sqrt(disc) >= 0;
+			return disc >= 0 && d >= 0;
 		}
 	}
 
@@ -223,10 +222,12 @@ namespace UnityEngine
 			if (v[axis] * sign < 0) { v[axis] = 0; rb.velocity = v; }
 		}
 
+		// As in Unity, a ray does not hit a collider that it starts inside.
 		internal static bool Slab(Bounds b, Ray ray, out float d)
 		{
 			float tmin = 0, tmax = float.MaxValue;
 			d = 0;
+			if (b.Contains(ray.origin)) return false;
 			for (int i = 0; i < 3; i++)
 			{
 				float o = ray.origin[i], dir = ray.direction[i];

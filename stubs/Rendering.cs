@@ -182,12 +182,12 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		// The art is not shipped: each name gives one blank inactive placeholder of that type.
+		// The art is not shipped: each name gives one blank placeholder of that type.
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 		public static Object Load(string path, Type type)
 		{
 			if (loaded.TryGetValue(path, out Object o) && o) return o;
-			if (type == typeof(GameObject)) { var g = new GameObject(path); g.SetActive(false); g.keep = true; o = g; }
+			if (type == typeof(GameObject)) o = Host.Prefab(new GameObject(path));
 			else o = (Object)Activator.CreateInstance(type);
 			o.name = path;
 			return loaded[path] = o;
