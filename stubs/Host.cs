@@ -29,12 +29,16 @@ namespace UnityEngine
 		{
 			objects.Clear(); scenes.Clear(); doomed.Clear(); unawoken.Clear();
 			deferring = 0; pendingLoad = -1; fixedTime = 0;
-			ClearInput(); Drawn = new List<string>(); click = null;
+			ClearInput(); mousePosition = Vector3.zero; Drawn = new List<string>(); click = null;
 			Time.Reset(); PlayerPrefs.prefs.Clear(); Random.seed = 0;
 			Application.loadedLevel = 0; Application.quit = false;
 			Screen.lockCursor = false; Screen.showCursor = true;
 			SoundManager.Reset(); OVRManager.Reset(); Physics.touching.Clear(); AudioSource.playedAtPoint.Clear();
 		}
+
+		// The components of type T on the active objects of the scene, for the host to read.
+		public static T[] Components<T>() =>
+			objects.Where(o => !o.destroyed && o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
 
 		public static void Register(int scene, Action build) => scenes[scene] = build;
 		internal static bool Has(int scene) => scenes.ContainsKey(scene);

@@ -114,7 +114,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class ContactPoint { public Vector3 point, normal; }
+	public class ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
 
 	public class Collision
 	{
@@ -183,7 +183,7 @@ namespace UnityEngine
 			Message(b, a, trigger ? (object)a : new Collision { collider = a, relativeVelocity = -rel, contacts = Contacts(b, a) }, (trigger ? "OnTrigger" : "OnCollision") + phase);
 		}
 
-		static ContactPoint[] Contacts(Collider a, Collider b) => new[] { new ContactPoint { point = b.bounds.center, normal = (a.bounds.center - b.bounds.center).normalized } };
+		static ContactPoint[] Contacts(Collider a, Collider b) => new[] { new ContactPoint { point = b.bounds.center, normal = (a.bounds.center - b.bounds.center).normalized, thisCollider = a, otherCollider = b } };
 
 		// To the collider's own object, and to its rigidbody's object where that is another.
 		static void Message(Collider to, Collider other, object arg, string name)

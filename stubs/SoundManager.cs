@@ -8,6 +8,7 @@ public static class SoundManager
 
 	public static void PlayConnection(string connection) => playing = connection;
 	public static void StopMusic() => playing = null;
+	public static void Next() { }
 	public static void SetIgnoreLevelLoad(bool ignore) => ignoreLevelLoad = ignore;
 
 	internal static void LevelLoaded() { if (!ignoreLevelLoad) playing = null; }

@@ -163,6 +163,8 @@ public class SceneScriptTests : StandInTest
 	public void J18_CameraFollowsEasesYawAndLooks()
 	{
 		theOracle.prefsOculusMode = false;
+		CameraFollower.cameraDistance = 3.5f;
+		CameraFollower.cameraTargetOffset = CameraFollower.cameraOffset = new Vector3(0, 2, 0);
 		var target = new GameObject("lander").transform;
 		target.eulerAngles = new Vector3(0, 90, 0);
 		var cam = Make<CameraFollower>("camera");
