@@ -809,6 +809,236 @@ public class LanderMain3 : MonoBehaviour
         thrustPowerRotate = 400f;
     }
 
+    public virtual void Update()
+    {
+        UpdateFPS();
+        keyThrust = Input.GetButton("Thrust") || Input.GetButton("xbox thrust");
+        keyForward = Input.GetButton("Forward") || Input.GetAxis("xbox up") < -0.2f;
+        keyBackward = Input.GetButton("Backward") || Input.GetAxis("xbox up") > 0.2f;
+        keyLeft = Input.GetButton("Left") || Input.GetAxis("xbox left") < -0.2f;
+        keyRight = Input.GetButton("Right") || Input.GetAxis("xbox left") > 0.2f;
+        // Flight runs from the countdown on, at the cut thrust until GO, and stops while the menu
+        // shows or once the lander is broken. Thrust fires all four tanks. In hard mode Forward
+        // fires only the back tanks and Backward only the front ones, tipping the craft, and
+        // nothing levels it; in normal mode the thrusters push and thrustPowerCorrect turns the
+        // craft back towards level.
+        bool flying = !gamePaused && !landerBroken;
+        thrustOnFL = flying && (keyThrust || (!autoPilot && keyBackward));
+        thrustOnFR = thrustOnFL;
+        thrustOnBL = flying && (keyThrust || (!autoPilot && keyForward));
+        thrustOnBR = thrustOnBL;
+        thrustOnRotateLeft = flying && keyLeft;
+        thrustOnRotateRight = flying && keyRight;
+        Rigidbody body = GetComponent<Rigidbody>();
+        if (thrustOnFL)
+        {
+            body.AddForceAtPosition(this.transform.up * thrustPowerSingle * Time.deltaTime, tankFL.transform.position);
+            body.AddForceAtPosition(this.transform.up * thrustPowerSingle * Time.deltaTime, tankFR.transform.position);
+        }
+        if (thrustOnBL)
+        {
+            body.AddForceAtPosition(this.transform.up * thrustPowerSingle * Time.deltaTime, tankBL.transform.position);
+            body.AddForceAtPosition(this.transform.up * thrustPowerSingle * Time.deltaTime, tankBR.transform.position);
+        }
+        if (flying && autoPilot && keyForward)
+        {
+            body.AddForceAtPosition(this.transform.forward * thrustPowerForward * Time.deltaTime, thrusterForward.transform.position);
+        }
+        if (flying && autoPilot && keyBackward)
+        {
+            body.AddForceAtPosition(-this.transform.forward * thrustPowerForward * Time.deltaTime, thrusterBackward.transform.position);
+        }
+        if (thrustOnRotateLeft)
+        {
+            body.AddRelativeTorque(0, -thrustPowerRotate * Time.deltaTime, 0);
+        }
+        if (thrustOnRotateRight)
+        {
+            body.AddRelativeTorque(0, thrustPowerRotate * Time.deltaTime, 0);
+        }
+        // Tilt as -180 to 180: a nose-down pitch or a left-down roll is positive.
+        angleX = this.transform.eulerAngles.x;
+        angleZ = this.transform.eulerAngles.z;
+        if (angleX > 180)
+        {
+            angleX -= 360;
+        }
+        if (angleZ > 180)
+        {
+            angleZ -= 360;
+        }
+        if (flying && autoPilot)
+        {
+            body.AddRelativeTorque(-angleX * thrustPowerCorrect * Time.deltaTime, 0, -angleZ * thrustPowerCorrect * Time.deltaTime);
+        }
+        particlesFL.enableEmission = thrustOnFL;
+        particlesFR.enableEmission = thrustOnFR;
+        particlesBL.enableEmission = thrustOnBL;
+        particlesBR.enableEmission = thrustOnBR;
+        particlesRotateLeft.emit = thrustOnRotateLeft;
+        particlesRotateRight.emit = thrustOnRotateRight;
+        // All four tanks down on the next pad lands it and lights it green. The final pad, next
+        // only after pads 1 to 3, finishes the level as LanderMainRR's LastRing does.
+        if (landedFL && landedFR && landedBL && landedBR && whichPad == nextPad && !aWinnerIsYou)
+        {
+            AudioSource.PlayClipAtPoint(padLandSounds[0], whichPad.transform.position);
+            if (nextPad == pad1)
+            {
+                landed1 = true;
+                landedLight1.GetComponent<Renderer>().material = greenLight;
+                indicatorLight1.GetComponent<Renderer>().material = materialIndicatorGreen;
+            }
+            if (nextPad == pad2)
+            {
+                landed2 = true;
+                landedLight2.GetComponent<Renderer>().material = greenLight;
+                indicatorLight2.GetComponent<Renderer>().material = materialIndicatorGreen;
+            }
+            if (nextPad == pad3)
+            {
+                landed3 = true;
+                landedLight3.GetComponent<Renderer>().material = greenLight;
+                indicatorLight3.GetComponent<Renderer>().material = materialIndicatorGreen;
+            }
+            if (nextPad == padFinal)
+            {
+                aWinnerIsYou = true;
+                landedLightFinal.GetComponent<Renderer>().material = greenLight;
+                indicatorLightFinal.GetComponent<Renderer>().material = materialIndicatorGreen;
+                finishTime = gameTimer;
+                // Only a positive time strictly under the best is saved.
+                if (finishTime < bestTime && finishTime > 0)
+                {
+                    newBestTime = true;
+                    bestTime = finishTime;
+                    PlayerPrefs.SetFloat(RuntimeServices.op_Addition(currentSave, "-BestTime"), bestTime);
+                }
+                if (newBestTime)
+                {
+                    StartCoroutine(FlashBest("Best Time!"));
+                    bestScoreMenuObject.SetActive(true);
+                }
+                GameObject fireworksObject =
+                    Instantiate(
+                        fireworksPrefab,
+                        this.transform.position + new Vector3((float)0, (float)3, (float)0),
+                        this.transform.rotation
+                    ) as GameObject;
+                Destroy(fireworksObject, (float)15);
+                // Winner, looked up by name, runs 7 scaled seconds later.
+                Invoke("Winner", (float)7);
+            }
+            SetNextPad();
+        }
+        // OnCollisionStay sets the tank flags again at each physics step the tanks touch.
+        landedFL = landedFR = landedBL = landedBR = false;
+        // A hard hit (OnCollisionEnter) breaks the lander: fire, blast and the game-over menu,
+        // once.
+        if (landerBroken && !gameEnding)
+        {
+            gameEnding = true;
+            StartFire();
+            GoBoom();
+            GoodbyeCruelWorld();
+        }
+        // Pause shows or hides the menu, which the finish and the crash show through Winner and
+        // GoodbyeCruelWorld.
+        if (Input.GetButtonDown("Pause") && !aWinnerIsYou && !landerBroken)
+        {
+            pauseMenu = !pauseMenu;
+            gamePaused = pauseMenu;
+            if (pauseMenu)
+            {
+                PauseTime();
+            }
+            else
+            {
+                UnPauseTime();
+            }
+        }
+        pauseMenuObject.active = pauseMenu;
+        if (pauseMenu && !launching)
+        {
+            // As MenuButton's gamepad gate, one move per 0.2 s while held, but in real time, since
+            // the menu shows in slowed time.
+            if ((keyLeft || keyRight) && Time.realtimeSinceStartup > lastXTime + 0.2f)
+            {
+                currentX = Mathf.Clamp(keyRight ? currentX + 1 : currentX - 1, 1, 6);
+                ActivateMenuObject(xObject[currentX]);
+                lastXTime = Time.realtimeSinceStartup;
+            }
+            if (Input.GetMouseButtonDown(0) || Input.GetButtonDown("Thrust") || Input.GetButtonDown("xbox thrust"))
+            {
+                GetComponent<AudioSource>().clip = sndMenuSelect;
+                GetComponent<AudioSource>().Play();
+                launching = activeMenuObject == menuMain || activeMenuObject == nextLevelObject || activeMenuObject == menuRestart;
+                if (activeMenuObject == menuMain)
+                {
+                    StartCoroutine(LoadMainMenu());
+                }
+                if (activeMenuObject == nextLevelObject)
+                {
+                    StartCoroutine(GotoNextLevel());
+                }
+                if (activeMenuObject == menuRestart)
+                {
+                    StartCoroutine(ReloadLevel());
+                }
+                // The chosen music item keeps the lit material when the highlight moves on.
+                if (activeMenuObject == musicPauseObject)
+                {
+                    theOracle.prefsMusicPaused = true;
+                    PlayerPrefs.SetInt("musicPaused", 1);
+                    musicPlayObject.GetComponent<Renderer>().material = materialMenuOff;
+                    lastMaterial = materialMenuOn;
+                    SoundManager.StopMusic();
+                }
+                if (activeMenuObject == musicPlayObject)
+                {
+                    theOracle.prefsMusicPaused = false;
+                    PlayerPrefs.SetInt("musicPaused", 0);
+                    musicPauseObject.GetComponent<Renderer>().material = materialMenuOff;
+                    lastMaterial = materialMenuOn;
+                    // The menu's playlist, which carries on across the level loads.
+                    SoundManager.PlayConnection("level-mainmenu");
+                }
+                if (activeMenuObject == musicNextObject)
+                {
+                    SoundManager.Next();
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// The four tanks are the lander's feet: each contact names the tank that touches, and
+    /// whichPad is what a tank touches. Update reads and clears the flags.
+    /// </summary>
+    public virtual void OnCollisionStay(Collision collision)
+    {
+        GameObject tank = collision.contacts[0].thisCollider.gameObject;
+        if (tank == tankFL || tank == tankFR || tank == tankBL || tank == tankBR)
+        {
+            whichPad = collision.gameObject;
+        }
+        landedFL = landedFL || tank == tankFL;
+        landedFR = landedFR || tank == tankFR;
+        landedBL = landedBL || tank == tankBL;
+        landedBR = landedBR || tank == tankBR;
+    }
+
+    /// <summary>
+    /// A hit faster than 6 units a second is harder than a landing and breaks the lander, unless
+    /// the level is already won.
+    /// </summary>
+    public virtual void OnCollisionEnter(Collision collision)
+    {
+        if (collision.relativeVelocity.magnitude > 6 && !aWinnerIsYou)
+        {
+            landerBroken = true;
+        }
+    }
+
     /// <summary>
     /// Checks run from the final pad down, so each later assignment overrides the one before. The
     /// lowest-numbered pad not yet landed on wins, and padFinal is chosen only when all three are

@@ -50,7 +50,7 @@ public class LanderMainRR : MonoBehaviour
     // I have the particles set to a single fixed amount, but if you want to change them back, you can
     float thrustPowerSingle = 450;
     float thrustPowerForward = 400;
-    float thrustPowerCorrect = 25; // I am not sure that this is used anymore.
+    float thrustPowerCorrect = 25;
     float thrustPowerRotate = 800;
     float xboxUpPower = 1;
     float xboxLeftPower = 1;
@@ -293,6 +293,215 @@ public class LanderMainRR : MonoBehaviour
             Screen.showCursor = false;
         }
    }
+
+    public virtual void Start()
+    {
+        // Without theOracle the game restarts from scene 0. The load happens later, so the rest of
+        // Start still runs.
+        if (!GameObject.Find("theOracle")) Application.LoadLevel(0);
+        targetTransporting.SetActive(false);
+
+        // Ring saves are "RRlevel-" + level + mode, the key theOracle's recount and MenuButton's
+        // level panel read. Level 26 in normal mode gives "RRlevel-26Normal".
+        currentSave = "RRlevel-" + theOracle.currentLevelID;
+        if (theOracle.prefsAutoPilot) currentSave = currentSave + "Normal";
+        else currentSave = currentSave + "Hard";
+
+        if (theOracle.prefsMusicPaused)
+        {
+            musicPauseObject.renderer.material = materialMenuOn;
+            musicPlayObject.renderer.material = materialMenuOff;
+            SoundManager.StopMusic();
+        }
+        else
+        {
+            musicPlayObject.renderer.material = materialMenuOn;
+            musicPauseObject.renderer.material = materialMenuOff;
+        }
+        hardModeObject.active = !theOracle.prefsAutoPilot;
+        autoPilot = theOracle.prefsAutoPilot;
+
+        // 999 stands for no recorded time, and a missing star count reads as 0.
+        if (PlayerPrefs.HasKey(currentSave + "-BestTime")) bestTime = PlayerPrefs.GetFloat(currentSave + "-BestTime");
+        else bestTime = 999;
+        numStars = PlayerPrefs.GetInt(currentSave + "-NumStars");
+
+        // These statics keep their values across scene loads, so they are cleared for each run.
+        landerBroken = false;
+        pauseMenu = false;
+        gamePaused = false;
+        gameTimer = 0;
+
+        startTextBestTime.text = "Best Time: " + bestTime.ToString("#.0");
+        if (theOracle.prefsAutoPilot)
+        {
+            if (numStars == 0) starsImage.sprite = stars0;
+            if (numStars == 1) starsImage.sprite = stars1;
+            if (numStars == 2) starsImage.sprite = stars2;
+            if (numStars == 3) starsImage.sprite = stars3;
+            if (numStars == 0) starMessage.text = "Finish level to earn 1 star";
+            if (numStars == 1) starMessage.text = "Score " + theOracle.starValues[theOracle.currentLevelID, 2] + " to earn 2nd star";
+            if (numStars == 2) starMessage.text = "Score " + theOracle.starValues[theOracle.currentLevelID, 3] + " to earn 3rd star";
+            if (numStars == 3) starMessage.text = "All 3 stars earned!";
+        }
+        else
+        {
+            if (numStars == 0) starsImage.sprite = starsHard0;
+            if (numStars == 1) starsImage.sprite = starsHard1;
+            if (numStars == 0) starMessage.text = "Finish level to earn a star";
+            if (numStars == 1) starMessage.text = "Hard Mode star earned!";
+        }
+
+        // The rings are passed in array order. The next one is red with its particles playing.
+        finalRing = rings.Length - 1;
+        currentRing = 0;
+        nextRing = rings[0];
+        rings[0].transform.Find("RingInner").gameObject.renderer.material = materialIndicatorRed;
+        ((ParticleSystem)rings[0].GetComponent(typeof(ParticleSystem))).Play();
+
+        oculusCursor.SetActive(false);
+        // Slot 0 stays empty. The menu slots are 1 to 6, starting on the main-menu item.
+        xObject = new GameObject[7];
+        xObject[1] = menuMain;
+        xObject[2] = nextLevelObject;
+        xObject[3] = menuRestart;
+        xObject[4] = musicPauseObject;
+        xObject[5] = musicPlayObject;
+        xObject[6] = musicNextObject;
+        currentX = 1;
+        ActivateMenuObject(xObject[currentX]);
+        lastInterval = Time.realtimeSinceStartup;
+        InvokeRepeating("UpdateHUD", 0.01f, 1);
+        particlesBL.enableEmission = false;
+        particlesBR.enableEmission = false;
+        particlesFL.enableEmission = false;
+        particlesFR.enableEmission = false;
+        StartCoroutine(BlackOff());
+        StartCoroutine(StartCountdown());
+
+        // Thrust is cut during the countdown, StartCountdown puts the full values back at GO.
+        thrustPowerSingle = 150;
+        thrustPowerForward = 133.33333f;
+        thrustPowerCorrect = 8.333333f;
+        thrustPowerRotate = 400;
+    }
+
+    public virtual void Update()
+    {
+        UpdateFPS();
+        keyThrust = Input.GetButton("Thrust") || Input.GetButton("xbox thrust");
+        keyForward = Input.GetButton("Forward") || Input.GetAxis("xbox up") < -0.2f;
+        keyBackward = Input.GetButton("Backward") || Input.GetAxis("xbox up") > 0.2f;
+        keyLeft = Input.GetButton("Left") || Input.GetAxis("xbox left") < -0.2f;
+        keyRight = Input.GetButton("Right") || Input.GetAxis("xbox left") > 0.2f;
+
+        // Flight runs from the countdown on (cut thrust until GO) and stops while the menu shows or
+        // once the lander is broken. Thrust fires all four tanks. In hard mode Forward fires only
+        // the back tanks and Backward only the front ones, and nothing levels the ship. In normal
+        // mode the thrusters push and thrustPowerCorrect turns the ship back towards level.
+        bool flying = !gamePaused && !landerBroken;
+        thrustOnFL = flying && (keyThrust || (!autoPilot && keyBackward));
+        thrustOnFR = thrustOnFL;
+        thrustOnBL = flying && (keyThrust || (!autoPilot && keyForward));
+        thrustOnBR = thrustOnBL;
+        thrustOnRotateLeft = flying && keyLeft;
+        thrustOnRotateRight = flying && keyRight;
+        if (thrustOnFL)
+        {
+            rigidbody.AddForceAtPosition(transform.up * thrustPowerSingle * Time.deltaTime, tankFL.transform.position);
+            rigidbody.AddForceAtPosition(transform.up * thrustPowerSingle * Time.deltaTime, tankFR.transform.position);
+        }
+        if (thrustOnBL)
+        {
+            rigidbody.AddForceAtPosition(transform.up * thrustPowerSingle * Time.deltaTime, tankBL.transform.position);
+            rigidbody.AddForceAtPosition(transform.up * thrustPowerSingle * Time.deltaTime, tankBR.transform.position);
+        }
+        if (flying && autoPilot && keyForward) rigidbody.AddForceAtPosition(transform.forward * thrustPowerForward * Time.deltaTime, thrusterForward.transform.position);
+        if (flying && autoPilot && keyBackward) rigidbody.AddForceAtPosition(-transform.forward * thrustPowerForward * Time.deltaTime, thrusterBackward.transform.position);
+        if (thrustOnRotateLeft) rigidbody.AddRelativeTorque(0, -thrustPowerRotate * Time.deltaTime, 0);
+        if (thrustOnRotateRight) rigidbody.AddRelativeTorque(0, thrustPowerRotate * Time.deltaTime, 0);
+
+        // Tilt as -180 to 180: nose down or left side down is positive.
+        angleX = transform.eulerAngles.x;
+        angleZ = transform.eulerAngles.z;
+        if (angleX > 180) angleX -= 360;
+        if (angleZ > 180) angleZ -= 360;
+        if (flying && autoPilot) rigidbody.AddRelativeTorque(-angleX * thrustPowerCorrect * Time.deltaTime, 0, -angleZ * thrustPowerCorrect * Time.deltaTime);
+
+        particlesFL.enableEmission = thrustOnFL;
+        particlesFR.enableEmission = thrustOnFR;
+        particlesBL.enableEmission = thrustOnBL;
+        particlesBR.enableEmission = thrustOnBR;
+        particlesRotateLeft.emit = thrustOnRotateLeft;
+        particlesRotateRight.emit = thrustOnRotateRight;
+
+        // A hard hit (OnCollisionEnter) breaks the lander: fire, boom and the game over menu,
+        // once.
+        if (landerBroken && !gameEnding)
+        {
+            gameEnding = true;
+            StartFire();
+            GoBoom();
+            GoodbyeCruelWorld();
+        }
+
+        // Pause shows or hides the menu. The finish and the crash show it through Winner and
+        // GoodbyeCruelWorld.
+        if (Input.GetButtonDown("Pause") && !aWinnerIsYou && !landerBroken)
+        {
+            pauseMenu = !pauseMenu;
+            gamePaused = pauseMenu;
+            if (pauseMenu) PauseTime();
+            else UnPauseTime();
+        }
+        pauseMenuObject.active = pauseMenu;
+        if (pauseMenu && !launching)
+        {
+            // MenuButton's 0.2 s gamepad gate, in real time because the menu shows in slowed
+            // time.
+            if ((keyLeft || keyRight) && Time.realtimeSinceStartup > lastXTime + 0.2f)
+            {
+                currentX = Mathf.Clamp(keyRight ? currentX + 1 : currentX - 1, 1, 6);
+                ActivateMenuObject(xObject[currentX]);
+                lastXTime = Time.realtimeSinceStartup;
+            }
+            if (Input.GetMouseButtonDown(0) || Input.GetButtonDown("Thrust") || Input.GetButtonDown("xbox thrust"))
+            {
+                audio.clip = sndMenuSelect;
+                audio.Play();
+                launching = activeMenuObject == menuMain || activeMenuObject == nextLevelObject || activeMenuObject == menuRestart;
+                if (activeMenuObject == menuMain) StartCoroutine(LoadMainMenu());
+                if (activeMenuObject == nextLevelObject) StartCoroutine(GotoNextLevel());
+                if (activeMenuObject == menuRestart) StartCoroutine(ReloadLevel());
+                // The chosen music item keeps the lit material when the highlight moves on.
+                if (activeMenuObject == musicPauseObject)
+                {
+                    theOracle.prefsMusicPaused = true;
+                    PlayerPrefs.SetInt("musicPaused", 1);
+                    musicPlayObject.renderer.material = materialMenuOff;
+                    lastMaterial = materialMenuOn;
+                    SoundManager.StopMusic();
+                }
+                if (activeMenuObject == musicPlayObject)
+                {
+                    theOracle.prefsMusicPaused = false;
+                    PlayerPrefs.SetInt("musicPaused", 0);
+                    musicPauseObject.renderer.material = materialMenuOff;
+                    lastMaterial = materialMenuOn;
+                    // The menu's playlist, which carries on across the level loads.
+                    SoundManager.PlayConnection("level-mainmenu");
+                }
+                if (activeMenuObject == musicNextObject) SoundManager.Next();
+            }
+        }
+    }
+
+    // A hit faster than 6 units a second is harder than a landing and breaks the lander, unless the
+    // race is already won.
+    public virtual void OnCollisionEnter(Collision collision)
+    {
+        if (collision.relativeVelocity.magnitude > 6 && !aWinnerIsYou) landerBroken = true;
+    }
 
     public virtual IEnumerator GotoNextLevel()
     {

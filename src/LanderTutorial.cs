@@ -59,6 +59,8 @@ public class LanderTutorial : MonoBehaviour
 		this.musicLabelObject = GameObject.Find("skin-music");
 		this.targetTransporting = GameObject.Find("targetTransporting");
 		this.blacknessObject = GameObject.Find("blackness");
+		this.startSignObject = GameObject.Find("StartSign");
+		this.startText = (Text)GameObject.Find("TextGetReady").GetComponent(typeof(Text));
 		// In VR the main camera is switched off and the follow camera sits closer (3.6 instead of
 		// 5.05) with a lower offset.
 		if (theOracle.prefsOculusMode)
@@ -153,6 +155,7 @@ public class LanderTutorial : MonoBehaviour
 		this.particlesFR.enableEmission = false;
 		this.gameOn = false;
 		StartCoroutine_Auto(this.BlackOff());
+		StartCoroutine_Auto(this.StartCountdown());
 		// Thrust starts reduced: a third for the single, forward and correction thrusters
 		// (450→150, 400→133.33, 25→8.33) and half for rotation (800→400). StartCountdown puts back
 		// the constructor values at "GO!".
@@ -160,6 +163,216 @@ public class LanderTutorial : MonoBehaviour
 		this.thrustPowerForward = 133.33333f;
 		this.thrustPowerCorrect = 8.333333f;
 		this.thrustPowerRotate = 400f;
+	}
+
+	public virtual void Update()
+	{
+		this.UpdateFPS();
+		this.keyThrust = Input.GetButton("Thrust") || Input.GetButton("xbox thrust");
+		this.keyForward = Input.GetButton("Forward") || Input.GetAxis("xbox up") < -0.2f;
+		this.keyBackward = Input.GetButton("Backward") || Input.GetAxis("xbox up") > 0.2f;
+		this.keyLeft = Input.GetButton("Left") || Input.GetAxis("xbox left") < -0.2f;
+		this.keyRight = Input.GetButton("Right") || Input.GetAxis("xbox left") > 0.2f;
+		// Flight runs from the countdown on, at the cut thrust until "GO!", and stops while the
+		// menu shows, once the lander is broken or once the fuel is spent. The tutorial always
+		// flies in normal mode: Thrust fires all four tanks, the thrusters push, and
+		// thrustPowerCorrect turns the craft back towards level.
+		bool flying = !LanderTutorial.gamePaused && !LanderTutorial.landerBroken && this.fuelUsed < this.fuelAvailable;
+		this.thrustOnFL = flying && this.keyThrust;
+		this.thrustOnFR = this.thrustOnFL;
+		this.thrustOnBL = this.thrustOnFL;
+		this.thrustOnBR = this.thrustOnFL;
+		this.thrustOnRotateLeft = flying && this.keyLeft;
+		this.thrustOnRotateRight = flying && this.keyRight;
+		if (this.thrustOnFL)
+		{
+			this.rigidbody.AddForceAtPosition(this.transform.up * this.thrustPowerSingle * Time.deltaTime, this.tankFL.transform.position);
+			this.rigidbody.AddForceAtPosition(this.transform.up * this.thrustPowerSingle * Time.deltaTime, this.tankFR.transform.position);
+			this.rigidbody.AddForceAtPosition(this.transform.up * this.thrustPowerSingle * Time.deltaTime, this.tankBL.transform.position);
+			this.rigidbody.AddForceAtPosition(this.transform.up * this.thrustPowerSingle * Time.deltaTime, this.tankBR.transform.position);
+			// Thrust spends one unit of fuel a second.
+			this.fuelUsed += Time.deltaTime;
+		}
+		if (flying && this.keyForward)
+		{
+			this.rigidbody.AddForceAtPosition(this.transform.forward * this.thrustPowerForward * Time.deltaTime, this.thrusterForward.transform.position);
+		}
+		if (flying && this.keyBackward)
+		{
+			this.rigidbody.AddForceAtPosition(-this.transform.forward * this.thrustPowerForward * Time.deltaTime, this.thrusterBackward.transform.position);
+		}
+		if (this.thrustOnRotateLeft)
+		{
+			this.rigidbody.AddRelativeTorque(0f, -this.thrustPowerRotate * Time.deltaTime, 0f);
+		}
+		if (this.thrustOnRotateRight)
+		{
+			this.rigidbody.AddRelativeTorque(0f, this.thrustPowerRotate * Time.deltaTime, 0f);
+		}
+		// Tilt as -180 to 180: nose down or left side down is positive.
+		this.angleX = this.transform.eulerAngles.x;
+		this.angleZ = this.transform.eulerAngles.z;
+		if (this.angleX > 180f)
+		{
+			this.angleX -= 360f;
+		}
+		if (this.angleZ > 180f)
+		{
+			this.angleZ -= 360f;
+		}
+		if (flying)
+		{
+			this.rigidbody.AddRelativeTorque(-this.angleX * this.thrustPowerCorrect * Time.deltaTime, 0f, -this.angleZ * this.thrustPowerCorrect * Time.deltaTime);
+		}
+		this.particlesFL.enableEmission = this.thrustOnFL;
+		this.particlesFR.enableEmission = this.thrustOnFR;
+		this.particlesBL.enableEmission = this.thrustOnBL;
+		this.particlesBR.enableEmission = this.thrustOnBR;
+		this.particlesRotateLeft.emit = this.thrustOnRotateLeft;
+		this.particlesRotateRight.emit = this.thrustOnRotateRight;
+		// All four tanks down on the next pad lands it and lights it green. The final pad, next
+		// only after pads 1 to 3, finishes the level.
+		if (LanderTutorial.landedFL && LanderTutorial.landedFR && LanderTutorial.landedBL && LanderTutorial.landedBR && LanderTutorial.whichPad == this.nextPad && !this.aWinnerIsYou)
+		{
+			AudioSource.PlayClipAtPoint(this.padLandSounds[0], LanderTutorial.whichPad.transform.position);
+			if (this.nextPad == this.pad1)
+			{
+				this.landed1 = true;
+				this.landedLight1.renderer.material = this.greenLight;
+				this.indicatorLight1.renderer.material = this.materialIndicatorGreen;
+			}
+			if (this.nextPad == this.pad2)
+			{
+				this.landed2 = true;
+				this.landedLight2.renderer.material = this.greenLight;
+				this.indicatorLight2.renderer.material = this.materialIndicatorGreen;
+			}
+			if (this.nextPad == this.pad3)
+			{
+				this.landed3 = true;
+				this.landedLight3.renderer.material = this.greenLight;
+				this.indicatorLight3.renderer.material = this.materialIndicatorGreen;
+			}
+			if (this.nextPad == this.padFinal)
+			{
+				this.aWinnerIsYou = true;
+				this.landedLightFinal.renderer.material = this.greenLight;
+				this.indicatorLightFinal.renderer.material = this.materialIndicatorGreen;
+				this.finishTime = this.gameTimer;
+				GameObject fireworks = (GameObject)Instantiate(this.fireworksPrefab, this.transform.position + new Vector3(0f, 3f, 0f), this.transform.rotation);
+				Destroy(fireworks, 15f);
+				// Winner is looked up by name and runs 7 scaled seconds later.
+				this.Invoke("Winner", 7f);
+			}
+			this.SetNextPad();
+		}
+		// OnCollisionStay sets the tank flags again at each physics step the tanks touch.
+		LanderTutorial.landedFL = LanderTutorial.landedFR = LanderTutorial.landedBL = LanderTutorial.landedBR = false;
+		// A hard hit (OnCollisionEnter) breaks the lander: fire, blast and the game-over menu,
+		// once.
+		if (LanderTutorial.landerBroken && !this.gameEnding)
+		{
+			this.gameEnding = true;
+			this.StartFire();
+			this.GoBoom();
+			this.GoodbyeCruelWorld();
+		}
+		// Pause shows or hides the menu, which the finish and the crash show through Winner and
+		// GoodbyeCruelWorld.
+		if (Input.GetButtonDown("Pause") && !this.aWinnerIsYou && !LanderTutorial.landerBroken)
+		{
+			this.pauseMenu = !this.pauseMenu;
+			LanderTutorial.gamePaused = this.pauseMenu;
+			if (this.pauseMenu)
+			{
+				this.PauseTime();
+			}
+			else
+			{
+				this.UnPauseTime();
+			}
+		}
+		this.pauseMenuObject.active = this.pauseMenu;
+		if (this.pauseMenu && !this.launching)
+		{
+			// As MenuButton's gamepad gate, one move per 0.2 s while held, but in real time, since
+			// the menu shows in slowed time.
+			if ((this.keyLeft || this.keyRight) && Time.realtimeSinceStartup > this.lastXTime + 0.2f)
+			{
+				this.currentX = Mathf.Clamp(this.keyRight ? this.currentX + 1 : this.currentX - 1, 1, 6);
+				this.ActivateMenuObject(this.xObject[this.currentX]);
+				this.lastXTime = Time.realtimeSinceStartup;
+			}
+			if (Input.GetMouseButtonDown(0) || Input.GetButtonDown("Thrust") || Input.GetButtonDown("xbox thrust"))
+			{
+				this.audio.clip = this.sndMenuSelect;
+				this.audio.Play();
+				this.launching = this.activeMenuObject == this.menuMain || this.activeMenuObject == this.nextLevelObject || this.activeMenuObject == this.menuRestart;
+				if (this.activeMenuObject == this.menuMain)
+				{
+					StartCoroutine_Auto(this.LoadMainMenu());
+				}
+				if (this.activeMenuObject == this.nextLevelObject)
+				{
+					StartCoroutine_Auto(this.GotoNextLevel());
+				}
+				if (this.activeMenuObject == this.menuRestart)
+				{
+					StartCoroutine_Auto(this.ReloadLevel());
+				}
+				// The chosen music item keeps the lit material when the highlight moves on.
+				if (this.activeMenuObject == this.musicPauseObject)
+				{
+					theOracle.prefsMusicPaused = true;
+					PlayerPrefs.SetInt("musicPaused", 1);
+					this.musicPlayObject.renderer.material = this.materialMenuOff;
+					this.lastMaterial = this.materialMenuOn;
+					SoundManager.StopMusic();
+				}
+				if (this.activeMenuObject == this.musicPlayObject)
+				{
+					theOracle.prefsMusicPaused = false;
+					PlayerPrefs.SetInt("musicPaused", 0);
+					this.musicPauseObject.renderer.material = this.materialMenuOff;
+					this.lastMaterial = this.materialMenuOn;
+					// The menu's playlist, which carries on across the level loads.
+					SoundManager.PlayConnection("level-mainmenu");
+				}
+				if (this.activeMenuObject == this.musicNextObject)
+				{
+					SoundManager.Next();
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// The four tanks are the lander's feet: each contact names the tank that touches, and
+	/// whichPad is what a tank touches. Update reads and clears the flags.
+	/// </summary>
+	public virtual void OnCollisionStay(Collision collision)
+	{
+		GameObject tank = collision.contacts[0].thisCollider.gameObject;
+		if (tank == this.tankFL || tank == this.tankFR || tank == this.tankBL || tank == this.tankBR)
+		{
+			LanderTutorial.whichPad = collision.gameObject;
+		}
+		LanderTutorial.landedFL = LanderTutorial.landedFL || tank == this.tankFL;
+		LanderTutorial.landedFR = LanderTutorial.landedFR || tank == this.tankFR;
+		LanderTutorial.landedBL = LanderTutorial.landedBL || tank == this.tankBL;
+		LanderTutorial.landedBR = LanderTutorial.landedBR || tank == this.tankBR;
+	}
+
+	/// <summary>
+	/// A hit faster than 6 units a second is harder than a landing and breaks the lander, unless
+	/// the level is already won.
+	/// </summary>
+	public virtual void OnCollisionEnter(Collision collision)
+	{
+		if (collision.relativeVelocity.magnitude > 6f && !this.aWinnerIsYou)
+		{
+			LanderTutorial.landerBroken = true;
+		}
 	}
 
 	/// <summary>
