@@ -306,9 +306,7 @@ namespace UnityEngine
 		public static bool GetKeyUp(string name) => GetButtonUp(name);
 		public static float GetAxis(string name) => Host.axes.TryGetValue(name, out float v) ? v : 0;
 		public static float GetAxisRaw(string name) => GetAxis(name);
-		public static bool GetMouseButton(int button) => mouse[button];
 		public static bool GetMouseButtonDown(int button) => mouse[button] && !mouseWas[button];
-		public static bool GetMouseButtonUp(int button) => !mouse[button] && mouseWas[button];
 	}
 
 	public enum ThreadPriority { Low, BelowNormal, Normal, High }
@@ -336,12 +334,8 @@ namespace UnityEngine
 		public static bool HasKey(string key) => prefs.ContainsKey(key);
 		public static int GetInt(string key, int fallback = 0) => prefs.TryGetValue(key, out object v) && v is int i ? i : fallback;
 		public static float GetFloat(string key, float fallback = 0) => prefs.TryGetValue(key, out object v) && v is float f ? f : fallback;
-		public static string GetString(string key, string fallback = "") => prefs.TryGetValue(key, out object v) && v is string s ? s : fallback;
 		public static void SetInt(string key, int value) => prefs[key] = value;
 		public static void SetFloat(string key, float value) => prefs[key] = value;
-		public static void SetString(string key, string value) => prefs[key] = value;
-		public static void DeleteKey(string key) => prefs.Remove(key);
-		public static void Save() { }
 	}
 
 	public static class Debug
@@ -349,7 +343,6 @@ namespace UnityEngine
 		public static void Log(object message) => System.Diagnostics.Debug.WriteLine(message);
 		public static void LogError(object message) => Console.Error.WriteLine(message);
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -361,6 +354,4 @@ namespace UnityEngine
 	}
 	public sealed class HideInInspector : Attribute { }
 	public sealed class ExecuteInEditMode : Attribute { }
-	public sealed class SerializeField : Attribute { }
-	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
 }

@@ -35,7 +35,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
 			original is Component c ? Host.Clone(c.gameObject, position, rotation).GetComponent(c.GetType())
 			: Host.Clone((GameObject)original, position, rotation);
-		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 	}
 
 	public class GameObject : Object
@@ -172,14 +171,10 @@ namespace UnityEngine
 		}
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
 		public Coroutine StartCoroutine(string method) => StartCoroutine((IEnumerator)Host.Find(GetType(), method).Invoke(this, null));
-		public void StopAllCoroutines() { foreach (Routine r in routines) r.handle.done = true; routines.Clear(); }
 
 		public void Invoke(string method, float time) => InvokeRepeating(method, time, -1);
 		public void InvokeRepeating(string method, float time, float repeatRate) =>
 			routines.Add(new Routine { owner = this, invoke = method, due = Time.time + time, repeat = repeatRate, handle = new Coroutine() });
-		public void CancelInvoke() => routines.RemoveAll(r => r.invoke != null);
-		public bool IsInvoking(string method) => routines.Any(r => r.invoke == method);
-		public static void print(object message) => Debug.Log(message);
 
 		// One running coroutine (a stack of nested enumerators) or one pending Invoke.
 		internal class Routine
@@ -263,8 +258,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform root => up_ == null ? this : up_.root;
-		public int childCount => children.Count;
-		public Transform GetChild(int i) => children[i];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 		internal IEnumerable<Transform> Tree() => new[] { this }.Concat(children.SelectMany(c => c.Tree()));
 
@@ -288,7 +281,6 @@ namespace UnityEngine
 		}
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public Vector3 TransformDirection(float x, float y, float z) => rotation * new Vector3(x, y, z);
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		public void Translate(Vector3 v, Space space = Space.Self) => position += space == Space.Self ? rotation * v : v;
 		public void Translate(float x, float y, float z, Space space = Space.Self) => Translate(new Vector3(x, y, z), space);
@@ -298,11 +290,6 @@ namespace UnityEngine
 			if (space == Space.Self) localRot = localRot * q; else rotation = q * rotation;
 		}
 		public void Rotate(float x, float y, float z, Space space = Space.Self) => Rotate(new Vector3(x, y, z), space);
-		public void Rotate(Vector3 axis, float angle, Space space = Space.Self)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			if (space == Space.Self) localRot = localRot * q; else rotation = q * rotation;
-		}
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);

@@ -8,8 +8,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
 	public class Rigidbody : Component
 	{
 		public float mass = 1, drag, angularDrag = 0.05f;
@@ -19,36 +17,26 @@ namespace UnityEngine
 
 		public Vector3 position { get => transform.position; set => transform.position = value; }
 
-		public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
-		{
-			switch (mode)
-			{
-				case ForceMode.Force: force += f; break;
-				case ForceMode.Acceleration: force += f * mass; break;
-				case ForceMode.Impulse: velocity += f / mass; break;
-				case ForceMode.VelocityChange: velocity += f; break;
-			}
-		}
+		public void AddForce(Vector3 f) => force += f;
 		public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
-		public void AddRelativeForce(Vector3 f, ForceMode mode = ForceMode.Force) => AddForce(transform.TransformDirection(f), mode);
-		public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) { if (mode == ForceMode.Force) torque += t; else angularVelocity += t; }
+		public void AddTorque(Vector3 t) => torque += t;
 		public void AddTorque(float x, float y, float z) => AddTorque(new Vector3(x, y, z));
-		public void AddRelativeTorque(Vector3 t, ForceMode mode = ForceMode.Force) => AddTorque(transform.TransformDirection(t), mode);
+		public void AddRelativeTorque(Vector3 t) => AddTorque(transform.TransformDirection(t));
 		public void AddRelativeTorque(float x, float y, float z) => AddRelativeTorque(new Vector3(x, y, z));
-		public void AddForceAtPosition(Vector3 f, Vector3 at, ForceMode mode = ForceMode.Force)
+		public void AddForceAtPosition(Vector3 f, Vector3 at)
 		{
-			AddForce(f, mode);
-			AddTorque(Vector3.Cross(at - transform.position, f), mode);
+			AddForce(f);
+			AddTorque(Vector3.Cross(at - transform.position, f));
 		}
 
 		// Falls off linearly to nothing at the radius; upwardsModifier lifts the apparent centre.
-		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0, ForceMode mode = ForceMode.Force)
+		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0)
 		{
 			Vector3 d = transform.position - (explosionPosition - Vector3.up * upwardsModifier);
 			float dist = d.magnitude;
 			if (explosionRadius > 0 && dist > explosionRadius) return;
 			float scale = explosionRadius > 0 ? 1 - dist / explosionRadius : 1;
-			AddForce((dist > 1e-5f ? d / dist : Vector3.up) * explosionForce * scale, mode);
+			AddForce((dist > 1e-5f ? d / dist : Vector3.up) * explosionForce * scale);
 		}
 
 		internal void Integrate(float dt)
@@ -67,13 +55,12 @@ namespace UnityEngine
 
 	public class ConstantForce : Behaviour
 	{
-		public Vector3 force, relativeForce, torque, relativeTorque;
+		public Vector3 relativeTorque;
 	}
 
 	public class Joint : Component
 	{
 		public Rigidbody connectedBody;
-		public float breakForce = Mathf.Infinity, breakTorque = Mathf.Infinity;
 		internal Vector3? offset;
 	}
 
@@ -114,7 +101,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
+	public class ContactPoint { public Collider thisCollider; }
 
 	public class Collision
 	{
@@ -142,8 +129,7 @@ namespace UnityEngine
 				if (o.destroyed || !o.activeInHierarchy || o.rigidbody is not Rigidbody rb) continue;
 				if (o.GetComponent<ConstantForce>() is ConstantForce cf && cf.enabled)
 				{
-					rb.AddForce(cf.force + rb.transform.TransformDirection(cf.relativeForce));
-					rb.AddTorque(cf.torque + rb.transform.TransformDirection(cf.relativeTorque));
+					rb.AddRelativeTorque(cf.relativeTorque);
 				}
 				rb.Integrate(dt);
 				if (o.GetComponent<Joint>() is Joint j && j.connectedBody)
@@ -183,7 +169,7 @@ namespace UnityEngine
 			Message(b, a, trigger ? (object)a : new Collision { collider = a, relativeVelocity = -rel, contacts = Contacts(b, a) }, (trigger ? "OnTrigger" : "OnCollision") + phase);
 		}
 
-		static ContactPoint[] Contacts(Collider a, Collider b) => new[] { new ContactPoint { point = b.bounds.center, normal = (a.bounds.center - b.bounds.center).normalized, thisCollider = a, otherCollider = b } };
+		static ContactPoint[] Contacts(Collider a, Collider b) => new[] { new ContactPoint { thisCollider = a } };
 
 		// To the collider's own object, and to its rigidbody's object where that is another.
 		static void Message(Collider to, Collider other, object arg, string name)

@@ -20,7 +20,7 @@ namespace UnityEngine
 
 	public class Texture : Object { public int width, height; }
 	public class Texture2D : Texture { public Texture2D(int width, int height) { this.width = width; this.height = height; } internal byte[] data; }
-	public class MovieTexture : Texture { public bool isPlaying; public void Play() => isPlaying = true; public void Stop() => isPlaying = false; }
+	public class MovieTexture : Texture { public bool isPlaying; public void Play() => isPlaying = true; }
 	public class Sprite : Object { }
 	public class Mesh : Object { }
 
@@ -74,14 +74,12 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop, playOnAwake = true;
 		float startedAt = -1;
 		bool paused;
-		public bool isPlaying => startedAt >= 0 && !paused && (loop || clip == null || Time.time - startedAt < clip.length / Math.Max(pitch, 1e-3f));
+		public bool isPlaying => startedAt >= 0 && !paused && (clip == null || Time.time - startedAt < clip.length / Math.Max(pitch, 1e-3f));
 		public void Play() { startedAt = Time.time; paused = false; }
 		public void Stop() => startedAt = -1;
 		public void Pause() => paused = true;
-		public void PlayOneShot(AudioClip c) => Play();
 		public static readonly List<(AudioClip clip, Vector3 at)> playedAtPoint = new List<(AudioClip, Vector3)>();
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => playedAtPoint.Add((clip, position));
 	}
@@ -89,8 +87,7 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool enableEmission = true, playOnAwake = true;
-		public float startLifetime = 5, startSpeed = 5, startSize = 1;
-		public Color startColor = Color.white;
+		public float startLifetime = 5;
 		bool playing;
 		bool awake;
 		public bool isPlaying { get { if (!awake) { awake = true; playing = playOnAwake; } return playing; } }
@@ -102,7 +99,6 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public float minSize = 1, maxSize = 1;
 	}
 
 	public class TerrainData : Object
@@ -125,13 +121,6 @@ namespace UnityEngine
 		public void SetHeights(int x, int y, float[,] values)
 		{
 			for (int i = 0; i < values.GetLength(0); i++) for (int j = 0; j < values.GetLength(1); j++) Heights[y + i, x + j] = Mathf.Clamp01(values[i, j]);
-		}
-		public float[,,] GetAlphamaps(int x, int y, int w, int h)
-		{
-			alphamaps ??= new float[alphamapHeight, alphamapWidth, alphamapLayers];
-			var r = new float[h, w, alphamapLayers];
-			for (int i = 0; i < h; i++) for (int j = 0; j < w; j++) for (int k = 0; k < alphamapLayers; k++) r[i, j, k] = alphamaps[y + i, x + j, k];
-			return r;
 		}
 		public void SetAlphamaps(int x, int y, float[,,] map)
 		{
@@ -216,7 +205,7 @@ namespace UnityEngine
 
 	public class WWW
 	{
-		public string url, error;
+		public string url;
 		public bool isDone;
 		public Texture2D texture { get; private set; }
 		public WWW(string url)
@@ -224,8 +213,7 @@ namespace UnityEngine
 			this.url = url;
 			new HttpClient().GetByteArrayAsync(url).ContinueWith(t =>
 			{
-				if (t.IsFaulted) error = t.Exception.InnerException.Message;
-				else texture = new Texture2D(0, 0) { name = url, data = t.Result };
+				if (!t.IsFaulted) texture = new Texture2D(0, 0) { name = url, data = t.Result };
 				isDone = true;
 			});
 		}
@@ -235,5 +223,5 @@ namespace UnityEngine
 namespace UnityEngine.UI
 {
 	public class Text : Behaviour { public string text = ""; public Color color = Color.white; }
-	public class Image : Behaviour { public Sprite sprite; public Color color = Color.white; public float fillAmount = 1; }
+	public class Image : Behaviour { public Sprite sprite; public Color color = Color.white; }
 }
