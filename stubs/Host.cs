@@ -51,9 +51,6 @@ namespace UnityEngine
 			Application.loadedLevel = scene;
 			SoundManager.LevelLoaded();
 			Defer(() => scenes[scene]());
-			foreach (GameObject go in objects.ToArray())
-				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour b && b.awoken && !b.destroyed) Call(b, "OnLevelWasLoaded", scene);
 		}
 
 		// Awake waits until the whole batch exists, as in a scene load or an Instantiate.

@@ -95,8 +95,7 @@ namespace UnityEngine
 			transform.Tree().Where(t => t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.GetComponents(type)).ToArray();
 		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren(typeof(T)).Cast<T>().ToArray();
 
-		public void SendMessage(string method) => SendMessage(method, null);
-		public void SendMessage(string method, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage(string method, object value)
 		{
 			foreach (Component c in components.ToArray()) if (c is MonoBehaviour b) Host.Call(b, method, value);
 		}
@@ -106,13 +105,9 @@ namespace UnityEngine
 		public Renderer renderer => GetComponent<Renderer>();
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Collider collider => GetComponent<Collider>();
-		public Camera camera => GetComponent<Camera>();
 		public ConstantForce constantForce => GetComponent<ConstantForce>();
 		public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
-		public ParticleEmitter particleEmitter => GetComponent<ParticleEmitter>();
 	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Component : Object
 	{
@@ -127,16 +122,14 @@ namespace UnityEngine
 		public Component[] GetComponents(Type type) => owner.GetComponents(type);
 		public Component[] GetComponentsInChildren(Type type) => owner.GetComponentsInChildren(type);
 		public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
-		public void SendMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) => owner.SendMessage(method, value, o);
+		public void SendMessage(string method, object value) => owner.SendMessage(method, value);
 		public bool CompareTag(string t) => owner.tag == t;
 		public Rigidbody rigidbody => owner.rigidbody;
 		public Renderer renderer => owner.renderer;
 		public AudioSource audio => owner.audio;
 		public Collider collider => owner.collider;
-		public Camera camera => owner.camera;
 		public ConstantForce constantForce => owner.constantForce;
 		public ParticleSystem particleSystem => owner.particleSystem;
-		public ParticleEmitter particleEmitter => owner.particleEmitter;
 	}
 
 	public class Behaviour : Component

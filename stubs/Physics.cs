@@ -119,8 +119,7 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = ~(1 << 2);
 		internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-		static Collider[] All() => Host.objects.Where(o => !o.destroyed && o.activeInHierarchy)
-			.SelectMany(o => o.components).OfType<Collider>().Where(c => c.enabled && !c.destroyed).ToArray();
+		static Collider[] All() => Host.Components<Collider>().Where(c => c.enabled && !c.destroyed).ToArray();
 
 		internal static void Step(float dt)
 		{
@@ -165,14 +164,16 @@ namespace UnityEngine
 
 		static void Send(Collider a, Collider b, bool trigger, string phase, Vector3 rel)
 		{
-			Message(a, b, trigger ? (object)b : new Collision { collider = b, relativeVelocity = rel, contacts = Contacts(a, b) }, (trigger ? "OnTrigger" : "OnCollision") + phase);
-			Message(b, a, trigger ? (object)a : new Collision { collider = a, relativeVelocity = -rel, contacts = Contacts(b, a) }, (trigger ? "OnTrigger" : "OnCollision") + phase);
+			string name = (trigger ? "OnTrigger" : "OnCollision") + phase;
+			Message(a, trigger ? b : Hit(a, b, rel), name);
+			Message(b, trigger ? a : Hit(b, a, -rel), name);
 		}
 
-		static ContactPoint[] Contacts(Collider a, Collider b) => new[] { new ContactPoint { thisCollider = a } };
+		static object Hit(Collider self, Collider other, Vector3 rel) =>
+			new Collision { collider = other, relativeVelocity = rel, contacts = new[] { new ContactPoint { thisCollider = self } } };
 
 		// To the collider's own object, and to its rigidbody's object where that is another.
-		static void Message(Collider to, Collider other, object arg, string name)
+		static void Message(Collider to, object arg, string name)
 		{
 			to.gameObject.SendMessage(name, arg);
 			Rigidbody r = to.attachedRigidbody;

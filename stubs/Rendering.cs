@@ -56,8 +56,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60;
-		public static Camera main =>
-			Host.objects.Where(o => !o.destroyed && o.activeInHierarchy && o.tag == "MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
+		public static Camera main => Host.Components<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
 
 		// A pinhole camera on this transform: the screen's centre looks along forward.
 		public Ray ScreenPointToRay(Vector3 p)
