@@ -99,6 +99,8 @@ namespace UnityEngine
 				foreach (Component c in t.gameObject.components.ToArray())
 				{
 					if (c is not MonoBehaviour b || unawoken.Contains(b)) continue;
+					// Switching the object off stops its coroutines; Invoke goes on.
+					if (!nowActive) b.routines.RemoveAll(r => r.invoke == null);
 					if (nowActive && !b.awoken) Wake(b);
 					else if (b.awoken && b.on) Call(b, nowActive ? "OnEnable" : "OnDisable", null);
 				}

@@ -1,7 +1,8 @@
 // Stand-in for Unity's physics, plain: rigidbodies integrated at each fixed step, axis-aligned box
 // and sphere colliders in world space, ray and overlap queries, trigger and collision messages
-// from overlaps, and one response: a rigidbody is pushed out of a solid collider that has no
-// rigidbody and loses its speed into it.
+// from overlaps, joints that hand on their body's forces and break past breakForce, and one
+// response: a rigidbody is pushed out of a solid collider that has no rigidbody and loses its
+// speed into it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,14 +30,15 @@ namespace UnityEngine
 			AddTorque(Vector3.Cross(at - transform.position, f));
 		}
 
-		// Falls off linearly to nothing at the radius; upwardsModifier lifts the apparent centre.
+		// Falls off linearly from explosionPosition to nothing at the radius; upwardsModifier only
+		// lowers the point the push direction is taken from.
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0)
 		{
-			Vector3 d = transform.position - (explosionPosition - Vector3.up * upwardsModifier);
-			float dist = d.magnitude;
+			float dist = (transform.position - explosionPosition).magnitude;
 			if (explosionRadius > 0 && dist > explosionRadius) return;
 			float scale = explosionRadius > 0 ? 1 - dist / explosionRadius : 1;
-			AddForce((dist > 1e-5f ? d / dist : Vector3.up) * explosionForce * scale);
+			Vector3 d = transform.position - (explosionPosition - Vector3.up * upwardsModifier);
+			AddForce((d.magnitude > 1e-5f ? d.normalized : Vector3.up) * explosionForce * scale);
 		}
 
 		internal void Integrate(float dt)
@@ -46,6 +48,8 @@ namespace UnityEngine
 			angularVelocity += torque / mass * dt;
 			velocity *= Mathf.Clamp01(1 - drag * dt);
 			angularVelocity *= Mathf.Clamp01(1 - angularDrag * dt);
+			// Unity's default maxAngularVelocity, 7 rad/s.
+			if (angularVelocity.magnitude > 7) angularVelocity = angularVelocity.normalized * 7;
 			force = torque = Vector3.zero;
 			transform.position += velocity * dt;
 			float w = angularVelocity.magnitude;
@@ -61,6 +65,7 @@ namespace UnityEngine
 	public class Joint : Component
 	{
 		public Rigidbody connectedBody;
+		public float breakForce = Mathf.Infinity;
 		internal Vector3? offset;
 	}
 
@@ -123,6 +128,8 @@ namespace UnityEngine
 
 		internal static void Step(float dt)
 		{
+			foreach (Joint j in Host.Components<Joint>())
+				if (j.connectedBody && j.GetComponent<Rigidbody>() is Rigidbody held) Hold(j, held, j.connectedBody);
 			foreach (GameObject o in Host.objects.ToArray())
 			{
 				if (o.destroyed || !o.activeInHierarchy || o.rigidbody is not Rigidbody rb) continue;
@@ -160,6 +167,23 @@ namespace UnityEngine
 			foreach (var pair in touching.Where(p => !now.Contains(p)).ToArray())
 				if (!pair.Item1.destroyed && !pair.Item2.destroyed) Send(pair.Item1, pair.Item2, pair.Item1.isTrigger || pair.Item2.isTrigger, "Exit", Vector3.zero);
 			touching = now;
+		}
+
+		// A jointed body's forces act on the body it is connected to, at its own position, unless
+		// holding it to that body's motion takes more than breakForce: then the joint breaks.
+		static void Hold(Joint j, Rigidbody rb, Rigidbody to)
+		{
+			Vector3 Weight(Rigidbody r) => r.useGravity ? gravity * r.mass : Vector3.zero;
+			Vector3 pull = rb.force + Weight(rb) - (to.isKinematic ? Vector3.zero : (to.force + Weight(to)) * (rb.mass / to.mass));
+			if (pull.magnitude > j.breakForce)
+			{
+				j.gameObject.SendMessage("OnJointBreak", j.breakForce);
+				Host.DestroyNow(j);
+				return;
+			}
+			to.AddForceAtPosition(rb.force, rb.position);
+			to.AddTorque(rb.torque);
+			rb.force = rb.torque = Vector3.zero;
 		}
 
 		static void Send(Collider a, Collider b, bool trigger, string phase, Vector3 rel)

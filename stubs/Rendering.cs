@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -210,7 +211,8 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
-			new HttpClient().GetByteArrayAsync(url).ContinueWith(t =>
+			// A url that is not absolute fails the download instead of throwing here.
+			Task.Run(() => new HttpClient().GetByteArrayAsync(url)).ContinueWith(t =>
 			{
 				if (!t.IsFaulted) texture = new Texture2D(0, 0) { name = url, data = t.Result };
 				isDone = true;

@@ -162,35 +162,45 @@ public class ActorTests : StandInTest
 		Assert.True(thrust.velocity.y > 0.1f);
 		Assert.Equal(10, planet.velocity.z, 3);
 		Assert.Null(planet.GetComponent<PlanetPushStart>());
-		Assert.True(upSpin.angularVelocity.y > 0 && forwardSpin.angularVelocity.z > 0);
+		// Unity caps the spin at maxAngularVelocity, 7 rad/s by default.
+		Assert.InRange(upSpin.angularVelocity.y, 6.99f, 7);
+		Assert.InRange(forwardSpin.angularVelocity.z, 6.99f, 7);
 		Assert.InRange(ring.angularVelocity.y, -0.04f, -0.019f);
 		Assert.True(a.velocity.x > 0.4f && b.velocity.x < -0.4f);
 
-		Rigidbody near = Body("near", new Vector3(200, 0, 5)), far = Body("far", new Vector3(200, 0, 20));
-		near.gameObject.AddComponent<SphereCollider>();
-		far.gameObject.AddComponent<SphereCollider>();
+		// Range and falloff go from the blast itself (radius 15); the upwards modifier only tilts the push.
+		Rigidbody near = Body("near", new Vector3(200, 0, 5)), edge = Body("edge", new Vector3(200, 0, -14.8f)), far = Body("far", new Vector3(200, 0, 20));
+		foreach (Rigidbody r in new[] { near, edge, far }) r.gameObject.AddComponent<SphereCollider>();
 		AudioSource boom = Make<AudioSource>("tank", new Vector3(200, 0, 0));
 		boom.gameObject.AddComponent<BoomTank>();
 		Host.Frame();
 		Assert.True(boom.isPlaying && near.velocity.z > 0 && near.velocity.y > 0 && far.velocity == Vector3.zero);
+		Assert.Equal(100 * (1 - 5 / 15f) * 0.02f, near.velocity.magnitude, 4);
+		Assert.True(edge.velocity.z < 0 && edge.velocity.y > 0);
 	}
 
+	// The thrusters are held to the craft at its corners by FixedJoints (the scene's part).
 	[Fact]
 	public void J37_FlyingRightsItselfAndFliesOnItsButtons()
 	{
 		Rigidbody craft = Body("craft", Vector3.zero);
 		flying fly = craft.gameObject.AddComponent<flying>();
-		fly.thrustPower = fly.thrustStable = fly.thrustForward = 1000;
-		fly.thrustTurn = 10;
+		fly.thrustStable = 1000;
+		fly.thrustPower = 300;
+		fly.thrustForward = fly.thrustTurn = 10;
 		foreach (var f in typeof(flying).GetFields().Where(f => f.FieldType == typeof(GameObject)))
 		{
 			var go = new GameObject(f.Name);
-			if (f.Name.StartsWith("thruster")) go.AddComponent<Rigidbody>().useGravity = false;
+			if (f.Name.StartsWith("thruster"))
+			{
+				go.transform.position = new Vector3(f.Name.EndsWith("L") ? -0.5f : 0.5f, 0, f.Name[f.Name.Length - 2] == 'B' ? -0.5f : 0.5f);
+				go.AddComponent<Rigidbody>().useGravity = false;
+				go.AddComponent<FixedJoint>().connectedBody = craft;
+			}
 			else go.AddComponent<ParticleSystem>().playOnAwake = false;
 			f.SetValue(fly, go);
 		}
 		bool Playing(params GameObject[] gos) => gos.All(g => g.GetComponent<ParticleSystem>().isPlaying);
-		bool Lifted(params GameObject[] gos) => gos.All(g => g.rigidbody.velocity.y > 0);
 
 		craft.transform.rotation = Quaternion.Euler(20, 0, 0);
 		Host.Frame();
@@ -202,21 +212,23 @@ public class ActorTests : StandInTest
 		craft.transform.rotation = Quaternion.identity;
 		Host.Frame();
 		craft.transform.rotation = Quaternion.identity;
-		craft.angularVelocity = Vector3.zero;
+		craft.velocity = craft.angularVelocity = Vector3.zero;
+		craft.useGravity = true;
 		foreach (string button in new[] { "Thrust", "Forward", "Right" }) Host.Hold(button);
 		Host.Run(0.5f);
-		Assert.True(Lifted(fly.thrusterBL, fly.thrusterBR, fly.thrusterFL, fly.thrusterFR, fly.thrusterForwardBL, fly.thrusterForwardBR));
-		Assert.False(Lifted(fly.thrusterForwardFL));
+		Assert.True(craft.velocity.y > 0 && craft.position.y > 0, "the craft rises " + craft.velocity);
+		Assert.True(fly.thrusterBL.rigidbody.velocity == craft.velocity);
 		Assert.True(Playing(fly.particleMainBL, fly.particleMainBR, fly.particleMainFL, fly.particleMainFR, fly.particleMoveForward, fly.particleRight1, fly.particleRight2));
 		Assert.False(Playing(fly.particleStableFront) || Playing(fly.particleMoveBackward) || Playing(fly.particleLeft1));
-		float yaw = craft.angularVelocity.y;
+		float yaw = craft.angularVelocity.y, pitch = craft.angularVelocity.x;
 		Assert.True(yaw > 0 && craft.velocity.x > 0);
 
+		// Backward fires the front pair, tipping the craft the other way.
 		Host.ClearInput();
 		Host.Hold("Backward");
 		Host.Hold("Left");
 		Host.Run(0.5f);
-		Assert.True(Lifted(fly.thrusterForwardFL, fly.thrusterForwardFR) && craft.angularVelocity.y < yaw);
+		Assert.True(craft.angularVelocity.x < pitch && craft.angularVelocity.y < yaw);
 		Assert.True(Playing(fly.particleMoveBackward, fly.particleLeft1, fly.particleLeft2));
 		Assert.False(Playing(fly.particleMainBL) || Playing(fly.particleMoveForward) || Playing(fly.particleRight1));
 	}

@@ -275,6 +275,16 @@ public class SceneScriptTests : StandInTest
 		Near(0.548f, cloud.Fading);
 		Host.Run(6);
 		Assert.Equal(1, cloud.Fading);
+
+		// Switching the cloud off stops its fade; on again, one fade starts over.
+		var other = new GameObject("other cloud").AddComponent<CS_Cloud>();
+		other.gameObject.AddComponent<FadeCloud>().duration = 4;
+		Host.Run(1);
+		other.gameObject.SetActive(false);
+		Host.Run(0.5f);
+		other.gameObject.SetActive(true);
+		Host.Run(1);
+		Near(0.755f, other.Fading);
 	}
 
 	[Fact]
@@ -307,6 +317,13 @@ public class SceneScriptTests : StandInTest
 			Assert.StartsWith("GET /news.jpg", request);
 			var tex = Assert.IsType<Texture2D>(board.renderer.material.mainTexture);
 			Assert.Equal(url, tex.name);
+
+			// A url that is not absolute ends as a download with no texture.
+			var broken = Make<UpdateBillboard>("broken");
+			broken.gameObject.AddComponent<MeshRenderer>();
+			broken.url = "invalid_url";
+			Host.Run(5.1f);
+			Assert.Null(broken.renderer.material.mainTexture);
 		}
 		finally { server.Stop(); }
 	}
@@ -342,12 +359,15 @@ public class SceneScriptTests : StandInTest
 		part.gameObject.AddComponent<Rigidbody>();
 		var joint = part.gameObject.AddComponent<FixedJoint>();
 		joint.connectedBody = lander.rigidbody;
+		joint.breakForce = 500;
 		Host.Run(0.5f);
 		Near(3, part.transform.position.y);
+		Assert.Same(lander.transform, part.transform.parent);
 
-		// The host's part of a break: the message, then the joint goes.
-		part.SendMessage("OnJointBreak", 500f);
-		Object.Destroy(joint);
+		// A pull past the break force breaks the joint.
+		part.rigidbody.AddForce(Vector3.down * 1000);
+		Host.Frame();
+		Assert.Null(part.GetComponent<FixedJoint>());
 		Host.Run(2);
 		Assert.Null(part.transform.parent);
 		Assert.True(part.collider.enabled);
