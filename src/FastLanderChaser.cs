@@ -10,7 +10,8 @@ public class FastLanderChaser : MonoBehaviour
     private GameObject playerObject;
     private bool closeEnough;
     private Vector3 offset;
-    private float distance;
+    // Out of range until UpdateDistance first measures it.
+    private float distance = Mathf.Infinity;
 
     // Use this for initialization
     public virtual void Start()

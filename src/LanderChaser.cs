@@ -10,7 +10,8 @@ public class LanderChaser : MonoBehaviour
     private GameObject playerObject;
     private bool closeEnough;
     private Vector3 offset;
-    private float distance;
+    // Out of range until UpdateDistance first measures it.
+    private float distance = Mathf.Infinity;
 
     // Use this for initialization
     public virtual void Start()
@@ -35,8 +36,7 @@ public class LanderChaser : MonoBehaviour
 
     public virtual void MoveTowardPlayer()
     {
-        // 3600 is 60 units squared. Until UpdateDistance first runs, distance is 0 and this check
-        // passes.
+        // 3600 is 60 units squared.
         if (distance >= 3600) return;
 
         Vector3 forwardPlayer = playerObject.transform.position - gameObject.transform.position;

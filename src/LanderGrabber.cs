@@ -10,7 +10,8 @@ public class LanderGrabber : MonoBehaviour
     private GameObject playerObject;
     private bool closeEnough;
     private Vector3 offset;
-    private float distance;
+    // Out of range until UpdateDistance first measures it.
+    private float distance = Mathf.Infinity;
     private bool grabbed;
     private bool grabNow;
 

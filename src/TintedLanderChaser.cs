@@ -10,7 +10,8 @@ public class TintedLanderChaser : MonoBehaviour
     private GameObject playerObject;
     private bool closeEnough;
     private Vector3 offset;
-    private float distance;
+    // Out of range until UpdateDistance first measures it.
+    private float distance = Mathf.Infinity;
     private float size;
 
     // Use this for initialization

@@ -264,8 +264,9 @@ public class theOracle : MonoBehaviour
 				
 			}
 			
-			// Only PlayerPrefs is updated here; the static totals loaded above keep their earlier
-			// values until the next Start.
+			totalStars = normalStar;
+			totalStarsHard = hardStar;
+			totalWidgets = coinNum;
 			PlayerPrefs.SetInt("totalStars", normalStar);
 			PlayerPrefs.SetInt("totalStarsHard", hardStar);
 			PlayerPrefs.SetInt("totalWidgets", coinNum);

@@ -41,23 +41,24 @@ public class ActorTests : StandInTest
 		}
 	}
 
-	// The first push may come before the first distance check; after it, out of range means no push.
+	// Out of range from the first frame on, whichever of the two timers runs first: no push, lunge or grab.
 	[Fact]
 	public void J33_J34_ChasersAndGrabberOutOfRangeDoNotPush()
 	{
 		foreach (var (type, target, distance) in new[] {
-			(typeof(LanderChaser), "Lander - Body v2", 61f), (typeof(TintedLanderChaser), "Lander v3", 58f),
-			(typeof(ROllerRRChase), "Lander RR", 72f), (typeof(LanderGrabber), "Lander v3", 43f) })
-		{
-			Host.Reset();
-			new GameObject(target).transform.position = new Vector3(distance, 0, 0);
-			Rigidbody rb = Body("chaser", Vector3.zero, 100);
-			Chaser(type, rb);
-			Host.Run(1);
-			Vector3 v = rb.velocity;
-			Host.Run(5);
-			Assert.True(v == rb.velocity, type.Name);
-		}
+			(typeof(LanderChaser), "Lander - Body v2", 61f), (typeof(FastLanderChaser), "Lander v3", 61f),
+			(typeof(TintedLanderChaser), "Lander v3", 58f), (typeof(ROllerRRChase), "Lander RR", 72f), (typeof(LanderGrabber), "Lander v3", 41f) })
+			for (int seed = 0; seed < 10; seed++)
+			{
+				Host.Reset();
+				Host.Seed(seed);
+				Body(target, new Vector3(distance, 0, 0)).gameObject.AddComponent<SphereCollider>();
+				Rigidbody rb = Body("chaser", Vector3.zero);
+				rb.gameObject.AddComponent<SphereCollider>();
+				Chaser(type, rb);
+				Host.Run(6);
+				Assert.True(rb.velocity == Vector3.zero && rb.GetComponent<FixedJoint>() == null, type.Name + " seed " + seed);
+			}
 	}
 
 	[Fact]

@@ -9,8 +9,7 @@ public class GameFlowTests : StandInTest
 		PlayerPrefs.SetFloat("level-2Normal-BestTime", 35);
 		PlayerPrefs.SetFloat("RRlevel-30Hard-BestTime", 100);
 		PlayerPrefs.SetInt("collect2-level7", 1);
-		Host.Register(0, () => new GameObject("theOracle").AddComponent<theOracle>());
-		Host.Register(1, () => new GameObject("menu"));
+		Scenes.RegisterAll();
 		Host.Load(0);
 		Host.Frame();
 		Assert.Equal(0, PlayerPrefs.GetInt("oculusMode"));
@@ -20,9 +19,12 @@ public class GameFlowTests : StandInTest
 		Assert.Equal(1, PlayerPrefs.GetInt("totalStarsHard"));
 		Assert.Equal(1, PlayerPrefs.GetInt("totalWidgets"));
 		Assert.Equal(1, PlayerPrefs.GetInt("countPrefs"));
-		Application.LoadLevel(1);
 		Host.Frame();
+		Assert.Equal(1, Application.loadedLevel);
 		Assert.NotNull(GameObject.Find("theOracle"));
+		// The menu shows the recounted totals at once.
+		string Text(string name) => GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
+		Assert.Equal(new[] { "Normal: 2 of 135", "Hard: 1 of 45", "1 of 135" }, new[] { Text("hudStarsNormal"), Text("hudStarsHard"), Text("hudWidgets") });
 	}
 
 	[Fact]

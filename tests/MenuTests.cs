@@ -30,6 +30,7 @@ public class MenuTests : StandInTest
 	public void J5_MouseLightsSlotAndPanelShowsSaves()
 	{
 		PlayerPrefs.SetInt("totalStars", 7);
+		PlayerPrefs.SetInt("countPrefs", 1);
 		PlayerPrefs.SetInt("level-3Normal-NumStars", 2);
 		PlayerPrefs.SetInt("collect1-level3", 1);
 		PlayerPrefs.SetInt("collect3-level3", 1);
