@@ -87,10 +87,10 @@ public class MCButtonLook : MonoBehaviour {
             // Start and return angles are captured only when look begins, not when a toggle turns
             // it off.
             if(returnToOnClick && !toggled) {
-                hRotation = mc.rotationObject.transform.localEulerAngles.y;
-                vRotation = mc.rotationObject.transform.localEulerAngles.x;
-                hReturn = mc.rotationObject.transform.localEulerAngles.y;
-                vReturn = mc.rotationObject.transform.localEulerAngles.x;
+                hRotation = Mathf.DeltaAngle(0, mc.rotationObject.transform.localEulerAngles.y);
+                vRotation = Mathf.DeltaAngle(0, mc.rotationObject.transform.localEulerAngles.x);
+                hReturn = Mathf.DeltaAngle(0, mc.rotationObject.transform.localEulerAngles.y);
+                vReturn = Mathf.DeltaAngle(0, mc.rotationObject.transform.localEulerAngles.x);
             }
             
             if(clickToToggle) toggled = !toggled;

@@ -15,6 +15,7 @@ public class MCLOSFade : MonoBehaviour
 	private RaycastHit[] fadeHits;
 	
 	private System.Collections.Generic.List<Collider> fadeHitCollider;
+	private System.Collections.Generic.List<Renderer> fadeHitRenderer;
 	private System.Collections.Generic.List<Shader> fadeHitShader;
 	private System.Collections.Generic.List<float> fadeHitShaderAlpha;
 	
@@ -29,7 +30,8 @@ public class MCLOSFade : MonoBehaviour
 		
 		//initialize tracked variables
 		fadeHitCollider = new System.Collections.Generic.List<Collider>();
-		// The three lists stay parallel: entry i of each describes the same faded renderer, so
+		fadeHitRenderer = new System.Collections.Generic.List<Renderer>();
+		// The four lists stay parallel: entry i of each describes the same faded renderer, so
 		// they must always be added and removed together.
 		fadeHitShader = new System.Collections.Generic.List<Shader>();
 		fadeHitShaderAlpha = new System.Collections.Generic.List<float>();
@@ -57,40 +59,25 @@ public class MCLOSFade : MonoBehaviour
 			{
 				int localIndex = (i-1);
 				
-				// One collider can appear several times, once per faded renderer, so each pass
-				// restores every renderer of that collider from this entry's shader and alpha.
-				Collider fadeCollider = fadeHitCollider[localIndex] as Collider;
-				
-				//first extract renderer components, list them, then extract data into c# variable list
-				System.Collections.Generic.List<Renderer> rendsFade = new System.Collections.Generic.List<Renderer>();
-				if (fadeCollider.renderer)
-					rendsFade.Add (fadeCollider.renderer);
-				// Child renderers are only searched when the collider's own object has none,
-				// matching how renderers were chosen when fading.
-				if (rendsFade.Count == 0)
-				{
-					Component[] tempRendsFade = fadeCollider.gameObject.GetComponentsInChildren(typeof(Renderer));
-					for (int n1 = 0; n1 < tempRendsFade.Length; n1++)
-						rendsFade.Add((tempRendsFade[n1] as Renderer));
-				}
+				// Each entry restores the one renderer it faded, from that renderer's own shader and
+				// alpha.
+				Renderer rendFade = fadeHitRenderer[localIndex];
 				
 				//change renderer properties
-				for(int z = 0; z<rendsFade.Count; z++)
+				if (rendFade)
 				{
-					if (rendsFade[z])
+					rendFade.material.shader = fadeHitShader[localIndex];
+					if (rendFade.material.HasProperty("_Color"))
 					{
-						rendsFade[z].material.shader = fadeHitShader[localIndex];
-						if (rendsFade[z].material.HasProperty("_Color"))
-						{
-							float storedShader = fadeHitShaderAlpha[localIndex];
-							Color storedColor = rendsFade[z].material.color;
-							storedColor.a = storedShader;
-							rendsFade[z].material.color = storedColor;
-						}
+						float storedShader = fadeHitShaderAlpha[localIndex];
+						Color storedColor = rendFade.material.color;
+						storedColor.a = storedShader;
+						rendFade.material.color = storedColor;
 					}
 				}
 				
 				//clear this hit from lists and continue
+				fadeHitRenderer.RemoveAt(fadeHitRenderer.Count - 1);
 				fadeHitShader.RemoveAt(fadeHitShader.Count - 1);
 				fadeHitShaderAlpha.RemoveAt(fadeHitShaderAlpha.Count - 1);
 				fadeHitCollider.RemoveAt(fadeHitCollider.Count - 1);
@@ -135,6 +122,7 @@ public class MCLOSFade : MonoBehaviour
 				{
 					//store off materials and shader
 					fadeHitShader.Add(rends[k].material.shader);
+					fadeHitRenderer.Add(rends[k]);
 					if (rends[k].material.HasProperty("_Color"))
 						fadeHitShaderAlpha.Add(rends[k].material.color.a);
 					else

@@ -40,6 +40,10 @@ public class MasterCamera : MonoBehaviour
 	//points around the camera that MCScroll casts to
 	public GameObject[] cameraColliders;
 	
+	//the orbit angles, kept from frame to frame so limits past 180 hold
+	private float hRotation;
+	private float vRotation;
+	
 	public virtual void Awake () 
 	{
 		if(!locationAdjustment) locationAdjustment = Part("MC.LocationAdjustment", gameObject);
@@ -50,7 +54,8 @@ public class MasterCamera : MonoBehaviour
 		if(!cam)
 		{
 			cam = Part("MC.Camera", scroller);
-			cam.AddComponent(typeof(Camera));
+			if(!cam.GetComponent(typeof(Camera)))
+				cam.AddComponent(typeof(Camera));
 			cam.tag = "MainCamera";
 		}
 		if(cameraColliders == null || cameraColliders.Length == 0)
@@ -67,8 +72,12 @@ public class MasterCamera : MonoBehaviour
 		}
 	}
 	
+	//a part that already stands under its name (from an earlier rig on this object) is taken up
 	private GameObject Part (string partName, GameObject parent) 
 	{
+		Transform built = parent.transform.Find(partName);
+		if(built)
+			return built.gameObject;
 		GameObject part = new GameObject(partName);
 		part.transform.parent = parent.transform;
 		part.transform.localPosition = Vector3.zero;
@@ -109,9 +118,9 @@ public class MasterCamera : MonoBehaviour
 		else if(cameraRotationMode == CameraRotation.FollowBehind)
 			transform.rotation = Quaternion.Slerp(transform.rotation, player.transform.rotation, Time.deltaTime * smooth.Rotation);
 		
-		//orbit angles as -180..180, turned by the mouse in the mouse modes, always kept within the limits
-		float hRotation = Mathf.DeltaAngle(0, rotationObject.transform.localEulerAngles.y);
-		float vRotation = Mathf.DeltaAngle(0, rotationObject.transform.localEulerAngles.x);
+		//orbit angles taking up any turn other scripts gave the rotationObject, turned by the mouse in the mouse modes, always kept within the limits
+		hRotation += Mathf.DeltaAngle(hRotation, rotationObject.transform.localEulerAngles.y);
+		vRotation += Mathf.DeltaAngle(vRotation, rotationObject.transform.localEulerAngles.x);
 		if(cameraRotationMode == CameraRotation.MouseHorizontal || cameraRotationMode == CameraRotation.MouseHorizontalAndVertical)
 			hRotation += Input.GetAxis("Mouse X") * horizontal.mouseSensitivity;
 		//minus so moving the mouse up tilts the view up
@@ -133,6 +142,7 @@ public class MasterCamera : MonoBehaviour
 	
 	public void SetHorizontalRotation (float angle) 
 	{
+		hRotation = angle;
 		Vector3 angles = rotationObject.transform.localEulerAngles;
 		angles.y = angle;
 		rotationObject.transform.localEulerAngles = angles;
@@ -140,6 +150,7 @@ public class MasterCamera : MonoBehaviour
 	
 	public void SetVerticalRotation (float angle) 
 	{
+		vRotation = angle;
 		Vector3 angles = rotationObject.transform.localEulerAngles;
 		angles.x = angle;
 		rotationObject.transform.localEulerAngles = angles;

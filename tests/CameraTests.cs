@@ -71,6 +71,19 @@ public class CameraTests : StandInTest
 		Assert.Equal(5, toPivot.magnitude, 3);
 		Assert.True(Vector3.Dot(mc.cam.transform.forward, toPivot.normalized) > 0.9999f);
 		Assert.Same(mc.cam.GetComponent<Camera>(), Camera.main);
+
+		// Limits past 180: the orbit turns on to 200 and stays there.
+		mc.horizontal.minimumAngle = -45;
+		mc.horizontal.maximumAngle = 200;
+		mc.SetHorizontalRotation(0);
+		Host.SetAxis("Mouse X", 40 / 15f);
+		Host.Run(0.2f);
+		Assert.Equal(200, mc.rotationObject.transform.localEulerAngles.y, 1);
+		// and what another script sets is taken up as it is given
+		mc.SetHorizontalRotation(-40);
+		Host.SetAxis("Mouse X", 0);
+		Host.Frame();
+		Assert.Equal(-40, Yaw(mc.rotationObject), 1);
 	}
 
 	[Fact]
@@ -176,6 +189,19 @@ public class CameraTests : StandInTest
 		Host.Run(0.6f);
 		Assert.Equal(0, Yaw(mc.rotationObject), 0);
 		Assert.Equal(0, Pitch(mc.rotationObject), 0);
+
+		// From a negative start a small move turns on from there.
+		MCButtonLook look = mc.GetComponent<MCButtonLook>();
+		(look.buttonHorizontal.minimumAngle, look.buttonHorizontal.maximumAngle) = (-40, 40);
+		(look.buttonVertical.minimumAngle, look.buttonVertical.maximumAngle) = (-50, 50);
+		mc.SetHorizontalRotation(-10);
+		mc.SetVerticalRotation(-5);
+		Host.SetAxis("Mouse X", 2 / 15f);
+		Host.SetAxis("Mouse Y", -1 / 15f);
+		Host.Hold("Fire1");
+		Host.Frame();
+		Assert.Equal(-8, Yaw(mc.rotationObject), 1);
+		Assert.Equal(-4, Pitch(mc.rotationObject), 1);
 	}
 
 	[Fact]
@@ -201,25 +227,35 @@ public class CameraTests : StandInTest
 		GameObject player = Player();
 		MasterCamera mc = Rig();
 		mc.gameObject.AddComponent<MCLOSFade>().fadeLayer = -1;
-		BoxCollider box = Make<BoxCollider>("Box", new Vector3(0, 0, -2.5f));
-		Material mat = box.gameObject.AddComponent<MeshRenderer>().material;
+		// A crate whose two planks carry materials of their own.
+		BoxCollider box = Make<BoxCollider>("Crate", new Vector3(0, 0, -2.5f));
+		Material Plank(string name, float alpha)
+		{
+			var plank = new GameObject(name);
+			plank.transform.parent = box.transform;
+			Material m = plank.AddComponent<MeshRenderer>().material;
+			m.shader = Shader.Find(name);
+			m.color = new Color(1, 1, 1, alpha);
+			return m;
+		}
+		Material wood = Plank("Wood", 0.9f), metal = Plank("Metal", 0.6f);
+		bool Faded(float alpha) => wood.color.a == alpha && metal.color.a == alpha && wood.shader.name == "Transparent/Diffuse" && metal.shader.name == "Transparent/Diffuse";
+		bool Restored() => wood.color.a == 0.9f && wood.shader.name == "Wood" && metal.color.a == 0.6f && metal.shader.name == "Metal";
 		Host.Run(0.1f);
-		Assert.Equal(0.2f, mat.color.a);
-		Assert.Equal("Transparent/Diffuse", mat.shader.name);
+		Assert.True(Faded(0.2f));
 		box.transform.position = new Vector3(10, 0, 0);
 		Host.Frame();
-		Assert.Equal(1, mat.color.a);
-		Assert.Equal("Diffuse", mat.shader.name);
+		Assert.True(Restored());
 		UnityEngine.Object.DestroyImmediate(mc.GetComponent<MCLOSFade>());
 		MCLOSFadeOthers others = player.AddComponent<MCLOSFadeOthers>();
 		others.fadeLayer = -1;
 		others.fadeOutAlpha = 0.5f;
 		box.transform.position = new Vector3(0, 0, -2.5f);
 		Host.Frame();
-		Assert.Equal(0.5f, mat.color.a);
+		Assert.True(Faded(0.5f));
 		box.transform.position = new Vector3(10, 0, 0);
 		Host.Frame();
-		Assert.Equal(1, mat.color.a);
+		Assert.True(Restored());
 	}
 
 	[Fact]
@@ -316,5 +352,22 @@ public class CameraTests : StandInTest
 		Host.Run(0.1f);
 		Assert.Equal(75, Yaw(mc.rotationObject), 1);
 		Assert.True(mc.straferObject.transform.localPosition.x > 0.3f);
+	}
+
+	// A preset on a rig whose MasterCamera has already built its parts takes those parts up.
+	[Fact]
+	public void J32_PresetOnAWokenRigKeepsOneSetOfParts()
+	{
+		Player();
+		MasterCamera old = Rig();
+		old.gameObject.AddComponent<MCIsoCamera>();
+		Host.Frame();
+		MasterCamera mc = old.GetComponent<MasterCamera>();
+		Assert.NotSame(old, mc);
+		Assert.Single(GameObject.FindGameObjectsWithTag("MainCamera"));
+		Assert.Same(mc.cam, GameObject.Find("MC.Camera"));
+		Assert.Same(mc.cam.GetComponent<Camera>(), Camera.main);
+		Assert.Single(mc.cam.GetComponents(typeof(Camera)));
+		Assert.Equal(new Vector3(60, 60, 0), mc.rotationObject.transform.localEulerAngles, (a, b) => (a - b).magnitude < 0.01f);
 	}
 }
