@@ -23,7 +23,6 @@ public class GameFlowTests : StandInTest
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.NotNull(GameObject.Find("theOracle"));
 		// The menu shows the recounted totals at once.
-		string Text(string name) => GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
 		Assert.Equal(new[] { "Normal: 2 of 135", "Hard: 1 of 45", "1 of 135" }, new[] { Text("hudStarsNormal"), Text("hudStarsHard"), Text("hudWidgets") });
 	}
 

@@ -20,7 +20,6 @@ public class LevelTests : StandInTest
 		return GameObject.Find("Lander v3").GetComponent<T>();
 	}
 
-	static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
 	static Material Lit(string name) => GameObject.Find(name).GetComponent<Renderer>().sharedMaterial;
 	static GameObject Menu() => GameObject.Find("Main Camera").transform.Find("Pasue Menu - wrap").gameObject;
 	static Transform Lander() => GameObject.Find("Lander v3").transform;

@@ -23,7 +23,6 @@ public class MenuTests : StandInTest
 		Host.Frame();
 	}
 
-	static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
 	static Material Look(GameObject go) => go.GetComponent<Renderer>().material;
 
 	[Fact]

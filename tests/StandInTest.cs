@@ -15,4 +15,7 @@ public abstract class StandInTest
 		go.transform.position = position;
 		return go.AddComponent<T>();
 	}
+
+	// The text a UI Text object shows.
+	protected static string Text(string name) => GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text;
 }
