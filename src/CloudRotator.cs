@@ -15,6 +15,8 @@ public class CloudRotator : MonoBehaviour
     // Use this for initialization
     public virtual void Start()
     {
+        offsetX = Random.Range(-5f , 5f);
+        offsetZ = Random.Range(-5f , 5f);
         // The pivot and axis are fixed once here, so the cloud circles the same point for its
         // whole life.
         cloudPos = transform.position + new Vector3(offsetX, 0f, offsetZ);
@@ -24,8 +26,6 @@ public class CloudRotator : MonoBehaviour
         degreesPerSecond = Random.Range(1f, 3f);;
         if (Random.Range(0, 1f) > 0.5f)
            degreesPerSecond= -degreesPerSecond;
-        offsetX = Random.Range(-5f , 5f);
-        offsetZ = Random.Range(-5f , 5f);
     }
 
     // Update is called once per frame

@@ -21,8 +21,8 @@ public class FlyThrough : MonoBehaviour
 		// Yaw about world up comes first and pitch second, so the camera never rolls.
 		transform.localRotation *= Quaternion.AngleAxis(rotationY, Vector3.left);
 		
-		transform.position += transform.forward * moveSpeed * Input.GetAxis("Vertical");
-		transform.position += transform.right * moveSpeed * Input.GetAxis("Horizontal");
+		transform.position += transform.forward * moveSpeed * Time.deltaTime * Input.GetAxis("Vertical");
+		transform.position += transform.right * moveSpeed * Time.deltaTime * Input.GetAxis("Horizontal");
 	
 	}
 }

@@ -84,7 +84,11 @@ public class MCStrafe : MonoBehaviour
 		if(strafeLocation != 0 && Physics.Linecast(mc.locationAdjustment.transform.position, mc.straferObject.transform.position, mc.collisionLayerMask))
 		{
 			if(LeftKeyInput == RightKeyInput)
-				strafeLocation = -strafeLocation;
+			{
+				// Only a strafer still on the set side swaps it; one already heading back stays.
+				if(Vector3.Dot(mc.straferObject.transform.localPosition, mc.player.transform.TransformDirection(1, 0, 0)) * strafeLocation > 0)
+					strafeLocation = -strafeLocation;
+			}
 			else
 				strafeLocation = 0;
 		}

@@ -298,9 +298,9 @@ if ( raycastHit.collider.GetComponent<UnityEngine.Collider> ().tag == "MenuItem"
 }
 else this. oculusCursor.transform.position = new UnityEngine.Vector3 ( 0 , - 20000 , 0 );
 }
-// Exactly one navigation grid runs each frame, chosen by the current mode.
-if ( this. buttonModeTime ) this. MenuXboxTime ( );
-if ( ! this. buttonModeTime ) this. MenuXboxRings ( );
+// One navigation grid runs each frame, chosen by the current mode, and none while launching.
+if ( this. buttonModeTime && ! this. launching ) this. MenuXboxTime ( );
+if ( ! this. buttonModeTime && ! this. launching ) this. MenuXboxRings ( );
 // Any Thrust press hands control back to the mouse ray. Gamepad stick moves set xboxMode, which
 // stops the mouse ray from stealing the highlight.
 if ( UnityEngine.Input. GetButtonDown("Thrust") ) this. xboxMode = false;
@@ -984,8 +984,8 @@ this. xboxMode = true;
 // From the time toggle (slot 26), going up wraps to the bottom ring row.
 if ( this. currentX == 26 ) this. currentX = 58;
 else if ( this. currentX == 27 ) this. currentX = 26;
-else if ( this. currentX == 28 ) this. currentX = 25;
-else if ( this. currentX == 29 ) this. currentX = 25;
+else if ( this. currentX == 28 ) this. currentX = 60;
+else if ( this. currentX == 29 ) this. currentX = 60;
 else if ( this. currentX == 30 ) this. currentX = 28;
 else if ( this. currentX == 31 ) this. currentX = 29;
 else if ( this. currentX == 32 ) this. currentX = 30;

@@ -64,14 +64,14 @@ public class RTSController : MonoBehaviour {
 		else if(fastrectBottom.Contains(Input.mousePosition) && !Physics.Raycast(transform.position, transform.forward, 1, movementBoundaryLayer)) transform.Translate(0,0,Time.deltaTime * fastMoveSpeed);
 		
 		if(followTerrain) {	//terrain VS height map
-			// Terrain must be within 10 units below; the controller then sits controllerHeight
-			// above the hit.
-			if(Physics.Raycast(transform.position, Vector3.down, out hit, 10, terrainLayer)){
+			// Terrain anywhere below is followed, down a cliff too; the controller then sits
+			// controllerHeight above the hit.
+			if(Physics.Raycast(transform.position, Vector3.down, out hit, Mathf.Infinity, terrainLayer)){
 				float newYPos = hit.point.y + controllerHeight;
 				transform.position = new Vector3(transform.position.x,newYPos,transform.position.z);
 			} else {
-				// With no terrain below, it climbs 5 units per frame, regardless of frame time,
-				// until the ray hits again.
+				// With no terrain below, as when it has gone under a slope, it climbs 5 units per
+				// frame, regardless of frame time, until the ray hits again.
 				float newYPos = transform.position.y + 5;
 				transform.position = new Vector3(transform.position.x,newYPos,transform.position.z);
 			}

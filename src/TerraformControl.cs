@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 [System.Serializable]
@@ -6,10 +7,11 @@ public class TerraformControl : MonoBehaviour
     public GameObject seedShooter1;
 
     // Use this for initialization
-    public virtual void Start()
+    public virtual IEnumerator Start()
     {
+        // Waits a frame at a time, so the terrain can finish building meanwhile.
         while (!theOracle.terrainDone) {
-
+            yield return null;
         }
         // The integer overload excludes its upper bound, so this spawns 13 to 20 shooters.
         int howMany = Random.Range(13, 21);

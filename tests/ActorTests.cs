@@ -302,6 +302,11 @@ public class ActorTests : StandInTest
 		var shooter = new GameObject("seedShooter") { tag = "Shooter" };
 		TerraformControl control = Make<TerraformControl>("terraform");
 		control.seedShooter1 = shooter;
+		// It waits, frame by frame, until the terrain is done.
+		theOracle.terrainDone = false;
+		Host.Run(0.1f);
+		Assert.Single(GameObject.FindGameObjectsWithTag("Shooter"));
+		theOracle.terrainDone = true;
 		Host.Frame();
 		GameObject[] spawned = GameObject.FindGameObjectsWithTag("Shooter").Where(s => s != shooter).ToArray();
 		Assert.InRange(spawned.Length, 13, 20);

@@ -297,9 +297,29 @@ public class CameraTests : StandInTest
 		Host.Run(2);
 		Assert.Equal(1, mc.straferObject.transform.localPosition.x, 2);
 		Host.Hold("e", false);
-		Make<BoxCollider>("Wall", new Vector3(1, 0, 0)).size = new Vector3(0.5f, 2, 2);
+		BoxCollider wall = Make<BoxCollider>("Wall", new Vector3(1, 0, 0));
+		wall.size = new Vector3(0.5f, 2, 2);
 		Host.Run(2);
 		Assert.Equal(0, mc.straferObject.transform.localPosition.x, 2);
+
+		// One key for both sides: it rests at the right, and a wall there sends it straight to the
+		// left, with no turning back while it is still in the wall.
+		UnityEngine.Object.Destroy(mc.GetComponent<MCStrafe>());
+		mc.gameObject.SetActive(false);
+		mc.gameObject.AddComponent<MCStrafe>().LeftKeyInput = "e";
+		mc.gameObject.SetActive(true);
+		wall.transform.position = new Vector3(5, 0, 0);
+		Host.Run(2);
+		Assert.Equal(1, mc.straferObject.transform.localPosition.x, 2);
+		wall.transform.position = new Vector3(1, 0, 0);
+		float last = 1;
+		for (int f = 0; f < 100; f++)
+		{
+			Host.Frame();
+			Assert.True(mc.straferObject.transform.localPosition.x <= last, $"turned back at {last}");
+			last = mc.straferObject.transform.localPosition.x;
+		}
+		Assert.Equal(-1, last, 2);
 	}
 
 	[Fact]

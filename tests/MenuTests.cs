@@ -91,6 +91,15 @@ public class MenuTests : StandInTest
 		Host.SetAxis("xbox up", 1);
 		Host.Run(0.3f);
 		Assert.Equal("Hollow Rings", Text("levelName"));
+		// Up from the top option slot, 28, wraps to the last ring, not to a hidden time slot.
+		Host.SetAxis("xbox up", 0);
+		Host.SetAxis("xbox left", 1);
+		Host.Run(0.8f);
+		Assert.Equal("Geo", Text("levelName")); // 47 > 48 > 49 > 50 > the option slot 30
+		Host.SetAxis("xbox left", 0);
+		Host.SetAxis("xbox up", -1);
+		Host.Run(0.45f);
+		Assert.Equal("Ring Swing", Text("levelName")); // 30 > 28 > 60
 	}
 
 	[Fact]

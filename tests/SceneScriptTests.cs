@@ -197,13 +197,16 @@ public class SceneScriptTests : StandInTest
 		var fly = Make<FlyThrough>("fly");
 		Host.SetAxis("Mouse X", 6);
 		Host.SetAxis("Mouse Y", 100);
-		Host.SetAxis("Horizontal", 1);
 		Host.Frame();
 		Assert.Equal(90, fly.rotationY);
+		// moveSpeed is in units per second, whatever the frame rate.
+		Host.ClearInput();
+		Host.SetAxis("Horizontal", 1);
+		Host.Run(1);
 		Near(new Vector3(0, 0, -15), fly.transform.position);
 		Host.ClearInput();
 		Host.SetAxis("Vertical", 1);
-		Host.Frame();
+		Host.Run(1, 0.01f);
 		Near(new Vector3(0, 15, -15), fly.transform.position);
 	}
 
@@ -213,7 +216,10 @@ public class SceneScriptTests : StandInTest
 		new GameObject("cam", typeof(Camera)) { tag = "MainCamera" };
 		var ground = new GameObject("ground") { layer = 8 };
 		ground.transform.position = new Vector3(0, -0.5f, 0);
-		ground.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+		ground.AddComponent<BoxCollider>().size = new Vector3(100, 1, 30);
+		var valley = new GameObject("valley") { layer = 8 };
+		valley.transform.position = new Vector3(0, -20.5f, 0);
+		valley.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
 		var wall = new GameObject("wall") { layer = 9 };
 		wall.transform.position = new Vector3(-17, 1, 0);
 		wall.AddComponent<BoxCollider>().size = new Vector3(1, 10, 10);
@@ -232,9 +238,11 @@ public class SceneScriptTests : StandInTest
 		Host.Run(2);
 		Assert.InRange(rts.transform.position.x, -16.5f, -15.4f);
 
+		// Past the ground's edge at z -15 it follows the valley 20 units down.
 		Host.mousePosition = new Vector3(640, 5, 0);
 		Host.Run(1);
 		Near(-20, rts.transform.position.z, 0.05f);
+		Near(-19, rts.transform.position.y);
 	}
 
 	[Fact]
@@ -256,9 +264,10 @@ public class SceneScriptTests : StandInTest
 		look.target.position = new Vector3(0, 0, -3);
 		Host.Run(9);
 		Near(Vector3.back, look.transform.forward);
-		Vector3 pivot = new Vector3(10, 0, 0);
-		Near(10, (cloud.transform.position - pivot).magnitude);
-		float turned = (float)System.Math.Acos(Vector3.Dot(-pivot, cloud.transform.position - pivot) / 100) * Mathf.Rad2Deg;
+		// The pivot is the randomized offset from the start, not the Inspector's.
+		Vector3 pivot = new Vector3(cloud.offsetX, 0, cloud.offsetZ);
+		Near(pivot.magnitude, (cloud.transform.position - pivot).magnitude);
+		float turned = (float)System.Math.Acos(Vector3.Dot(-pivot, cloud.transform.position - pivot) / pivot.sqrMagnitude) * Mathf.Rad2Deg;
 		Assert.InRange(turned, 9.5f, 30.5f);
 	}
 
