@@ -699,17 +699,19 @@ public class LanderMainRR : MonoBehaviour
             rings[currentRing].transform.Find("RingInner").gameObject.renderer.material = materialIndicatorGreen;
             currentRing++;
 
-            // Going past the final ring clamps the index back to finalRing, so rings[currentRing]
-            // below stays in range, and LastRing runs.
+            // Going past the final ring clamps the index back to finalRing, which stays green, and
+            // LastRing runs; otherwise the next ring is lit.
             if (currentRing > finalRing)
             {
                 currentRing = finalRing;
                 LastRing();
             }
-
-            nextRing = rings[currentRing];
-            ((ParticleSystem)rings[currentRing].GetComponent(typeof(ParticleSystem))).Play();
-            rings[currentRing].transform.Find("RingInner").gameObject.renderer.material = materialIndicatorRed;
+            else
+            {
+                nextRing = rings[currentRing];
+                ((ParticleSystem)rings[currentRing].GetComponent(typeof(ParticleSystem))).Play();
+                rings[currentRing].transform.Find("RingInner").gameObject.renderer.material = materialIndicatorRed;
+            }
         }
     }
     

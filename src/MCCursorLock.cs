@@ -27,11 +27,11 @@ public class MCCursorLock : MonoBehaviour {
 		if(Input.GetKeyDown(cursorLockKey)) {
 			Screen.lockCursor = !Screen.lockCursor;
 			// Unlocking saves the current mode and disables rotation; locking restores the saved
-			// one.
+			// one. Without disableRotOnUnlock the mode is left alone.
 			if(disableRotOnUnlock && !Screen.lockCursor) {
 				rotModeBuffer = mc.cameraRotationMode;
 				mc.cameraRotationMode = CameraRotation.None;
-			} else {
+			} else if(disableRotOnUnlock) {
 				mc.cameraRotationMode = rotModeBuffer;
 			}
 		}

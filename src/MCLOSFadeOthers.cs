@@ -39,8 +39,8 @@ public class MCLOSFadeOthers : MonoBehaviour
 	
 	public virtual void Update ()
 	{
-		//ignore if player is not visible to the camera
-		if(GetComponent<Renderer>().isVisible)
+		//ignore if player is not visible to the camera, unless something faded is still to be restored
+		if(GetComponent<Renderer>().isVisible || fadeHitCollider.Count > 0)
 		{
 		
 			//define raycast start and end points
@@ -49,8 +49,8 @@ public class MCLOSFadeOthers : MonoBehaviour
 			//draw debug ray
 			Debug.DrawRay (camController.cam.transform.position, targetPosition, Color.blue);
 			
-			//Cast to see if anything is between us and target
-			fadeHits = Physics.RaycastAll (camController.cam.transform.position, targetPosition, targetPosition.magnitude, fadeLayer);
+			//Cast to see if anything is between us and target (nothing new is faded while the player is not visible)
+			fadeHits = GetComponent<Renderer>().isVisible ? Physics.RaycastAll (camController.cam.transform.position, targetPosition, targetPosition.magnitude, fadeLayer) : new RaycastHit[0];
 			
 			//unfade everything if anything was previously faded
 			if(fadeHitCollider.Count > 0)

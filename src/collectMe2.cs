@@ -77,6 +77,6 @@ public class collectMe2 : MonoBehaviour
         audioSource.volume = volume;
         audioSource.pitch = pitch;
         audioSource.Play();
-        Destroy(gameObject2, clip.length);
+        Destroy(gameObject2, clip.length / pitch);
     }
 }
