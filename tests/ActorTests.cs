@@ -20,7 +20,7 @@ public class ActorTests : StandInTest
 	}
 
 	[Fact]
-	public void J33_ChasersPushTowardTheirTargetInRange()
+	public void ChasersPushTowardTheirTargetInRange()
 	{
 		foreach (var (type, target, tinted) in new[] {
 			(typeof(LanderChaser), "Lander - Body v2", false), (typeof(FastLanderChaser), "Lander v3", false),
@@ -43,7 +43,7 @@ public class ActorTests : StandInTest
 
 	// Out of range from the first frame on, whichever of the two timers runs first: no push, lunge or grab.
 	[Fact]
-	public void J33_J34_ChasersAndGrabberOutOfRangeDoNotPush()
+	public void ChasersAndGrabberOutOfRangeDoNotPush()
 	{
 		foreach (var (type, target, distance) in new[] {
 			(typeof(LanderChaser), "Lander - Body v2", 61f), (typeof(FastLanderChaser), "Lander v3", 61f),
@@ -62,7 +62,7 @@ public class ActorTests : StandInTest
 	}
 
 	[Fact]
-	public void J33_DronesJitterAndAParticleHitPushesThePlayerDown()
+	public void DronesJitterAndAParticleHitPushesThePlayerDown()
 	{
 		foreach (Type type in new[] { typeof(ChaserDrone), typeof(PlayerChaser) })
 		{
@@ -86,7 +86,7 @@ public class ActorTests : StandInTest
 	}
 
 	[Fact]
-	public void J34_GrabberLungesAndHoldsTheLanderWithAFixedJoint()
+	public void GrabberLungesAndHoldsTheLanderWithAFixedJoint()
 	{
 		Rigidbody lander = Body("Lander v3", new Vector3(30, 0, 0));
 		lander.gameObject.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
@@ -106,7 +106,7 @@ public class ActorTests : StandInTest
 	}
 
 	[Fact]
-	public void J35_WindZonesPushThePlayerWhileInside()
+	public void WindZonesPushThePlayerWhileInside()
 	{
 		foreach (var (type, pushed, sounds) in new (Type, Func<Rigidbody, bool>, bool)[] {
 			(typeof(AirVentZone), r => r.velocity.y < -10, true),
@@ -139,7 +139,7 @@ public class ActorTests : StandInTest
 	}
 
 	[Fact]
-	public void J36_BoostersAndPushesMoveTheirBodies()
+	public void BoostersAndPushesMoveTheirBodies()
 	{
 		Rigidbody Put<T>(Vector3 at, float mass = 1) where T : Component
 		{
@@ -182,7 +182,7 @@ public class ActorTests : StandInTest
 
 	// The thrusters are held to the craft at its corners by FixedJoints (the scene's part).
 	[Fact]
-	public void J37_FlyingRightsItselfAndFliesOnItsButtons()
+	public void FlyingRightsItselfAndFliesOnItsButtons()
 	{
 		Rigidbody craft = Body("craft", Vector3.zero);
 		flying fly = craft.gameObject.AddComponent<flying>();
@@ -235,7 +235,7 @@ public class ActorTests : StandInTest
 	}
 
 	[Fact]
-	public void J38_PredatorInTheCupParksTheObjectsAndLeavingPutsThemBack()
+	public void PredatorInTheCupParksTheObjectsAndLeavingPutsThemBack()
 	{
 		var cup = new GameObject("cup");
 		cup.AddComponent<BoxCollider>().isTrigger = true;
@@ -265,7 +265,7 @@ public class ActorTests : StandInTest
 	}
 
 	[Fact]
-	public void J39_BallSpawnerDropsFortyBallsEvery15To25SecondsEachGoneAfter35()
+	public void BallSpawnerDropsFortyBallsEvery15To25SecondsEachGoneAfter35()
 	{
 		var prefab = new GameObject("ball") { tag = "Ball" };
 		prefab.AddComponent<Rigidbody>().useGravity = false;
@@ -297,7 +297,7 @@ public class ActorTests : StandInTest
 	}
 
 	[Fact]
-	public void J40_TerraformControlSpawnsSeedShootersThenRemovesItself()
+	public void TerraformControlSpawnsSeedShootersThenRemovesItself()
 	{
 		var shooter = new GameObject("seedShooter") { tag = "Shooter" };
 		TerraformControl control = Make<TerraformControl>("terraform");

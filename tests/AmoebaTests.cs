@@ -4,7 +4,7 @@ using Xunit;
 public class AmoebaTests : StandInTest
 {
 	[Fact]
-	public void J41_CritterSplitsSeedsThatEatMothersAndRestsAfterEating()
+	public void CritterSplitsSeedsThatEatMothersAndRestsAfterEating()
 	{
 		// the seed prefab waits under an inactive holder, as an asset does
 		var holder = new GameObject("Prefabs");

@@ -31,7 +31,7 @@ public class CameraTests : StandInTest
 	}
 
 	[Fact]
-	public void J21_TrackerCentresOnTargetsAndSetsDistanceAndAngle()
+	public void TrackerCentresOnTargetsAndSetsDistanceAndAngle()
 	{
 		MasterCamera mc = Rig(CameraRotation.None);
 		GameObject a = new GameObject("A"), b = new GameObject("B");
@@ -49,7 +49,7 @@ public class CameraTests : StandInTest
 	}
 
 	[Fact]
-	public void J22_RigFollowsPlayerAndOrbitsWithTheMouseWithinLimits()
+	public void RigFollowsPlayerAndOrbitsWithTheMouseWithinLimits()
 	{
 		GameObject player = Player();
 		MasterCamera mc = Rig(CameraRotation.MouseHorizontalAndVertical);
@@ -87,7 +87,7 @@ public class CameraTests : StandInTest
 	}
 
 	[Fact]
-	public void J22_FollowModesEaseToTheHeadingAndNoneLeavesTheOrbit()
+	public void FollowModesEaseToTheHeadingAndNoneLeavesTheOrbit()
 	{
 		GameObject player = Player();
 		player.transform.eulerAngles = new Vector3(30, 90, 0);
@@ -114,7 +114,7 @@ public class CameraTests : StandInTest
 	}
 
 	[Fact]
-	public void J23_ScrollWheelWallsFirstPersonToggleAndMeshHiding()
+	public void ScrollWheelWallsFirstPersonToggleAndMeshHiding()
 	{
 		GameObject player = Player();
 		MasterCamera mc = Rig();
@@ -143,7 +143,7 @@ public class CameraTests : StandInTest
 	}
 
 	[Fact]
-	public void J24_ZoomKeysZoomWhileHeldAndReturnOnRelease()
+	public void ZoomKeysZoomWhileHeldAndReturnOnRelease()
 	{
 		Player();
 		MasterCamera mc = Rig();
@@ -171,7 +171,7 @@ public class CameraTests : StandInTest
 	}
 
 	[Fact]
-	public void J25_ButtonLookTurnsWhileHeldAndEasesBack()
+	public void ButtonLookTurnsWhileHeldAndEasesBack()
 	{
 		Player();
 		MasterCamera mc = Rig(CameraRotation.None);
@@ -205,7 +205,7 @@ public class CameraTests : StandInTest
 	}
 
 	[Fact]
-	public void J26_CursorLockKeyStopsAndRestoresRotation()
+	public void CursorLockKeyStopsAndRestoresRotation()
 	{
 		Player();
 		MasterCamera mc = Rig(CameraRotation.MouseHorizontal);
@@ -222,7 +222,7 @@ public class CameraTests : StandInTest
 	}
 
 	[Fact]
-	public void J27_LineOfSightFadesBlockersAndRestoresThem()
+	public void LineOfSightFadesBlockersAndRestoresThem()
 	{
 		GameObject player = Player();
 		MasterCamera mc = Rig();
@@ -259,7 +259,7 @@ public class CameraTests : StandInTest
 	}
 
 	[Fact]
-	public void J28_DampenedMouseOrbitsSmoothlyWithinLimits()
+	public void DampenedMouseOrbitsSmoothlyWithinLimits()
 	{
 		Player();
 		MasterCamera mc = Rig();
@@ -274,7 +274,7 @@ public class CameraTests : StandInTest
 	}
 
 	[Fact]
-	public void J29_SetViewKeySetsDistanceAndAngles()
+	public void SetViewKeySetsDistanceAndAngles()
 	{
 		Player();
 		MasterCamera mc = Rig();
@@ -288,7 +288,7 @@ public class CameraTests : StandInTest
 	}
 
 	[Fact]
-	public void J30_StrafeKeyMovesTheStraferPointAndAWallSendsItBack()
+	public void StrafeKeyMovesTheStraferPointAndAWallSendsItBack()
 	{
 		Player();
 		MasterCamera mc = Rig();
@@ -323,7 +323,7 @@ public class CameraTests : StandInTest
 	}
 
 	[Fact]
-	public void J31_ScrollingTiltsTheCameraBetweenFarAndNear()
+	public void ScrollingTiltsTheCameraBetweenFarAndNear()
 	{
 		Player();
 		MasterCamera mc = Rig();
@@ -347,7 +347,7 @@ public class CameraTests : StandInTest
 	[InlineData(typeof(MC3PShooter), CameraRotation.MouseHorizontalAndVertical, 5, "MCScroll MCStrafe")]
 	[InlineData(typeof(MCIsoCamera), CameraRotation.Follow, 10, "MCLOSFade")]
 	[InlineData(typeof(MCRTS), CameraRotation.None, 15, "MCLOSFade")]
-	public void J32_PresetsSetUpTheRigAndRemoveThemselves(Type preset, CameraRotation mode, float distance, string extras)
+	public void PresetsSetUpTheRigAndRemoveThemselves(Type preset, CameraRotation mode, float distance, string extras)
 	{
 		GameObject player = Player();
 		GameObject rig = new GameObject("MasterCameraRig");
@@ -376,7 +376,7 @@ public class CameraTests : StandInTest
 
 	// A preset on a rig whose MasterCamera has already built its parts takes those parts up.
 	[Fact]
-	public void J32_PresetOnAWokenRigKeepsOneSetOfParts()
+	public void PresetOnAWokenRigKeepsOneSetOfParts()
 	{
 		Player();
 		MasterCamera old = Rig();

@@ -4,7 +4,7 @@ using Xunit;
 public class GameFlowTests : StandInTest
 {
 	[Fact]
-	public void J1_FirstStartWritesDefaultsAndRecounts()
+	public void FirstStartWritesDefaultsAndRecounts()
 	{
 		PlayerPrefs.SetFloat("level-2Normal-BestTime", 35);
 		PlayerPrefs.SetFloat("RRlevel-30Hard-BestTime", 100);
@@ -27,7 +27,7 @@ public class GameFlowTests : StandInTest
 	}
 
 	[Fact]
-	public void J1_SavedValuesAreReadBackAndNotRecounted()
+	public void SavedValuesAreReadBackAndNotRecounted()
 	{
 		PlayerPrefs.SetInt("oculusMode", 1);
 		PlayerPrefs.SetInt("autoPilot", 0);
@@ -45,7 +45,7 @@ public class GameFlowTests : StandInTest
 	}
 
 	[Fact]
-	public void J3_LoaderLoadsSceneOneOnceItCanBeLoaded()
+	public void LoaderLoadsSceneOneOnceItCanBeLoaded()
 	{
 		Host.Register(0, () => new GameObject("loader").AddComponent<loader>());
 		Host.Load(0);

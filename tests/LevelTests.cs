@@ -49,7 +49,7 @@ public class LevelTests : StandInTest
 	}
 
 	[Fact]
-	public void J9_StartShowsBestTimeAndStarsAndCountsDownWithThrustCut()
+	public void StartShowsBestTimeAndStarsAndCountsDownWithThrustCut()
 	{
 		PlayerPrefs.SetFloat("level-2Normal-BestTime", 42);
 		PlayerPrefs.SetInt("level-2Normal-NumStars", 1);
@@ -74,7 +74,7 @@ public class LevelTests : StandInTest
 	}
 
 	[Fact]
-	public void J10_ThrustLiftsForwardPushesTurnsAndNormalModeLevels()
+	public void ThrustLiftsForwardPushesTurnsAndNormalModeLevels()
 	{
 		var main = Level<LanderMain3>(2);
 		Rigidbody body = main.GetComponent<Rigidbody>();
@@ -98,7 +98,7 @@ public class LevelTests : StandInTest
 	}
 
 	[Fact]
-	public void J10_HardModeTipsOnTheBackTanksAndDoesNotLevel()
+	public void HardModeTipsOnTheBackTanksAndDoesNotLevel()
 	{
 		PlayerPrefs.SetInt("autoPilot", 0);
 		var main = Level<LanderMain3>(2);
@@ -118,7 +118,7 @@ public class LevelTests : StandInTest
 	}
 
 	[Fact]
-	public void J11_PadsInOrderLightAndTheFinalPadFinishes()
+	public void PadsInOrderLightAndTheFinalPadFinishes()
 	{
 		var main = Level<LanderMain3>(2);
 		Host.Run(5.2f);
@@ -144,7 +144,7 @@ public class LevelTests : StandInTest
 	}
 
 	[Fact]
-	public void J11_StarsFollowTheThresholdsOnlyGainsAreSavedAndHardModeEarnsOne()
+	public void StarsFollowTheThresholdsOnlyGainsAreSavedAndHardModeEarnsOne()
 	{
 		PlayerPrefs.SetFloat("level-2Normal-BestTime", 0.2f);
 		PlayerPrefs.SetInt("level-2Normal-NumStars", 1);
@@ -173,7 +173,7 @@ public class LevelTests : StandInTest
 	}
 
 	[Fact]
-	public void J12_HardHitBreaksTheLanderOnceAndShowsGameOver()
+	public void HardHitBreaksTheLanderOnceAndShowsGameOver()
 	{
 		Level<LanderMain3>(2);
 		Host.Run(5);
@@ -189,7 +189,7 @@ public class LevelTests : StandInTest
 	}
 
 	[Fact]
-	public void J13_PauseMenuSlowsTimePausesMusicAndRestarts()
+	public void PauseMenuSlowsTimePausesMusicAndRestarts()
 	{
 		Level<LanderMain3>(2);
 		SoundManager.PlayConnection("level-mainmenu");
@@ -218,7 +218,7 @@ public class LevelTests : StandInTest
 	}
 
 	[Fact]
-	public void J13_NextLevelLoadsTheFollowingScene()
+	public void NextLevelLoadsTheFollowingScene()
 	{
 		Level<LanderMain3>(2);
 		Host.Run(5);
@@ -231,7 +231,7 @@ public class LevelTests : StandInTest
 	}
 
 	[Fact]
-	public void J14_Level24ShufflesPadsOverMarkersAndLevel11BuildsTerrain()
+	public void Level24ShufflesPadsOverMarkersAndLevel11BuildsTerrain()
 	{
 		Level<LanderMain3>(24);
 		Vector3[] places = Enumerable.Range(0, 6).Select(k => Quaternion.Euler(0, k * 60, 0) * Vector3.forward * 30).ToArray();
@@ -251,7 +251,7 @@ public class LevelTests : StandInTest
 	}
 
 	[Fact]
-	public void J15_RingsInOrderFinishTheRaceAndOutOfOrderDoesNothing()
+	public void RingsInOrderFinishTheRaceAndOutOfOrderDoesNothing()
 	{
 		PlayerPrefs.SetInt("RRlevel-26Normal-NumStars", 1);
 		var race = Level<LanderMainRR>(26);
@@ -280,7 +280,7 @@ public class LevelTests : StandInTest
 	}
 
 	[Fact]
-	public void J16_TutorialCountsDownSpendsFuelAndFinishesOnThePads()
+	public void TutorialCountsDownSpendsFuelAndFinishesOnThePads()
 	{
 		var tutorial = Level<LanderTutorial>(46);
 		Host.Run(6.2f);

@@ -26,7 +26,7 @@ public class MenuTests : StandInTest
 	static Material Look(GameObject go) => go.GetComponent<Renderer>().material;
 
 	[Fact]
-	public void J5_MouseLightsSlotAndPanelShowsSaves()
+	public void MouseLightsSlotAndPanelShowsSaves()
 	{
 		PlayerPrefs.SetInt("totalStars", 7);
 		PlayerPrefs.SetInt("countPrefs", 1);
@@ -52,7 +52,7 @@ public class MenuTests : StandInTest
 	// In VR the head's gaze (the screen's centre: slot 18, or 58 in ring mode) lights the slot, and
 	// ring slots read the saves of level slot - 15 under the RR prefix, in the flight mode's name.
 	[Fact]
-	public void J5_GazeLightsRingSlotWithRingSaves()
+	public void GazeLightsRingSlotWithRingSaves()
 	{
 		PlayerPrefs.SetInt("oculusMode", 1);
 		PlayerPrefs.SetInt("autoPilot", 0);
@@ -67,7 +67,7 @@ public class MenuTests : StandInTest
 	}
 
 	[Fact]
-	public void J6_StickMovesThroughGridsEveryFifthOfASecond()
+	public void StickMovesThroughGridsEveryFifthOfASecond()
 	{
 		Boot();
 		Host.SetAxis("xbox up", 1);
@@ -103,7 +103,7 @@ public class MenuTests : StandInTest
 	}
 
 	[Fact]
-	public void J7_LaunchRemovesOtherButtonsFadesAndLoads()
+	public void LaunchRemovesOtherButtonsFadesAndLoads()
 	{
 		MenuButton menu = Boot();
 		Host.Hold("xbox thrust");
@@ -127,7 +127,7 @@ public class MenuTests : StandInTest
 	[InlineData(25, 25)]
 	[InlineData(41, 26)]
 	[InlineData(60, 45)]
-	public void J7_SlotLaunchesItsScene(int slot, int scene)
+	public void SlotLaunchesItsScene(int slot, int scene)
 	{
 		Boot(slot < 26);
 		Click(slot);
@@ -137,7 +137,7 @@ public class MenuTests : StandInTest
 	}
 
 	[Fact]
-	public void J8_OptionsHelpModeFlightMusicVrQuit()
+	public void OptionsHelpModeFlightMusicVrQuit()
 	{
 		MenuButton menu = Boot();
 		Click(34); // help opens on page 4: the press also runs next, slot 37, which help highlights

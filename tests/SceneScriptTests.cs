@@ -15,7 +15,7 @@ public class SceneScriptTests : StandInTest
 		Assert.True((expected - actual).magnitude <= tolerance, $"expected {expected}, got {actual}");
 
 	[Fact]
-	public void J2_VrButtonsRecentreAndToggleTimeWarp()
+	public void VrButtonsRecentreAndToggleTimeWarp()
 	{
 		PlayerPrefs.SetInt("oculusMode", 1);
 		Make<theOracle>("theOracle");
@@ -48,7 +48,7 @@ public class SceneScriptTests : StandInTest
 	}
 
 	[Fact]
-	public void J4_MenuPagesAndPlayButtons()
+	public void MenuPagesAndPlayButtons()
 	{
 		Host.Register(2, () => new GameObject("level2"));
 		Host.Register(3, () => new GameObject("level3"));
@@ -120,7 +120,7 @@ public class SceneScriptTests : StandInTest
 	static readonly Material OnMaterial = new Material { name = "on" };
 
 	[Fact]
-	public void J17_FirstFindSavesAndCountsWidget()
+	public void FirstFindSavesAndCountsWidget()
 	{
 		theOracle.totalWidgets = 4;
 		Host.Register(7, CollectScene);
@@ -140,7 +140,7 @@ public class SceneScriptTests : StandInTest
 	}
 
 	[Fact]
-	public void J17_LaterRunOnlyReplaysTheEffect()
+	public void LaterRunOnlyReplaysTheEffect()
 	{
 		theOracle.totalWidgets = 3;
 		PlayerPrefs.SetInt("totalWidgets", 3);
@@ -160,7 +160,7 @@ public class SceneScriptTests : StandInTest
 	}
 
 	[Fact]
-	public void J18_CameraFollowsEasesYawAndLooks()
+	public void CameraFollowsEasesYawAndLooks()
 	{
 		theOracle.prefsOculusMode = false;
 		CameraFollower.cameraDistance = 3.5f;
@@ -192,7 +192,7 @@ public class SceneScriptTests : StandInTest
 	}
 
 	[Fact]
-	public void J19_FlyThroughLooksAndMoves()
+	public void FlyThroughLooksAndMoves()
 	{
 		var fly = Make<FlyThrough>("fly");
 		Host.SetAxis("Mouse X", 6);
@@ -211,7 +211,7 @@ public class SceneScriptTests : StandInTest
 	}
 
 	[Fact]
-	public void J20_RtsControllerMovesAtEdgesFollowsTerrainStopsAtBoundary()
+	public void RtsControllerMovesAtEdgesFollowsTerrainStopsAtBoundary()
 	{
 		new GameObject("cam", typeof(Camera)) { tag = "MainCamera" };
 		var ground = new GameObject("ground") { layer = 8 };
@@ -246,7 +246,7 @@ public class SceneScriptTests : StandInTest
 	}
 
 	[Fact]
-	public void J42_CloudCirclesObjectSpinsTutFacesTarget()
+	public void CloudCirclesObjectSpinsTutFacesTarget()
 	{
 		Host.Seed(3);
 		var cloud = Make<CloudRotator>("cloud");
@@ -272,7 +272,7 @@ public class SceneScriptTests : StandInTest
 	}
 
 	[Fact]
-	public void J43_FadeCloudFadesOutWaitsAndFadesIn()
+	public void FadeCloudFadesOutWaitsAndFadesIn()
 	{
 		var cloud = new GameObject("cloud").AddComponent<CS_Cloud>();
 		cloud.gameObject.AddComponent<FadeCloud>();
@@ -297,7 +297,7 @@ public class SceneScriptTests : StandInTest
 	}
 
 	[Fact]
-	public void J44_BillboardDownloadsItsImageAfterFiveSeconds()
+	public void BillboardDownloadsItsImageAfterFiveSeconds()
 	{
 		var server = new TcpListener(IPAddress.Loopback, 0);
 		server.Start();
@@ -338,7 +338,7 @@ public class SceneScriptTests : StandInTest
 	}
 
 	[Fact]
-	public void J45_TutorialVideoStartsAfterDelay()
+	public void TutorialVideoStartsAfterDelay()
 	{
 		var vid = Make<StartTutVid>("screen");
 		vid.gameObject.AddComponent<MeshRenderer>();
@@ -354,7 +354,7 @@ public class SceneScriptTests : StandInTest
 	}
 
 	[Fact]
-	public void J46_DetachedPartCollidesAndLeavesItsParent()
+	public void DetachedPartCollidesAndLeavesItsParent()
 	{
 		var ground = new GameObject("ground");
 		ground.transform.position = new Vector3(0, -0.5f, 0);
