@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -415,64 +414,52 @@ public class LanderMain3 : MonoBehaviour
     {
         // Every object is found by its exact scene name. Renaming one makes the lookup return
         // null, and the GetComponent calls below then throw.
-        tankBL = GameObject.Find("Lander v3 - Tank BL") as GameObject;
-        tankBR = GameObject.Find("Lander v3 - Tank BR") as GameObject;
-        tankFL = GameObject.Find("Lander v3 - Tank FL") as GameObject;
-        tankFR = GameObject.Find("Lander v3 - Tank FR") as GameObject;
-        thrusterForward = GameObject.Find("Lander v3 - Thruster forward") as GameObject;
-        thrusterBackward = GameObject.Find("Lander v3 - Thruster backward") as GameObject;
+        tankBL = GameObject.Find("Lander v3 - Tank BL");
+        tankBR = GameObject.Find("Lander v3 - Tank BR");
+        tankFL = GameObject.Find("Lander v3 - Tank FL");
+        tankFR = GameObject.Find("Lander v3 - Tank FR");
+        thrusterForward = GameObject.Find("Lander v3 - Thruster forward");
+        thrusterBackward = GameObject.Find("Lander v3 - Thruster backward");
         particlesRotateLeft =
             (GameObject.Find("ThrustParticles RotateR").GetComponent(typeof(ParticleEmitter))) as
             ParticleEmitter;
         particlesRotateRight =
             (GameObject.Find("ThrustParticles RotateL").GetComponent(typeof(ParticleEmitter))) as
             ParticleEmitter;
-        pad1 = GameObject.Find("Pad - Pad 1") as GameObject;
-        pad2 = GameObject.Find("Pad - Pad 2") as GameObject;
-        pad3 = GameObject.Find("Pad - Pad 3") as GameObject;
-        padFinal = GameObject.Find("Pad - Pad Final") as GameObject;
-        landedLight1 = GameObject.Find("pad-lights 1") as GameObject;
-        landedLight2 = GameObject.Find("pad-lights 2") as GameObject;
-        landedLight3 = GameObject.Find("pad-lights 3") as GameObject;
-        landedLightFinal = GameObject.Find("pad-lights final") as GameObject;
-        camMainObject = GameObject.Find("Main Camera") as GameObject;
-        oculusCursor = GameObject.Find("OculusCursor") as GameObject;
+        pad1 = GameObject.Find("Pad - Pad 1");
+        pad2 = GameObject.Find("Pad - Pad 2");
+        pad3 = GameObject.Find("Pad - Pad 3");
+        padFinal = GameObject.Find("Pad - Pad Final");
+        landedLight1 = GameObject.Find("pad-lights 1");
+        landedLight2 = GameObject.Find("pad-lights 2");
+        landedLight3 = GameObject.Find("pad-lights 3");
+        landedLightFinal = GameObject.Find("pad-lights final");
+        camMainObject = GameObject.Find("Main Camera");
+        oculusCursor = GameObject.Find("OculusCursor");
         pauseMenuObject =
-            GameObject.Find("Pasue Menu - wrap") as
-            GameObject;
+            GameObject.Find("Pasue Menu - wrap");
         menuMain =
-            GameObject.Find("Skin-MainMenu") as
-            GameObject;
+            GameObject.Find("Skin-MainMenu");
         menuRestart =
-            GameObject.Find("Skin-Restart Level") as
-            GameObject;
+            GameObject.Find("Skin-Restart Level");
         musicPauseObject =
-            GameObject.Find("skin-pause") as
-            GameObject;
+            GameObject.Find("skin-pause");
         musicTextObject =
-            GameObject.Find("skin-music") as
-            GameObject;
+            GameObject.Find("skin-music");
         musicPlayObject =
-            GameObject.Find("skin-play") as
-            GameObject;
+            GameObject.Find("skin-play");
         musicNextObject =
-            GameObject.Find("skin-skip") as
-            GameObject;
+            GameObject.Find("skin-skip");
         nextLevelObject =
-            GameObject.Find("skin-next level") as
-            GameObject;
+            GameObject.Find("skin-next level");
         musicLabelObject =
-            GameObject.Find("skin-music") as
-            GameObject;
+            GameObject.Find("skin-music");
         targetTransporting =
-            GameObject.Find("targetTransporting") as
-            GameObject;
+            GameObject.Find("targetTransporting");
         startSignObject =
-            GameObject.Find("StartSign") as
-            GameObject;
+            GameObject.Find("StartSign");
         blacknessObject =
-            GameObject.Find("blackness") as
-            GameObject;
+            GameObject.Find("blackness");
         startText =
             (GameObject.Find("TextGetReady").GetComponent(typeof(Text))) as
             Text;
@@ -495,14 +482,12 @@ public class LanderMain3 : MonoBehaviour
             (GameObject.Find("TextNextStar").GetComponent("Text")) as
             Text;
         bestScoreMenuObject =
-            GameObject.Find("skin-BestTime") as
-            GameObject;
+            GameObject.Find("skin-BestTime");
         // GameObject.Find does not return inactive objects, so these menus are located before
         // being hidden and are kept by reference.
         bestScoreMenuObject.SetActive(false);
         newStarMenuObject =
-            GameObject.Find("skin-NewStar") as
-            GameObject;
+            GameObject.Find("skin-NewStar");
         newStarMenuObject.SetActive(false);
         camComponent =
             (camMainObject.GetComponent("Camera")) as
@@ -516,16 +501,16 @@ public class LanderMain3 : MonoBehaviour
             vrController.active = true;
             (camMainObject.GetComponent(typeof(Camera)) as Camera).enabled = false;
             CameraFollower.cameraTargetOffset = new Vector3(
-                (float)(0),
-                (float)(2.03f),
-                (float)(0)
+                0f,
+                2.03f,
+                0f
             );
             CameraFollower.cameraOffset = new Vector3(
-                (float)(0),
-                (float)(2.03f),
-                (float)(0)
+                0f,
+                2.03f,
+                0f
             );
-            CameraFollower.cameraDistance = (float)(3.6f);
+            CameraFollower.cameraDistance = 3.6f;
             Screen.lockCursor = true;
             Screen.showCursor = false;
         }
@@ -534,16 +519,16 @@ public class LanderMain3 : MonoBehaviour
             vrController.active = false;
             (camMainObject.GetComponent(typeof(Camera)) as Camera).enabled = true;
             CameraFollower.cameraTargetOffset = new Vector3(
-                (float)(0),
-                (float)(2.03f),
-                (float)(0)
+                0f,
+                2.03f,
+                0f
             );
             CameraFollower.cameraOffset = new Vector3(
-                (float)(0),
-                (float)(3.5f),
-                (float)(0)
+                0f,
+                3.5f,
+                0f
             );
-            CameraFollower.cameraDistance = (float)(5.05f);
+            CameraFollower.cameraDistance = 5.05f;
             Screen.lockCursor = false;
             Screen.showCursor = false;
         }
@@ -571,25 +556,16 @@ public class LanderMain3 : MonoBehaviour
         // Save keys are per level and mode. Level 5 in normal mode gives "level-5Normal", read
         // back as "level-5Normal-BestTime" and "level-5Normal-NumStars".
         currentSave =
-            RuntimeServices.op_Addition(
-                "level-",
-                theOracle.currentLevelID.ToString()
-            );
+            "level-" + theOracle.currentLevelID.ToString();
         if (theOracle.prefsAutoPilot)
         {
             currentSave =
-                RuntimeServices.op_Addition(
-                    currentSave,
-                    "Normal"
-                );
+                currentSave + "Normal";
         }
         else
         {
             currentSave =
-                RuntimeServices.op_Addition(
-                    currentSave,
-                    "Hard"
-                );
+                currentSave + "Hard";
         }
         if (theOracle.prefsMusicPaused)
         {
@@ -613,17 +589,11 @@ public class LanderMain3 : MonoBehaviour
             autoPilot = false;
         }
         if (PlayerPrefs.HasKey(
-                RuntimeServices.op_Addition(
-                    currentSave,
-                    "-BestTime"
-                )))
+                currentSave + "-BestTime"))
         {
             bestTime =
                 PlayerPrefs.GetFloat(
-                    RuntimeServices.op_Addition(
-                        currentSave,
-                        "-BestTime"
-                    )
+                    currentSave + "-BestTime"
                 );
         }
         else
@@ -632,17 +602,11 @@ public class LanderMain3 : MonoBehaviour
             bestTime = 999;
         }
         if (PlayerPrefs.HasKey(
-                RuntimeServices.op_Addition(
-                    currentSave,
-                    "-NumStars"
-                )))
+                currentSave + "-NumStars"))
         {
             numStars =
                 PlayerPrefs.GetInt(
-                    RuntimeServices.op_Addition(
-                        currentSave,
-                        "-NumStars"
-                    )
+                    currentSave + "-NumStars"
                 );
         }
         else
@@ -658,12 +622,9 @@ public class LanderMain3 : MonoBehaviour
         SetNextPad();
         // The ring check runs every 0.5 s, first after 0.3 s, and needs nextPad, which SetNextPad
         // has just set.
-        InvokeRepeating("SetCompassRingColor", (float)0.3f, (float)0.5f);
+        InvokeRepeating("SetCompassRingColor", 0.3f, 0.5f);
         startTextBestTime.text =
-            RuntimeServices.op_Addition(
-                "Best Time: ",
-                bestTime.ToString("#.0")
-            );
+            "Best Time: " + bestTime.ToString("#.0");
         if (theOracle.prefsAutoPilot)
         {
             // A numStars outside 0 to 3 in normal mode, or 0 to 1 in hard mode, leaves the sprite
@@ -693,24 +654,12 @@ public class LanderMain3 : MonoBehaviour
                 // starValues[level, 2] and [level, 3] are the finish times needed for the second
                 // and third star. Winner uses the same entries.
                 starMessage.text =
-                    RuntimeServices.op_Addition(
-                        RuntimeServices.op_Addition(
-                            "Score ",
-                            theOracle.starValues[theOracle.currentLevelID, 2]
-                        ),
-                        " to earn 2nd star"
-                    );
+                    "Score " + theOracle.starValues[theOracle.currentLevelID, 2] + " to earn 2nd star";
             }
             if (numStars == 2)
             {
                 starMessage.text =
-                    RuntimeServices.op_Addition(
-                        RuntimeServices.op_Addition(
-                            "Score ",
-                            theOracle.starValues[theOracle.currentLevelID, 3]
-                        ),
-                        " to earn 3rd star"
-                    );
+                    "Score " + theOracle.starValues[theOracle.currentLevelID, 3] + " to earn 3rd star";
             }
             if (numStars == 3)
             {
@@ -739,10 +688,7 @@ public class LanderMain3 : MonoBehaviour
         // A missing key reads as 0, so uncollected items show grey. Keys look like
         // "collect1-level5".
         if (PlayerPrefs.GetInt(
-                RuntimeServices.op_Addition(
-                    "collect1-level",
-                    theOracle.currentLevelID
-                )) ==
+                "collect1-level" + theOracle.currentLevelID) ==
             1)
         {
             collect1Image.sprite = collect1Color;
@@ -752,10 +698,7 @@ public class LanderMain3 : MonoBehaviour
             collect1Image.sprite = collect1Grey;
         }
         if (PlayerPrefs.GetInt(
-                RuntimeServices.op_Addition(
-                    "collect2-level",
-                    theOracle.currentLevelID
-                )) ==
+                "collect2-level" + theOracle.currentLevelID) ==
             1)
         {
             collect2Image.sprite = collect2Color;
@@ -765,10 +708,7 @@ public class LanderMain3 : MonoBehaviour
             collect2Image.sprite = collect2Grey;
         }
         if (PlayerPrefs.GetInt(
-                RuntimeServices.op_Addition(
-                    "collect3-level",
-                    theOracle.currentLevelID
-                )) ==
+                "collect3-level" + theOracle.currentLevelID) ==
             1)
         {
             collect3Image.sprite = collect3Color;
@@ -781,19 +721,19 @@ public class LanderMain3 : MonoBehaviour
         // Slot 0 is left empty. Menu navigation uses indices 1 to 6 and starts on the main-menu
         // item.
         xObject = new GameObject[7];
-        xObject[(int)1] = menuMain;
-        xObject[(int)2] = nextLevelObject;
-        xObject[(int)3] = menuRestart;
-        xObject[(int)4] = musicPauseObject;
-        xObject[(int)5] = musicPlayObject;
-        xObject[(int)6] = musicNextObject;
+        xObject[1] = menuMain;
+        xObject[2] = nextLevelObject;
+        xObject[3] = menuRestart;
+        xObject[4] = musicPauseObject;
+        xObject[5] = musicPlayObject;
+        xObject[6] = musicNextObject;
         currentX = 1;
         ActivateMenuObject(xObject[currentX]);
         lastXTime = Time.time;
         lastInterval = Time.realtimeSinceStartup;
         frames = 0;
         showFPS = false;
-        InvokeRepeating("UpdateHUD", (float)0.01f, (float)1f);
+        InvokeRepeating("UpdateHUD", 0.01f, 1f);
         particlesBL.enableEmission = false;
         particlesBR.enableEmission = false;
         particlesFL.enableEmission = false;
@@ -911,7 +851,7 @@ public class LanderMain3 : MonoBehaviour
                 {
                     newBestTime = true;
                     bestTime = finishTime;
-                    PlayerPrefs.SetFloat(RuntimeServices.op_Addition(currentSave, "-BestTime"), bestTime);
+                    PlayerPrefs.SetFloat(currentSave + "-BestTime", bestTime);
                 }
                 if (newBestTime)
                 {
@@ -921,12 +861,12 @@ public class LanderMain3 : MonoBehaviour
                 GameObject fireworksObject =
                     Instantiate(
                         fireworksPrefab,
-                        this.transform.position + new Vector3((float)0, (float)3, (float)0),
+                        this.transform.position + new Vector3(0f, 3f, 0f),
                         this.transform.rotation
                     ) as GameObject;
-                Destroy(fireworksObject, (float)15);
+                Destroy(fireworksObject, 15f);
                 // Winner, looked up by name, runs 7 scaled seconds later.
-                Invoke("Winner", (float)7);
+                Invoke("Winner", 7f);
             }
             SetNextPad();
         }
@@ -1086,7 +1026,7 @@ public class LanderMain3 : MonoBehaviour
         camTemp.target = targetTransporting.transform;
         yield return new WaitForSeconds(1.5f);
         yield return StartCoroutine(BlackOn());
-        Application.LoadLevel((int)theOracle.currentLevelID);
+        Application.LoadLevel(theOracle.currentLevelID);
     }
 
     /// <summary>
@@ -1096,20 +1036,14 @@ public class LanderMain3 : MonoBehaviour
     /// </summary>
     public virtual void SetCompassRingColor()
     {
-        float landerX =
-            this.transform.position.x;
-        float padY =
-            nextPad.transform.position.y;
         UnityEngine.Vector3 levelPosition;
         float distance;
-        Vector3 landerPosition =
-            this.transform.position;
         levelPosition =
-        new Vector3(landerX, padY, landerPosition.z);
+        new Vector3(this.transform.position.x, nextPad.transform.position.y, this.transform.position.z);
         distance =
         Vector3.Distance(nextPad.transform.position, levelPosition);
         // The material is swapped only when the state changes, not on every 0.5 s call.
-        if (!(distance >= 4))
+        if (distance < 4)
         {
             if (!compassRingOn)
             {
@@ -1137,21 +1071,21 @@ public class LanderMain3 : MonoBehaviour
             activeMenuObject.transform.position =
                 activeMenuObject.transform.position -
                 activeMenuObject.transform.up *
-                (float)0.3f;
+                0.3f;
         }
         // Must be read before the highlight material is assigned, or the item could not be
         // restored later. whichObject needs a Renderer.
         lastMaterial = whichObject.GetComponent<Renderer>().material;
         whichObject.GetComponent<Renderer>().material = materialMenuOn;
         GetComponent<AudioSource>().clip = sndTap;
-        GetComponent<AudioSource>().pitch = UnityEngine.Random.Range((float)0.95f, (float)1.05f);
-        GetComponent<AudioSource>().volume = UnityEngine.Random.Range((float)0.7f, (float)0.8f);
+        GetComponent<AudioSource>().pitch = UnityEngine.Random.Range(0.95f, 1.05f);
+        GetComponent<AudioSource>().volume = UnityEngine.Random.Range(0.7f, 0.8f);
         GetComponent<AudioSource>().Play();
         activeMenuObject = whichObject;
         activeMenuObject.transform.position =
             activeMenuObject.transform.position +
             activeMenuObject.transform.up *
-            (float)0.3f;
+            0.3f;
     }
 
     /// <summary>
@@ -1180,7 +1114,7 @@ public class LanderMain3 : MonoBehaviour
     public virtual IEnumerator ReloadLevel()
     {
         yield return StartCoroutine(BlackOn());
-        Application.LoadLevel((int)theOracle.currentLevelID);
+        Application.LoadLevel(theOracle.currentLevelID);
     }
 
     /// <summary>
@@ -1217,11 +1151,11 @@ public class LanderMain3 : MonoBehaviour
                 PlayAudioClip(
                     bestSounds[UnityEngine.Random.Range(
                         0,
-                        UnityScript.Lang.Extensions.get_length(bestSounds)
+                        bestSounds.Length
                     )],
                     whichPad.transform.position,
-                    (float)(1),
-                    (float)(0.1f)
+                    1f,
+                    0.1f
                 ));
         }
         // Hard mode earns at most one star. In normal mode a finish time at or below
@@ -1230,11 +1164,11 @@ public class LanderMain3 : MonoBehaviour
         thisGameStars = 1;
         if (theOracle.prefsAutoPilot)
         {
-            if (!(finishTime > theOracle.starValues[theOracle.currentLevelID, 2]))
+            if (finishTime <= theOracle.starValues[theOracle.currentLevelID, 2])
             {
                 thisGameStars = 2;
             }
-            if (!(finishTime > theOracle.starValues[theOracle.currentLevelID, 3]))
+            if (finishTime <= theOracle.starValues[theOracle.currentLevelID, 3])
             {
                 thisGameStars = 3;
             }
@@ -1246,7 +1180,7 @@ public class LanderMain3 : MonoBehaviour
         if (newStarsEarned > 0)
         {
             newStarMenuObject.SetActive(true);
-            PlayerPrefs.SetInt(RuntimeServices.op_Addition(currentSave, "-NumStars"),
+            PlayerPrefs.SetInt(currentSave + "-NumStars",
                                thisGameStars
             );
             if (theOracle.prefsAutoPilot)
@@ -1312,7 +1246,7 @@ public class LanderMain3 : MonoBehaviour
         fireObject.transform.parent = this.gameObject.transform;
         Destroy(
             fireObject.gameObject,
-            (float)(15)
+            15f
         );
     }
 
@@ -1327,20 +1261,20 @@ public class LanderMain3 : MonoBehaviour
         boomObject.transform.parent = this.gameObject.transform;
         Destroy(
             boomObject.gameObject,
-            (float)(15)
+            15f
         );
         GetComponent<AudioSource>().clip = sndGoBoom;
-        GetComponent<AudioSource>().pitch = UnityEngine.Random.Range((float)0.95f, (float)1.05f);
-        GetComponent<AudioSource>().volume = UnityEngine.Random.Range((float)0.7f, (float)0.8f);
+        GetComponent<AudioSource>().pitch = UnityEngine.Random.Range(0.95f, 1.05f);
+        GetComponent<AudioSource>().volume = UnityEngine.Random.Range(0.7f, 0.8f);
         GetComponent<AudioSource>().Play();
         // The upward push of 600 to 3000 is applied at a point 0.1 to 0.3 units below the centre
         // and up to 0.3 to the side, so it also spins the lander.
         GetComponent<Rigidbody>().AddForceAtPosition(
-            UnityEngine.Random.Range((float)600, (float)3000) *
+            UnityEngine.Random.Range(600f, 3000f) *
             this.transform.up, this.transform.position + new Vector3(
-                UnityEngine.Random.Range((float)-0.3f, (float)0.3f),
-                UnityEngine.Random.Range((float)-0.3f, (float)-0.1f),
-                UnityEngine.Random.Range((float)-0.3f, (float)0.3f))
+                UnityEngine.Random.Range(-0.3f, 0.3f),
+                UnityEngine.Random.Range(-0.3f, -0.1f),
+                UnityEngine.Random.Range(-0.3f, 0.3f))
         );
     }
 
@@ -1356,13 +1290,13 @@ public class LanderMain3 : MonoBehaviour
         int candidate;
         // Needs at least four PadPlace objects. With fewer, one of the loops below can never find
         // a free index and never ends.
-        index1 = UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(places));
+        index1 = UnityEngine.Random.Range(0, places.Length);
         found = false;
         // Redraws until the index differs from pad 1. index2 is overwritten on each try, so only
         // the accepted draw survives.
         while (!found)
         {
-            candidate = UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(places));
+            candidate = UnityEngine.Random.Range(0, places.Length);
             if (candidate != index1)
             {
                 found = true;
@@ -1372,7 +1306,7 @@ public class LanderMain3 : MonoBehaviour
         found = false;
         while (!found)
         {
-            candidate = UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(places));
+            candidate = UnityEngine.Random.Range(0, places.Length);
             if (candidate != index1 && candidate != index2)
             {
                 found = true;
@@ -1382,7 +1316,7 @@ public class LanderMain3 : MonoBehaviour
         found = false;
         while (!found)
         {
-            candidate = UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(places));
+            candidate = UnityEngine.Random.Range(0, places.Length);
             if (candidate != index1 && candidate != index2 && candidate != index3)
             {
                 found = true;
@@ -1394,7 +1328,7 @@ public class LanderMain3 : MonoBehaviour
         pad3.transform.position = places[index3].transform.position;
         padFinal.transform.position =
             places[indexFinal].transform.position;
-        for (int placeIndex = 0; placeIndex < UnityScript.Lang.Extensions.get_length(places); placeIndex++)
+        for (int placeIndex = 0; placeIndex < places.Length; placeIndex++)
         {
             Destroy(places[placeIndex]);
         }
@@ -1429,7 +1363,7 @@ public class LanderMain3 : MonoBehaviour
         float noise3;
         float noise4;
         float[] splatWeights = null;
-        terrain = ((GameObject.Find("Terrain").transform) as Component).GetComponent(typeof(Terrain)) as Terrain;
+        terrain = GameObject.Find("Terrain").transform.GetComponent(typeof(Terrain)) as Terrain;
         terrainData = terrain.terrainData;
         heightmapWidth = terrainData.heightmapWidth;
         heightmapHeight = terrainData.heightmapHeight;
@@ -1448,41 +1382,41 @@ public class LanderMain3 : MonoBehaviour
         offset4 = UnityEngine.Random.Range(1, 100000);
         // A larger scale gives broader features. With scale1 at 140 the base layer changes over
         // about 140 samples, while scale4 changes over about 20.
-        scale1 = UnityEngine.Random.Range((float)120, (float)160);
-        scale2 = UnityEngine.Random.Range((float)70, (float)100);
-        scale3 = UnityEngine.Random.Range((float)40, (float)50);
-        scale4 = UnityEngine.Random.Range((float)17, (float)25);
+        scale1 = UnityEngine.Random.Range(120f, 160f);
+        scale2 = UnityEngine.Random.Range(70f, 100f);
+        scale3 = UnityEngine.Random.Range(40f, 50f);
+        scale4 = UnityEngine.Random.Range(17f, 25f);
         row = 0;
         while (row < heightmapHeight)
         {
             col = 0;
             while (col < heightmapWidth)
             {
-                noise1 = Mathf.PerlinNoise(offset1 + col / scale1, offset1 + row / scale1) * (float)1.2f;
+                noise1 = Mathf.PerlinNoise(offset1 + col / scale1, offset1 + row / scale1) * 1.2f;
                 noise2 = Mathf.PerlinNoise(offset2 + col / scale2, offset2 + row / scale2);
                 noise3 = Mathf.PerlinNoise(offset3 + col / scale3, offset3 + row / scale3);
                 noise4 = Mathf.PerlinNoise(offset4 + col / scale4, offset4 + row / scale4);
                 // Low values of the finest layer are cut to a quarter before centring, which
                 // smooths the ground there.
-                if (!(noise4 >= (float)0.3f))
+                if (noise4 < 0.3f)
                 {
-                    noise4 /= (float)4;
+                    noise4 /= 4f;
                 }
                 // The finer layers are centred on zero with halving amplitude (±0.25, ±0.125 and
                 // ±0.0625) around a base of 0 to 1.2.
-                noise2 = (noise2 - (float)0.5f) * (float)0.5f;
-                noise3 = (noise3 - (float)0.5f) * (float)0.25f;
-                noise4 = (noise4 - (float)0.5f) * (float)0.125f;
+                noise2 = (noise2 - 0.5f) * 0.5f;
+                noise3 = (noise3 - 0.5f) * 0.25f;
+                noise4 = (noise4 - 0.5f) * 0.125f;
                 height = noise1 + noise2 + noise3 + noise4;
                 // Heights are normalised to 0 to 1, so results outside are pinned to 0.999 or
                 // 0.001.
-                if (!(height <= (float)1))
+                if (height > 1f)
                 {
-                    height = (float)0.999f;
+                    height = 0.999f;
                 }
-                if (!(height >= 0))
+                if (height < 0)
                 {
-                    height = (float)0.001f;
+                    height = 0.001f;
                 }
                 heights[col, row] = height;
                 col++;
@@ -1510,9 +1444,9 @@ public class LanderMain3 : MonoBehaviour
                 float steepness;
                 float weightSum;
                 normX = col *
-                (float)1 / (terrainData.alphamapWidth - 1);
+                1f / (terrainData.alphamapWidth - 1);
                 normY = row *
-                (float)1 / (terrainData.alphamapHeight - 1);
+                1f / (terrainData.alphamapHeight - 1);
                 // Height is divided by heightmapScale.y to get 0 to 1, and steepness in degrees is
                 // divided by 90 to get 0 to 1.
                 normHeight = terrainData.GetInterpolatedHeight(normY, normX) / heightmapScale.y;
@@ -1531,8 +1465,8 @@ public class LanderMain3 : MonoBehaviour
                              steepness *
                              steepness) *
                             3 - normHeight *
-                            5, (float)0,
-                            (float)5);
+                            5, 0f,
+                            5f);
                 splatWeights[2] =
                 steepness *
                 steepness *
@@ -1592,39 +1526,39 @@ public class LanderMain3 : MonoBehaviour
                 float density;
                 float roll;
                 normX = col *
-                (float)1 / (terrainData.detailWidth - 1);
+                1f / (terrainData.detailWidth - 1);
                 normY = row *
-                (float)1 / (terrainData.detailHeight - 1);
+                1f / (terrainData.detailHeight - 1);
                 // Every cell is cleared first, so steep cells and empty rolls end with no detail.
-                detailLayer0[col, row] = (int)emptyDetail;
-                detailLayer1[col, row] = (int)emptyDetail;
-                detailLayer2[col, row] = (int)emptyDetail;
+                detailLayer0[col, row] = emptyDetail;
+                detailLayer1[col, row] = emptyDetail;
+                detailLayer2[col, row] = emptyDetail;
                 // Detail grows only on slopes under 30 degrees. Noise times 16 below 5 gives none;
                 // otherwise dividing by 2.5 and truncating gives 2 to 6. For example, noise 0.5
                 // becomes 8, then 3.2, then 3.
                 if (!(terrainData.GetSteepness(normY, normX) >= 30))
                 {
                     density = Mathf.PerlinNoise(offset2 + row / (scale1 * 2), offset2 + col / (scale1 * 2)) * 16;
-                    if (!(density >= 5))
+                    if (density < 5)
                     {
                         density = 0;
                     }
-                    density /= (float)2.5;
+                    density /= 2.5f;
                     // The roll picks one layer per cell: below 7 (about 70%) goes to layer 0, 7 up
                     // to 9 (about 20%) to layer 1, and above 9 (about 10%) to layer 2.
-                    roll = UnityEngine.Random.Range((float)0,
-                                                  (float)10);
-                    if (!(roll >= 7))
+                    roll = UnityEngine.Random.Range(0f,
+                                                  10f);
+                    if (roll < 7)
                     {
                         detailLayer0[col, row] =
                         (int)density;
                     }
-                    if (!(roll < 7) && !(roll >= 9))
+                    if (roll >= 7 && roll < 9)
                     {
                         detailLayer1[col, row] =
                         (int)density;
                     }
-                    if (!(roll <= 9))
+                    if (roll > 9)
                     {
                         detailLayer2[col, row] =
                         (int)density;
@@ -1645,16 +1579,16 @@ public class LanderMain3 : MonoBehaviour
         };
         index = 0;
         while (index <
-               UnityScript.Lang.Extensions.get_length(pads))
+               pads.Length)
         {
             // Pad spots lie within 800 units of (1000, 1000), so x and z stay between 200 and
             // 1800, and the index maths assumes a terrain 2000 units across. With padSpot.y at 500
             // and 513 height samples, heightRow is 128.
             Vector2 padSpot =
-            new Vector2((float)1000,
-                        (float)1000) +
-            (Vector2)UnityEngine.Random.insideUnitCircle *
-            (float)800;
+            new Vector2(1000f,
+                        1000f) +
+            UnityEngine.Random.insideUnitCircle *
+            800f;
             int heightRow =
             (int)(padSpot.y / 2000 * heightmapHeight);
             int heightCol =
@@ -1676,11 +1610,11 @@ public class LanderMain3 : MonoBehaviour
                 while (row < 5)
                 {
                     detailLayer0[detailRow + col, detailCol + row] =
-                    (int)emptyDetail;
+                    emptyDetail;
                     detailLayer1[detailRow + col, detailCol + row] =
-                    (int)emptyDetail;
+                    emptyDetail;
                     detailLayer2[detailRow + col, detailCol + row] =
-                    (int)emptyDetail;
+                    emptyDetail;
                     if (col == -4 || col == 4 || row == -4 || row == 4)
                     {
                         heights[heightRow + col, heightCol + row] =
@@ -1733,7 +1667,7 @@ public class LanderMain3 : MonoBehaviour
         {
             Vector2 clusterCenter =
             UnityEngine.Random.insideUnitCircle *
-            (float)700;
+            700f;
             k = 0;
             while (k <
                    UnityEngine.Random.Range(1,
@@ -1742,14 +1676,14 @@ public class LanderMain3 : MonoBehaviour
                 // The y of 300 is not used for placement. SampleHeight reads only x and z, and its
                 // result is relative to the terrain's own position.
                 UnityEngine.Vector3 spawnPoint =
-                new Vector3(1000 + clusterCenter.x + UnityEngine.Random.Range((float)-65, (float)65),
-                            (float)300,
-                            1000 + clusterCenter.y + UnityEngine.Random.Range((float)-65, (float)65)
+                new Vector3(1000 + clusterCenter.x + UnityEngine.Random.Range(-65f, 65f),
+                            300f,
+                            1000 + clusterCenter.y + UnityEngine.Random.Range(-65f, 65f)
                 );
                 GameObject spawned =
                     Instantiate(
                         treePrefabs[UnityEngine.Random.Range(0,
-                                              UnityScript.Lang.Extensions.get_length(treePrefabs)
+                                              treePrefabs.Length
                     )],
                         new Vector3(spawnPoint.x,
                                     terrain.SampleHeight(spawnPoint),
@@ -1758,19 +1692,19 @@ public class LanderMain3 : MonoBehaviour
                 ) as
                 GameObject;
                 spawned.transform.localScale =
-                new Vector3(UnityEngine.Random.Range((float)2.5,
-                                               (float)3.2),
-                            UnityEngine.Random.Range((float)2.5,
-                                               (float)3.2),
-                            UnityEngine.Random.Range((float)2.5,
-                                               (float)3.2));
+                new Vector3(UnityEngine.Random.Range(2.5f,
+                                               3.2f),
+                            UnityEngine.Random.Range(2.5f,
+                                               3.2f),
+                            UnityEngine.Random.Range(2.5f,
+                                               3.2f));
                 // Small tilt of −8 to 5 degrees on x and z, with a random yaw.
                 spawned.transform.localEulerAngles =
-                new Vector3(UnityEngine.Random.Range((float)-8,
-                                               (float)5),
+                new Vector3(UnityEngine.Random.Range(-8f,
+                                               5f),
                             UnityEngine.Random.Range(-179, 179),
-                            UnityEngine.Random.Range((float)-8,
-                                               (float)5));
+                            UnityEngine.Random.Range(-8f,
+                                               5f));
                 k++;
             }
             index++;
@@ -1794,15 +1728,15 @@ public class LanderMain3 : MonoBehaviour
         {
             Vector2 clusterCenter =
             UnityEngine.Random.insideUnitCircle *
-            (float)700;
+            700f;
             UnityEngine.Vector3 spawnPoint =
-            new Vector3(1000 + clusterCenter.x + UnityEngine.Random.Range((float)-65, (float)65),
-                        (float)300,
-                        1000 + clusterCenter.y + UnityEngine.Random.Range((float)-65, (float)65)); GameObject spawned =
+            new Vector3(1000 + clusterCenter.x + UnityEngine.Random.Range(-65f, 65f),
+                        300f,
+                        1000 + clusterCenter.y + UnityEngine.Random.Range(-65f, 65f)); GameObject spawned =
                 Instantiate(
                     propPrefabs[UnityEngine.Random.Range(
                             0,
-                            UnityScript.Lang.Extensions.get_length(propPrefabs)
+                            propPrefabs.Length
                 )],
                     new Vector3(spawnPoint.x,
                                 terrain.SampleHeight(spawnPoint),
@@ -1811,11 +1745,11 @@ public class LanderMain3 : MonoBehaviour
             ) as
             GameObject;
             spawned.transform.localEulerAngles =
-            new Vector3(UnityEngine.Random.Range((float)-8,
-                                           (float)5),
+            new Vector3(UnityEngine.Random.Range(-8f,
+                                           5f),
                         UnityEngine.Random.Range(-179, 179),
-                        UnityEngine.Random.Range((float)-8,
-                                           (float)5));
+                        UnityEngine.Random.Range(-8f,
+                                           5f));
             index++;
         }
     }
@@ -1851,7 +1785,7 @@ public class LanderMain3 : MonoBehaviour
         frames++;
         float now =
         Time.realtimeSinceStartup;
-        if (!(now <= lastInterval + updateInterval))
+        if (now > lastInterval + updateInterval)
         {
             fps = (float)(frames / (now - lastInterval));
             frames = 0;
@@ -1871,24 +1805,18 @@ public class LanderMain3 : MonoBehaviour
         {
             blacknessObject.GetComponent<Renderer>().material.color =
             new
-            Color((float)
-                  0,
-                  (float)
-                  0,
-                  (float)
-                  0, i);
+            Color(0f,
+                  0f,
+                  0f, i);
             yield return new WaitForSeconds(0.033f);
             i -= 0.033f;
         }
         // The steps do not land exactly on 0, so full transparency is set explicitly.
         blacknessObject.GetComponent<Renderer>().material.color =
         new
-        Color((float)
-              0,
-              (float)
-              0,
-              (float)
-              0, 0f);
+        Color(0f,
+              0f,
+              0f, 0f);
         blacknessObject.SetActive(false);
     }
 
@@ -1899,24 +1827,18 @@ public class LanderMain3 : MonoBehaviour
         UnPauseTime();
         blacknessObject.GetComponent<Renderer>().material.color =
         new
-        Color((float)
-              0,
-              (float)
-              0,
-              (float)
-              0, 0f);
+        Color(0f,
+              0f,
+              0f, 0f);
         blacknessObject.SetActive(true);
         float i = 0;
         while (i < 1f)
         {
             blacknessObject.GetComponent<Renderer>().material.color =
             new
-            Color((float)
-                  0,
-                  (float)
-                  0,
-                  (float)
-                  0, i);
+            Color(0f,
+                  0f,
+                  0f, i);
             yield return new WaitForSeconds(0.033f);
             i += 0.033f;
         }
@@ -1924,12 +1846,9 @@ public class LanderMain3 : MonoBehaviour
         // next scene right after.
         blacknessObject.GetComponent<Renderer>().material.color =
         new
-        Color((float)
-              0,
-              (float)
-              0,
-              (float)
-              0, 1f);
+        Color(0f,
+              0f,
+              0f, 1f);
     }
 
     public virtual IEnumerator LoadMainMenu()
@@ -1951,24 +1870,12 @@ public class LanderMain3 : MonoBehaviour
             if (whichColor)
             {
                 hudBest.text =
-                    RuntimeServices.op_Addition(
-                        RuntimeServices.op_Addition(
-                            "<color=teal>",
-                            message
-                        ),
-                        "</color>"
-                    );
+                    "<color=teal>" + message + "</color>";
             }
             if (!whichColor)
             {
                 hudBest.text =
-                    RuntimeServices.op_Addition(
-                        RuntimeServices.op_Addition(
-                            "<color=yellow>",
-                            message
-                        ),
-                        "</color>"
-                    );
+                    "<color=yellow>" + message + "</color>";
             }
             yield return new WaitForSeconds(0.5f);
             whichColor = !whichColor;
@@ -2027,17 +1934,17 @@ public class LanderMain3 : MonoBehaviour
             ParticleSystem;
         yield return new WaitForSeconds(2f);
         GetComponent<AudioSource>().clip = countdown1;
-        GetComponent<AudioSource>().volume = UnityEngine.Random.Range((float)0.5f, (float)0.6f);
+        GetComponent<AudioSource>().volume = UnityEngine.Random.Range(0.5f, 0.6f);
         GetComponent<AudioSource>().Play();
         startText.text = "Get Ready";
         yield return new WaitForSeconds(1.3f);
         GetComponent<AudioSource>().clip = countdown1;
-        GetComponent<AudioSource>().volume = UnityEngine.Random.Range((float)0.5f, (float)0.6f);
+        GetComponent<AudioSource>().volume = UnityEngine.Random.Range(0.5f, 0.6f);
         GetComponent<AudioSource>().Play();
         startText.text = "Get Set";
         yield return new WaitForSeconds(1.3f);
         GetComponent<AudioSource>().clip = countdown2;
-        GetComponent<AudioSource>().volume = UnityEngine.Random.Range((float)0.5f, (float)0.6f);
+        GetComponent<AudioSource>().volume = UnityEngine.Random.Range(0.5f, 0.6f);
         GetComponent<AudioSource>().Play();
         startText.text = "GO!";
         startTime = Time.time;
