@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityScript.Lang;
 
 [Serializable]
 public class LanderTutorial : MonoBehaviour
@@ -104,14 +102,14 @@ public class LanderTutorial : MonoBehaviour
 		}
 		// Save key is "level-" plus the level ID plus the mode. Level 7 with prefsAutoPilot on
 		// gives "level-7Hard".
-		this.currentSave = RuntimeServices.op_Addition("level-", theOracle.currentLevelID.ToString());
+		this.currentSave = "level-" + theOracle.currentLevelID.ToString();
 		if (theOracle.prefsAutoPilot)
 		{
-			this.currentSave = RuntimeServices.op_Addition(this.currentSave, "Hard");
+			this.currentSave = this.currentSave + "Hard";
 		}
 		else
 		{
-			this.currentSave = RuntimeServices.op_Addition(this.currentSave, "Normal");
+			this.currentSave = this.currentSave + "Normal";
 		}
 		if (theOracle.prefsMusicPaused)
 		{
@@ -435,10 +433,10 @@ public class LanderTutorial : MonoBehaviour
 	{
 		float x = this.transform.position.x;
 		float y = this.nextPad.transform.position.y;
-		Vector3 vector = this.transform.position;
-		Vector3 a = new Vector3(x, y, vector.z);
-		float num = Vector3.Distance(this.nextPad.transform.position, a);
-		if (num < 4f)
+		Vector3 landerPosition = this.transform.position;
+		Vector3 levelPosition = new Vector3(x, y, landerPosition.z);
+		float distance = Vector3.Distance(this.nextPad.transform.position, levelPosition);
+		if (distance < 4f)
 		{
 			if (!this.compassRingOn)
 			{
@@ -459,15 +457,9 @@ public class LanderTutorial : MonoBehaviour
 	/// </summary>
 	public virtual void ActivateMenuObject(GameObject whichObject)
 	{
-		if ((bool)this.activeMenuObject)
+		if (this.activeMenuObject)
 		{
-			Renderer renderer = this.activeMenuObject.renderer;
-			object obj = this.lastMaterial;
-			if (!(obj is Material))
-			{
-				obj = RuntimeServices.Coerce(obj, typeof(Material));
-			}
-			renderer.material = (Material)obj;
+			this.activeMenuObject.renderer.material = (Material)this.lastMaterial;
 			this.activeMenuObject.transform.position = this.activeMenuObject.transform.position - this.activeMenuObject.transform.up * 0.3f;
 		}
 		this.lastMaterial = whichObject.renderer.material;
@@ -529,7 +521,7 @@ public class LanderTutorial : MonoBehaviour
 	{
 		if (this.newBestTime)
 		{
-			StartCoroutine_Auto(this.PlayAudioClip(this.bestSounds[UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(this.bestSounds))], LanderTutorial.whichPad.transform.position, 1f, 0.1f));
+			StartCoroutine_Auto(this.PlayAudioClip(this.bestSounds[UnityEngine.Random.Range(0, this.bestSounds.Length)], LanderTutorial.whichPad.transform.position, 1f, 0.1f));
 		}
 		LanderTutorial.gamePaused = true;
 		this.pauseMenu = true;
@@ -562,16 +554,16 @@ public class LanderTutorial : MonoBehaviour
 	/// </summary>
 	public virtual void StartFire()
 	{
-		GameObject gameObject = (GameObject)Instantiate(this.landerFire, this.transform.position, this.transform.rotation);
-		gameObject.transform.parent = this.gameObject.transform;
-		Destroy(gameObject.gameObject, 15f);
+		GameObject fireObject = (GameObject)Instantiate(this.landerFire, this.transform.position, this.transform.rotation);
+		fireObject.transform.parent = this.gameObject.transform;
+		Destroy(fireObject.gameObject, 15f);
 	}
 
 	public virtual void GoBoom()
 	{
-		GameObject gameObject = (GameObject)Instantiate(this.landerBoom, this.transform.position, this.transform.rotation);
-		gameObject.transform.parent = this.gameObject.transform;
-		Destroy(gameObject.gameObject, 15f);
+		GameObject boomObject = (GameObject)Instantiate(this.landerBoom, this.transform.position, this.transform.rotation);
+		boomObject.transform.parent = this.gameObject.transform;
+		Destroy(boomObject.gameObject, 15f);
 		this.audio.clip = this.sndGoBoom;
 		this.audio.pitch = UnityEngine.Random.Range(0.95f, 1.05f);
 		this.audio.volume = UnityEngine.Random.Range(0.7f, 0.8f);
@@ -588,58 +580,58 @@ public class LanderTutorial : MonoBehaviour
 	/// </summary>
 	public virtual void RandomPads()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("PadPlace");
-		int num = UnityEngine.Random.Range(0, array.Length);
-		bool flag = false;
-		int num2;
+		GameObject[] places = GameObject.FindGameObjectsWithTag("PadPlace");
+		int index1 = UnityEngine.Random.Range(0, places.Length);
+		bool found = false;
+		int index2;
 		for (;;)
 		{
-			num2 = UnityEngine.Random.Range(0, array.Length);
-			if (num2 != num)
+			index2 = UnityEngine.Random.Range(0, places.Length);
+			if (index2 != index1)
 			{
-				flag = true;
+				found = true;
 			}
-			if (flag)
+			if (found)
 			{
 				break;
 			}
 		}
-		flag = false;
-		int num3;
+		found = false;
+		int index3;
 		for (;;)
 		{
-			num3 = UnityEngine.Random.Range(0, array.Length);
-			if (num3 != num && num3 != num2)
+			index3 = UnityEngine.Random.Range(0, places.Length);
+			if (index3 != index1 && index3 != index2)
 			{
-				flag = true;
+				found = true;
 			}
-			if (flag)
+			if (found)
 			{
 				break;
 			}
 		}
-		flag = false;
-		int num4;
+		found = false;
+		int indexFinal;
 		for (;;)
 		{
-			num4 = UnityEngine.Random.Range(0, array.Length);
-			if (num4 != num && num4 != num2 && num4 != num3)
+			indexFinal = UnityEngine.Random.Range(0, places.Length);
+			if (indexFinal != index1 && indexFinal != index2 && indexFinal != index3)
 			{
-				flag = true;
+				found = true;
 			}
-			if (flag)
+			if (found)
 			{
 				break;
 			}
 		}
-		this.pad1.transform.position = array[num].transform.position;
-		this.pad2.transform.position = array[num2].transform.position;
-		this.pad3.transform.position = array[num3].transform.position;
-		this.padFinal.transform.position = array[num4].transform.position;
+		this.pad1.transform.position = places[index1].transform.position;
+		this.pad2.transform.position = places[index2].transform.position;
+		this.pad3.transform.position = places[index3].transform.position;
+		this.padFinal.transform.position = places[indexFinal].transform.position;
 		// All markers are destroyed once their positions are copied, whether used or not.
-		for (int i = 0; i < array.Length; i++)
+		for (int placeIndex = 0; placeIndex < places.Length; placeIndex++)
 		{
-			Destroy(array[i]);
+			Destroy(places[placeIndex]);
 		}
 		// The pads have moved, so the next pad is chosen again.
 		this.SetNextPad();
@@ -647,10 +639,10 @@ public class LanderTutorial : MonoBehaviour
 
 	public virtual void ProcGenTerrain()
 	{
-		int num = 0;
+		int emptyDetail = 0;
 		Terrain terrain = null;
 		TerrainData terrainData = null;
-		terrain = ((Terrain)((UnityEngine.Component)GameObject.Find("Terrain").transform).GetComponent(typeof(Terrain)));
+		terrain = ((Terrain)GameObject.Find("Terrain").transform.GetComponent(typeof(Terrain)));
 		terrainData = terrain.terrainData;
 		int heightmapWidth = terrainData.heightmapWidth;
 		int heightmapHeight = terrainData.heightmapHeight;
@@ -659,37 +651,37 @@ public class LanderTutorial : MonoBehaviour
 		float[,] heights = terrainData.GetHeights(0, 0, heightmapWidth, heightmapHeight);
 		// Random.Range with ints excludes the maximum, so each noise offset is 1 to 99999. This
 		// gives a different patch of Perlin noise on each run.
-		float num2 = (float)UnityEngine.Random.Range(1, 100000);
-		float num3 = (float)UnityEngine.Random.Range(1, 100000);
-		float num4 = (float)UnityEngine.Random.Range(1, 100000);
-		float num5 = (float)UnityEngine.Random.Range(1, 100000);
+		float offset1 = UnityEngine.Random.Range(1, 100000);
+		float offset2 = UnityEngine.Random.Range(1, 100000);
+		float offset3 = UnityEngine.Random.Range(1, 100000);
+		float offset4 = UnityEngine.Random.Range(1, 100000);
 		// Larger divisors give broader features. These four scales go from wide hills (120 to 160
 		// samples per noise unit) down to small bumps (17 to 25).
-		float num6 = UnityEngine.Random.Range(120f, 160f);
-		float num7 = UnityEngine.Random.Range(70f, 100f);
-		float num8 = UnityEngine.Random.Range(40f, 50f);
-		float num9 = UnityEngine.Random.Range(17f, 25f);
-		for (int i = 0; i < heightmapHeight; i++)
+		float scale1 = UnityEngine.Random.Range(120f, 160f);
+		float scale2 = UnityEngine.Random.Range(70f, 100f);
+		float scale3 = UnityEngine.Random.Range(40f, 50f);
+		float scale4 = UnityEngine.Random.Range(17f, 25f);
+		for (int row = 0; row < heightmapHeight; row++)
 		{
-			for (int j = 0; j < heightmapWidth; j++)
+			for (int col = 0; col < heightmapWidth; col++)
 			{
-				float num10 = Mathf.PerlinNoise(num2 + (float)((float)j / num6), num2 + (float)((float)i / num6)) * 1.2f;
-				float num11 = Mathf.PerlinNoise(num3 + (float)((float)j / num7), num3 + (float)((float)i / num7));
-				float num12 = Mathf.PerlinNoise(num4 + (float)((float)j / num8), num4 + (float)((float)i / num8));
-				float num13 = Mathf.PerlinNoise(num5 + (float)((float)j / num9), num5 + (float)((float)i / num9));
+				float noise1 = Mathf.PerlinNoise(offset1 + col / scale1, offset1 + row / scale1) * 1.2f;
+				float noise2 = Mathf.PerlinNoise(offset2 + col / scale2, offset2 + row / scale2);
+				float noise3 = Mathf.PerlinNoise(offset3 + col / scale3, offset3 + row / scale3);
+				float noise4 = Mathf.PerlinNoise(offset4 + col / scale4, offset4 + row / scale4);
 				// Low values of the finest layer are divided by 4, which flattens the troughs of
 				// the small bumps.
-				if (num13 < 0.3f)
+				if (noise4 < 0.3f)
 				{
-					num13 /= 4f;
+					noise4 /= 4f;
 				}
 				// The detail layers are centred on zero with amplitudes halving each time (0.5,
 				// 0.25, 0.125). The sum therefore stays close to the 0 to 1.2 range of the base
 				// layer.
-				num11 = (num11 - 0.5f) * 0.5f;
-				num12 = (num12 - 0.5f) * 0.25f;
-				num13 = (num13 - 0.5f) * 0.125f;
-				float height = num10 + num11 + num12 + num13;
+				noise2 = (noise2 - 0.5f) * 0.5f;
+				noise3 = (noise3 - 0.5f) * 0.25f;
+				noise4 = (noise4 - 0.5f) * 0.125f;
+				float height = noise1 + noise2 + noise3 + noise4;
 				// Heights must stay within 0 to 1 for SetHeights, so they are clamped to 0.001 to
 				// 0.999.
 				if (height > 1f)
@@ -700,95 +692,90 @@ public class LanderTutorial : MonoBehaviour
 				{
 					height = 0.001f;
 				}
-				heights[j, i] = height;
+				heights[col, row] = height;
 			}
 		}
 		terrainData.SetHeights(0, 0, heights);
-		float[,,] array = (float[,,])Array.CreateInstance(typeof(float), new int[]
-		{
-			terrainData.alphamapWidth,
-			terrainData.alphamapHeight,
-			4
-		});
+		float[,,] alphamaps = new float[terrainData.alphamapWidth, terrainData.alphamapHeight, 4];
 		Vector3 heightmapScale = terrainData.heightmapScale;
-		for (int k = 0; k < terrainData.alphamapHeight; k++)
+		for (int row = 0; row < terrainData.alphamapHeight; row++)
 		{
-			for (int l = 0; l < terrainData.alphamapWidth; l++)
+			for (int col = 0; col < terrainData.alphamapWidth; col++)
 			{
-				float num14 = (float)l * 1f / (float)(terrainData.alphamapWidth - 1);
-				float num15 = (float)k * 1f / (float)(terrainData.alphamapHeight - 1);
-				float num16 = terrainData.GetInterpolatedHeight(num15, num14) / heightmapScale.y;
+				float normX = col * 1f / (terrainData.alphamapWidth - 1);
+				float normY = row * 1f / (terrainData.alphamapHeight - 1);
+				float normHeight = terrainData.GetInterpolatedHeight(normY, normX) / heightmapScale.y;
 				// Steepness in degrees divided by 90 gives 0 to 1.
-				float num17 = terrainData.GetSteepness(num15, num14) / 90f;
-				float[] array2 = new float[4];
+				float steepness = terrainData.GetSteepness(normY, normX) / 90f;
+				float[] splatWeights = new float[4];
 				// Layer 0 is never below 0.2, so the sum used to normalise is never zero. Flat
 				// ground at height 0 gives [2.2, 3, 0, 0], which normalises to about [0.42, 0.58,
 				// 0, 0].
-				array2[0] = 0.2f + (1f - num16) * 2f;
-				array2[1] = Mathf.Clamp((1f - num17 * num17) * 3f - num16 * 5f, 0f, 5f);
-				array2[2] = num17 * num17 * 12f;
-				array2[3] = num16 * num16 * 3f;
+				splatWeights[0] = 0.2f + (1f - normHeight) * 2f;
+				splatWeights[1] = Mathf.Clamp((1f - steepness * steepness) * 3f - normHeight * 5f, 0f, 5f);
+				splatWeights[2] = steepness * steepness * 12f;
+				splatWeights[3] = normHeight * normHeight * 3f;
 				// The four weights are divided by their total so they add up to 1 at every
 				// alphamap cell.
-				float num18 = 0f;
+				float weightSum = 0f;
 				for (int m = 0; m < 4; m++)
 				{
-					num18 += array2[m];
+					weightSum += splatWeights[m];
 				}
 				for (int n = 0; n < 4; n++)
 				{
-					array2[n] /= num18;
-					array[l, k, n] = array2[n];
+					splatWeights[n] /= weightSum;
+					alphamaps[col, row, n] = splatWeights[n];
 				}
 			}
 		}
-		terrainData.SetAlphamaps(0, 0, array);
-		int[,] detailLayer = terrainData.GetDetailLayer(0, 0, terrainData.detailWidth, terrainData.detailHeight, 0);
-		int[,] detailLayer2 = terrainData.GetDetailLayer(0, 0, terrainData.detailWidth, terrainData.detailHeight, 1);
-		int[,] detailLayer3 = terrainData.GetDetailLayer(0, 0, terrainData.detailWidth, terrainData.detailHeight, 2);
-		for (int num19 = 0; num19 < terrainData.detailHeight; num19++)
+		terrainData.SetAlphamaps(0, 0, alphamaps);
+		int[,] detailLayer0 = terrainData.GetDetailLayer(0, 0, terrainData.detailWidth, terrainData.detailHeight, 0);
+		int[,] detailLayer1 = terrainData.GetDetailLayer(0, 0, terrainData.detailWidth, terrainData.detailHeight, 1);
+		int[,] detailLayer2 = terrainData.GetDetailLayer(0, 0, terrainData.detailWidth, terrainData.detailHeight, 2);
+		for (int row = 0; row < terrainData.detailHeight; row++)
 		{
-			for (int num20 = 0; num20 < terrainData.detailWidth; num20++)
+			for (int col = 0; col < terrainData.detailWidth; col++)
 			{
-				float num14 = (float)num20 * 1f / (float)(terrainData.detailWidth - 1);
-				float num15 = (float)num19 * 1f / (float)(terrainData.detailHeight - 1);
+				float normX = col * 1f / (terrainData.detailWidth - 1);
+				float normY = row * 1f / (terrainData.detailHeight - 1);
 				// Every detail cell is cleared first. Grass is then added only where the slope is
 				// under 30 degrees.
-				detailLayer[num20, num19] = num;
-				detailLayer2[num20, num19] = num;
-				detailLayer3[num20, num19] = num;
-				if (terrainData.GetSteepness(num15, num14) < 30f)
+				detailLayer0[col, row] = emptyDetail;
+				detailLayer1[col, row] = emptyDetail;
+				detailLayer2[col, row] = emptyDetail;
+				if (terrainData.GetSteepness(normY, normX) < 30f)
 				{
 					// Noise × 16, with values under 5 dropped and the rest divided by 2.5, gives a
 					// density of 0 or 2 to 6. Example: 0.5 → 8 → 3.2 → 3.
-					float num21 = Mathf.PerlinNoise(num3 + (float)((float)num19 / (num6 * 2f)), num3 + (float)((float)num20 / (num6 * 2f))) * 16f;
-					if (num21 < 5f)
+					float density = Mathf.PerlinNoise(offset2 + row / (scale1 * 2f), offset2 + col / (scale1 * 2f)) * 16f;
+					if (density < 5f)
 					{
-						num21 = 0f;
+						density = 0f;
 					}
-					num21 /= 2.5f;
+					density /= 2.5f;
 					// A roll of 0 to 10 sends about 70% of cells to layer 0, 20% to layer 1 and
 					// 10% to layer 2.
-					float num22 = UnityEngine.Random.Range(0f, 10f);
-					if (num22 < 7f)
+					float roll = UnityEngine.Random.Range(0f, 10f);
+					if (roll < 7f)
 					{
-						detailLayer[num20, num19] = (int)num21;
+						detailLayer0[col, row] = (int)density;
 					}
-					if (num22 >= 7f && num22 < 9f)
+					if (roll >= 7f && roll < 9f)
 					{
-						detailLayer2[num20, num19] = (int)num21;
+						detailLayer1[col, row] = (int)density;
 					}
-					if (num22 > 9f)
+					if (roll > 9f)
 					{
-						detailLayer3[num20, num19] = (int)num21;
+						detailLayer2[col, row] = (int)density;
 					}
 				}
 			}
 		}
-		terrainData.SetDetailLayer(0, 0, 0, detailLayer);
-		terrainData.SetDetailLayer(0, 0, 1, detailLayer2);
-		terrainData.SetDetailLayer(0, 0, 2, detailLayer3);
-		GameObject[] array3 = new GameObject[]
+		terrainData.SetDetailLayer(0, 0, 0, detailLayer0);
+		terrainData.SetDetailLayer(0, 0, 1, detailLayer1);
+		terrainData.SetDetailLayer(0, 0, 2, detailLayer2);
+		GameObject[] pads = new GameObject[]
 		{
 			this.pad1,
 			this.pad2,
@@ -796,48 +783,48 @@ public class LanderTutorial : MonoBehaviour
 			this.padFinal,
 			GameObject.Find("Pad - Home")
 		};
-		for (int num23 = 0; num23 < array3.Length; num23++)
+		for (int padIndex = 0; padIndex < pads.Length; padIndex++)
 		{
 			// Pads are placed within 800 units of (1000, 1000), and positions are mapped to grid
 			// cells as if the terrain were 2000 units across. Example: x = 1800 on a 513-wide
 			// heightmap gives column 461. That leaves room for the ±4 cell patch below.
-			Vector2 vector = new Vector2(1000f, 1000f) + UnityEngine.Random.insideUnitCircle * 800f;
-			int num24 = (int)(vector.y / 2000f * (float)heightmapHeight);
-			int num25 = (int)(vector.x / 2000f * (float)heightmapWidth);
-			int num26 = (int)(vector.y / 2000f * (float)detailHeight);
-			int num27 = (int)(vector.x / 2000f * (float)detailWidth);
-			float num28 = heights[num24, num25];
+			Vector2 padSpot = new Vector2(1000f, 1000f) + UnityEngine.Random.insideUnitCircle * 800f;
+			int heightRow = (int)(padSpot.y / 2000f * heightmapHeight);
+			int heightCol = (int)(padSpot.x / 2000f * heightmapWidth);
+			int detailRow = (int)(padSpot.y / 2000f * detailHeight);
+			int detailCol = (int)(padSpot.x / 2000f * detailWidth);
+			float padHeight = heights[heightRow, heightCol];
 			// Flattens a 9×9 patch to the height of its centre cell. The border ring is averaged
 			// halfway toward that height so the pad does not sit on a sharp step. Grass is cleared
 			// from the patch.
-			for (int num19 = -4; num19 < 5; num19++)
+			for (int row = -4; row < 5; row++)
 			{
-				for (int num20 = -4; num20 < 5; num20++)
+				for (int col = -4; col < 5; col++)
 				{
-					detailLayer[num26 + num19, num27 + num20] = num;
-					detailLayer2[num26 + num19, num27 + num20] = num;
-					detailLayer3[num26 + num19, num27 + num20] = num;
-					if (num19 == -4 || num19 == 4 || num20 == -4 || num20 == 4)
+					detailLayer0[detailRow + row, detailCol + col] = emptyDetail;
+					detailLayer1[detailRow + row, detailCol + col] = emptyDetail;
+					detailLayer2[detailRow + row, detailCol + col] = emptyDetail;
+					if (row == -4 || row == 4 || col == -4 || col == 4)
 					{
-						heights[num24 + num19, num25 + num20] = (heights[num24 + num19, num25 + num20] + num28) / 2f;
+						heights[heightRow + row, heightCol + col] = (heights[heightRow + row, heightCol + col] + padHeight) / 2f;
 					}
 					else
 					{
-						heights[num24 + num19, num25 + num20] = num28;
+						heights[heightRow + row, heightCol + col] = padHeight;
 					}
 				}
 			}
 			// The pad height comes from the flattened centre cell × heightmapScale.y, so the pad
 			// sits on its levelled patch.
-			array3[num23].transform.position = new Vector3(vector.x, heights[num24, num25] * heightmapScale.y, vector.y);
+			pads[padIndex].transform.position = new Vector3(padSpot.x, heights[heightRow, heightCol] * heightmapScale.y, padSpot.y);
 		}
 		// Heights and detail are written again because the pad patches changed the arrays after
 		// the first write.
 		terrainData.SetHeights(0, 0, heights);
-		terrainData.SetDetailLayer(0, 0, 0, detailLayer);
-		terrainData.SetDetailLayer(0, 0, 1, detailLayer2);
-		terrainData.SetDetailLayer(0, 0, 2, detailLayer3);
-		GameObject[] array4 = new GameObject[]
+		terrainData.SetDetailLayer(0, 0, 0, detailLayer0);
+		terrainData.SetDetailLayer(0, 0, 1, detailLayer1);
+		terrainData.SetDetailLayer(0, 0, 2, detailLayer2);
+		GameObject[] treePrefabs = new GameObject[]
 		{
 			(GameObject)Resources.Load("Lace Acacia Tree - group 3", typeof(GameObject)),
 			(GameObject)Resources.Load("Lace Acacia Tree - group 5", typeof(GameObject)),
@@ -847,31 +834,31 @@ public class LanderTutorial : MonoBehaviour
 		// The loop bound is drawn anew on every test, so the group count varies from run to run.
 		// Each group is a point within 700 units of the centre, with 1 to 7 trees scattered ±65
 		// around it.
-		for (int num29 = 0; num29 < UnityEngine.Random.Range(13, 21); num29++)
+		for (int cluster = 0; cluster < UnityEngine.Random.Range(13, 21); cluster++)
 		{
-			Vector2 vector2 = UnityEngine.Random.insideUnitCircle * 700f;
-			for (int num30 = 0; num30 < UnityEngine.Random.Range(1, 8); num30++)
+			Vector2 clusterCenter = UnityEngine.Random.insideUnitCircle * 700f;
+			for (int tree = 0; tree < UnityEngine.Random.Range(1, 8); tree++)
 			{
 				// The y of 300 is ignored by SampleHeight. The tree's y is set from the terrain
 				// height at x and z.
-				Vector3 vector3 = new Vector3(1000f + vector2.x + UnityEngine.Random.Range(-65f, 65f), 300f, 1000f + vector2.y + UnityEngine.Random.Range(-65f, 65f));
-				GameObject gameObject = (GameObject)Instantiate(array4[UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(array4))], new Vector3(vector3.x, terrain.SampleHeight(vector3), vector3.z), Quaternion.identity);
-				gameObject.transform.localScale = new Vector3(UnityEngine.Random.Range(2.5f, 3.2f), UnityEngine.Random.Range(2.5f, 3.2f), UnityEngine.Random.Range(2.5f, 3.2f));
-				gameObject.transform.localEulerAngles = new Vector3(UnityEngine.Random.Range(-8f, 5f), (float)UnityEngine.Random.Range(-179, 179), UnityEngine.Random.Range(-8f, 5f));
+				Vector3 spawnPoint = new Vector3(1000f + clusterCenter.x + UnityEngine.Random.Range(-65f, 65f), 300f, 1000f + clusterCenter.y + UnityEngine.Random.Range(-65f, 65f));
+				GameObject spawned = (GameObject)Instantiate(treePrefabs[UnityEngine.Random.Range(0, treePrefabs.Length)], new Vector3(spawnPoint.x, terrain.SampleHeight(spawnPoint), spawnPoint.z), Quaternion.identity);
+				spawned.transform.localScale = new Vector3(UnityEngine.Random.Range(2.5f, 3.2f), UnityEngine.Random.Range(2.5f, 3.2f), UnityEngine.Random.Range(2.5f, 3.2f));
+				spawned.transform.localEulerAngles = new Vector3(UnityEngine.Random.Range(-8f, 5f), UnityEngine.Random.Range(-179, 179), UnityEngine.Random.Range(-8f, 5f));
 			}
 		}
-		GameObject[] array5 = new GameObject[]
+		GameObject[] propPrefabs = new GameObject[]
 		{
 			(GameObject)Resources.Load("JagNut-Terrain", typeof(GameObject)),
 			(GameObject)Resources.Load("TriHorn-Terrain", typeof(GameObject)),
 			(GameObject)Resources.Load("SpikedClam-Terrain", typeof(GameObject))
 		};
-		for (int num31 = 0; num31 < UnityEngine.Random.Range(5, 8); num31++)
+		for (int prop = 0; prop < UnityEngine.Random.Range(5, 8); prop++)
 		{
-			Vector2 vector4 = UnityEngine.Random.insideUnitCircle * 700f;
-			Vector3 vector3 = new Vector3(1000f + vector4.x + UnityEngine.Random.Range(-65f, 65f), 300f, 1000f + vector4.y + UnityEngine.Random.Range(-65f, 65f));
-			GameObject gameObject = (GameObject)Instantiate(array5[UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(array5))], new Vector3(vector3.x, terrain.SampleHeight(vector3), vector3.z), Quaternion.identity);
-			gameObject.transform.localEulerAngles = new Vector3(UnityEngine.Random.Range(-8f, 5f), (float)UnityEngine.Random.Range(-179, 179), UnityEngine.Random.Range(-8f, 5f));
+			Vector2 clusterCenter = UnityEngine.Random.insideUnitCircle * 700f;
+			Vector3 spawnPoint = new Vector3(1000f + clusterCenter.x + UnityEngine.Random.Range(-65f, 65f), 300f, 1000f + clusterCenter.y + UnityEngine.Random.Range(-65f, 65f));
+			GameObject spawned = (GameObject)Instantiate(propPrefabs[UnityEngine.Random.Range(0, propPrefabs.Length)], new Vector3(spawnPoint.x, terrain.SampleHeight(spawnPoint), spawnPoint.z), Quaternion.identity);
+			spawned.transform.localEulerAngles = new Vector3(UnityEngine.Random.Range(-8f, 5f), UnityEngine.Random.Range(-179, 179), UnityEngine.Random.Range(-8f, 5f));
 		}
 		this.terrainDone = true;
 	}
@@ -894,13 +881,13 @@ public class LanderTutorial : MonoBehaviour
 			{
 				this.hudTime.text = this.gameTimer.ToString("#");
 			}
-			float num = this.fuelAvailable - this.fuelUsed;
-			if (num < 0f)
+			float fuelLeft = this.fuelAvailable - this.fuelUsed;
+			if (fuelLeft < 0f)
 			{
-				num = 0f;
+				fuelLeft = 0f;
 			}
-			this.hudFuel.text = num.ToString("#");
-			float z = num / this.fuelAvailable;
+			this.hudFuel.text = fuelLeft.ToString("#");
+			float z = fuelLeft / this.fuelAvailable;
 			Vector3 localScale = this.fuelBarObject.transform.localScale;
 			localScale.z = z;
 			this.fuelBarObject.transform.localScale = localScale;
