@@ -1,8 +1,6 @@
 using System;
-using Boo.Lang;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityScript.Lang;
 
 [Serializable]
 public class HollowWind : MonoBehaviour
