@@ -9,7 +9,7 @@ using UnityEngine.UI;
 // in a public field are named after that field, and Fill wires them in; the art is blank.
 public static class Scenes
 {
-	static readonly Type R = typeof(MeshRenderer), B = typeof(BoxCollider), P = typeof(ParticleSystem), A = typeof(AudioSource), T = typeof(Text), I = typeof(Image);
+	static readonly Type Shape = typeof(MeshRenderer), Solid = typeof(BoxCollider), Particles = typeof(ParticleSystem), Sound = typeof(AudioSource), Label = typeof(Text), Picture = typeof(Image);
 	static readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
 	// Menu slots 28 to 37 hold these objects (help opens on 37, next, which the same press then runs);
 	// the rest of 1 to 60 are level slots and the mode toggles.
@@ -47,7 +47,7 @@ public static class Scenes
 
 	static GameObject Box(string name, GameObject parent, Vector3 pos, Vector3 size, params Type[] more)
 	{
-		GameObject go = Obj(name, parent, pos, new[] { R, B }.Concat(more).ToArray());
+		GameObject go = Obj(name, parent, pos, new[] { Shape, Solid }.Concat(more).ToArray());
 		go.GetComponent<BoxCollider>().size = size;
 		return go;
 	}
@@ -71,9 +71,9 @@ public static class Scenes
 	// The main camera and, on its own, the headset rig in the same pose.
 	static GameObject Camera(Vector3 pos, Vector3 euler)
 	{
-		GameObject cam = Obj("Main Camera", null, pos, typeof(Camera), A, typeof(CameraFollower)), rig = Obj("vrController", null, pos);
+		GameObject cam = Obj("Main Camera", null, pos, typeof(Camera), Sound, typeof(CameraFollower)), rig = Obj("vrController", null, pos);
 		Obj("camOculusObject", rig, Vector3.zero, typeof(Camera));
-		Obj("blackness", cam, Vector3.forward * 0.5f, R);
+		Obj("blackness", cam, Vector3.forward * 0.5f, Shape);
 		cam.tag = "MainCamera";
 		cam.transform.eulerAngles = rig.transform.eulerAngles = euler;
 		made["camMainObject"] = cam;
@@ -87,19 +87,19 @@ public static class Scenes
 		var eye = cam.GetComponent<Camera>();
 		Func<float, float, float, Vector3> at = (x, y, d) => eye.ScreenPointToRay(new Vector3(x, y)).GetPoint(d);
 		var follow = cam.GetComponent<CameraFollower>();
-		follow.target = Obj("menuLevelsObject", null, at(640, 420, 26), R).transform;
+		follow.target = Obj("menuLevelsObject", null, at(640, 420, 26), Shape).transform;
 		follow.enabled = false;
-		Obj("menuScreenObject", tv, at(640, 420, 26), R);
+		Obj("menuScreenObject", tv, at(640, 420, 26), Shape);
 		GameObject[] parents = { Obj("menuLevelsTimeObject", null, Vector3.zero), Obj("menuOptionsObject", null, Vector3.zero), tv, Obj("menuLevelsRingObject", null, Vector3.zero) };
 		var slots = new GameObject[61];
 		foreach (int s in Enumerable.Range(1, 60).Where(s => s < 38 || s > 40))
 		{
-			slots[s] = Box(s > 27 && s < 41 ? options[s - 28] : "slot " + s, parents[s < 26 ? 0 : s < 36 ? 1 : s < 41 ? 2 : 3], at(SlotPoint(s).x, SlotPoint(s).y, 20), new Vector3(2, 2, 0.4f), P);
+			slots[s] = Box(s > 27 && s < 41 ? options[s - 28] : "slot " + s, parents[s < 26 ? 0 : s < 36 ? 1 : s < 41 ? 2 : 3], at(SlotPoint(s).x, SlotPoint(s).y, 20), new Vector3(2, 2, 0.4f), Particles);
 			slots[s].tag = "MenuItem";
 		}
-		Obj("oculusCursor", null, Vector3.zero, R);
-		foreach (string ui in new[] { "hudStarsNormal", "hudStarsHard", "hudWidgets", "levelStars", "levelName" }) Obj(ui, null, Vector3.zero, T);
-		Obj("levelImage", null, Vector3.zero, I);
+		Obj("oculusCursor", null, Vector3.zero, Shape);
+		foreach (string ui in new[] { "hudStarsNormal", "hudStarsHard", "hudWidgets", "levelStars", "levelName" }) Obj(ui, null, Vector3.zero, Label);
+		Obj("levelImage", null, Vector3.zero, Picture);
 		tv.SetActive(false);
 		var menu = cam.AddComponent<MenuButton>();
 		menu.xObject = slots;
@@ -114,25 +114,25 @@ public static class Scenes
 		made.Clear();
 		Type script = n == 46 ? typeof(LanderTutorial) : n > 25 ? typeof(LanderMainRR) : typeof(LanderMain3);
 		Box("Ground", null, Vector3.down * 0.5f, new Vector3(400, 1, 400));
-		GameObject lander = Obj("Lander v3", null, Vector3.up * 0.3f, typeof(Rigidbody), A);
+		GameObject lander = Obj("Lander v3", null, Vector3.up * 0.3f, typeof(Rigidbody), Sound);
 		lander.tag = "Player";
 		string[] corners = { "BL", "BR", "FL", "FR" };
 		for (int k = 0; k < 4; k++)
-			Obj("particles" + corners[k], Box("Lander v3 - Tank " + corners[k], lander, new Vector3(k % 2 * 2 - 1, 0, k / 2 * 2 - 1), Vector3.one * 0.6f), Vector3.down * 0.3f, P);
-		Obj("Lander v3 - Thruster forward", lander, Vector3.back, R);
-		Obj("Lander v3 - Thruster backward", lander, Vector3.forward, R);
+			Obj("particles" + corners[k], Box("Lander v3 - Tank " + corners[k], lander, new Vector3(k % 2 * 2 - 1, 0, k / 2 * 2 - 1), Vector3.one * 0.6f), Vector3.down * 0.3f, Particles);
+		Obj("Lander v3 - Thruster forward", lander, Vector3.back, Shape);
+		Obj("Lander v3 - Thruster backward", lander, Vector3.forward, Shape);
 		Obj("ThrustParticles RotateR", lander, Vector3.right, typeof(ParticleEmitter));
 		Obj("ThrustParticles RotateL", lander, Vector3.left, typeof(ParticleEmitter));
 		string[] pads = { "1", "2", "3", "Final" };
 		var rings = new List<GameObject>();
 		for (int k = 0; k < 4 && script != typeof(LanderMainRR); k++)
-			Obj("pad-lights " + pads[k].ToLower(), Box("Pad - Pad " + pads[k], null, new Vector3(k % 2 * 15, 0, 15 + k / 2 * 15), new Vector3(6, 0.5f, 6)), Vector3.up * 0.6f, R);
-		for (int k = 0; n == 24 && k < 6; k++) Obj("PadPlace", null, Quaternion.Euler(0, k * 60, 0) * Vector3.forward * 30, R).tag = "PadPlace";
+			Obj("pad-lights " + pads[k].ToLower(), Box("Pad - Pad " + pads[k], null, new Vector3(k % 2 * 15, 0, 15 + k / 2 * 15), new Vector3(6, 0.5f, 6)), Vector3.up * 0.6f, Shape);
+		for (int k = 0; n == 24 && k < 6; k++) Obj("PadPlace", null, Quaternion.Euler(0, k * 60, 0) * Vector3.forward * 30, Shape).tag = "PadPlace";
 		if (n == 11) Obj("Terrain", null, Vector3.zero, typeof(Terrain)).GetComponent<Terrain>().terrainData.size = new Vector3(2000, 600, 2000);
 		for (int k = 0; script == typeof(LanderMainRR) && k < 3 + n % 3; k++)
 		{
-			rings.Add(Obj("Ring " + (k + 1), null, new Vector3(k % 2 * 8, 6, 20 * (k + 1)), P, A));
-			var inner = Obj("RingInner", rings[k], Vector3.zero, R, typeof(SphereCollider)).GetComponent<SphereCollider>();
+			rings.Add(Obj("Ring " + (k + 1), null, new Vector3(k % 2 * 8, 6, 20 * (k + 1)), Particles, Sound));
+			var inner = Obj("RingInner", rings[k], Vector3.zero, Shape, typeof(SphereCollider)).GetComponent<SphereCollider>();
 			inner.isTrigger = true;
 			inner.radius = 2;
 		}
@@ -140,14 +140,14 @@ public static class Scenes
 		cam.GetComponent<CameraFollower>().target = lander.transform;
 		GameObject wrap = Obj("Pasue Menu - wrap", cam, Vector3.forward * 2);
 		foreach (string skin in new[] { "Skin-MainMenu", "Skin-Restart Level", "skin-pause", "skin-music", "skin-play", "skin-skip", "skin-next level", "skin-BestTime", "skin-NewStar" })
-			Obj(skin, wrap, Vector3.zero, R);
+			Obj(skin, wrap, Vector3.zero, Shape);
 		foreach (string thing in new[] { "OculusCursor", "targetTransporting", "indicatorLight1", "indicatorLight2", "indicatorLight3", "indicatorLightFinal", "hardModeObject", "fuelBarObject" })
-			Obj(thing, null, Vector3.zero, R);
-		Obj("compassRingObject", Obj("compassObject", null, Vector3.zero, R), Vector3.zero, R);
-		Obj("StartSign", null, Vector3.up * 5, P);
-		foreach (string text in new[] { "hudTime", "hudBest", "hudFuel", "TextGetReady", "TextBestTime", "TextNextStar" }) Obj(text, null, Vector3.zero, T);
-		foreach (string image in new[] { "ImageStars", "ImageCollect1", "ImageCollect2", "ImageCollect3" }) Obj(image, null, Vector3.zero, I);
-		foreach (string prefab in new[] { "landerFire", "landerBoom", "fireworksPrefab" }) made[prefab] = Host.Prefab(new GameObject(prefab, P));
+			Obj(thing, null, Vector3.zero, Shape);
+		Obj("compassRingObject", Obj("compassObject", null, Vector3.zero, Shape), Vector3.zero, Shape);
+		Obj("StartSign", null, Vector3.up * 5, Particles);
+		foreach (string text in new[] { "hudTime", "hudBest", "hudFuel", "TextGetReady", "TextBestTime", "TextNextStar" }) Obj(text, null, Vector3.zero, Label);
+		foreach (string image in new[] { "ImageStars", "ImageCollect1", "ImageCollect2", "ImageCollect3" }) Obj(image, null, Vector3.zero, Picture);
+		foreach (string prefab in new[] { "landerFire", "landerBoom", "fireworksPrefab" }) made[prefab] = Host.Prefab(new GameObject(prefab, Particles));
 		Component main = lander.AddComponent(script);
 		script.GetField("rings")?.SetValue(main, rings.ToArray());
 		Fill(main);
