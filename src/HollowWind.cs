@@ -21,8 +21,4 @@ public class HollowWind : MonoBehaviour
         // other is not checked.
         playerObject.rigidbody.AddForce(transform.up * 60 * Time.deltaTime);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -1919,10 +1919,6 @@ public class LanderMain3 : MonoBehaviour
         }
     }
 
-    public virtual void Main()
-    {
-    }
-
     /// <summary>
     /// The countdown waits 2 s, then shows Get Ready, Get Set and GO at 1.3 s intervals, 4.6 s in
     /// all. The run clock starts at GO.

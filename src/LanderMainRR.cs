@@ -908,10 +908,6 @@ public class LanderMainRR : MonoBehaviour
         hudBest.text = string.Empty;
     }   
 
-    // Use this for initialization
-    public virtual void Main() { }
-
-
     float updateInterval = 0.5f;
     double lastInterval;
     int frames = 0;

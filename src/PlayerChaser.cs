@@ -46,7 +46,7 @@ public class PlayerChaser : MonoBehaviour
         direction.Normalize();
         // Squared distances above 3200 drop to 3000, capping force at 30 + 3000/20 = 180. At 400
         // the force is 50.
-        if (!(distance <= 3200))
+        if (distance > 3200)
         {
             distance = 3000;
         }
@@ -64,9 +64,5 @@ public class PlayerChaser : MonoBehaviour
         {
             playerObject.rigidbody.AddForce(new Vector3(0, -1000, 0));
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }
