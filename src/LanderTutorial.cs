@@ -143,7 +143,7 @@ public class LanderTutorial : MonoBehaviour
 		this.currentX = 1;
 		this.ActivateMenuObject(this.xObject[this.currentX]);
 		this.lastXTime = Time.time;
-		this.lastInterval = (double)Time.realtimeSinceStartup;
+		this.lastInterval = Time.realtimeSinceStartup;
 		this.frames = 0;
 		this.showFPS = false;
 		this.InvokeRepeating("UpdateHUD", 0.01f, 1f);
@@ -431,10 +431,7 @@ public class LanderTutorial : MonoBehaviour
 	/// </summary>
 	public virtual void SetCompassRingColor()
 	{
-		float x = this.transform.position.x;
-		float y = this.nextPad.transform.position.y;
-		Vector3 landerPosition = this.transform.position;
-		Vector3 levelPosition = new Vector3(x, y, landerPosition.z);
+		Vector3 levelPosition = new Vector3(this.transform.position.x, this.nextPad.transform.position.y, this.transform.position.z);
 		float distance = Vector3.Distance(this.nextPad.transform.position, levelPosition);
 		if (distance < 4f)
 		{
@@ -887,9 +884,8 @@ public class LanderTutorial : MonoBehaviour
 				fuelLeft = 0f;
 			}
 			this.hudFuel.text = fuelLeft.ToString("#");
-			float z = fuelLeft / this.fuelAvailable;
 			Vector3 localScale = this.fuelBarObject.transform.localScale;
-			localScale.z = z;
+			localScale.z = fuelLeft / this.fuelAvailable;
 			this.fuelBarObject.transform.localScale = localScale;
 		}
 	}
@@ -901,12 +897,12 @@ public class LanderTutorial : MonoBehaviour
 	public virtual void UpdateFPS()
 	{
 		this.frames++;
-		float realtimeSinceStartup = Time.realtimeSinceStartup;
-		if ((double)realtimeSinceStartup > this.lastInterval + (double)this.updateInterval)
+		float now = Time.realtimeSinceStartup;
+		if (now > this.lastInterval + this.updateInterval)
 		{
-			this.fps = (float)((double)this.frames / ((double)realtimeSinceStartup - this.lastInterval));
+			this.fps = (float)(this.frames / (now - this.lastInterval));
 			this.frames = 0;
-			this.lastInterval = (double)realtimeSinceStartup;
+			this.lastInterval = now;
 		}
 	}
 
